@@ -282,15 +282,15 @@ public sealed partial class MailboxExportForm : Form
             }
         }
 
-        // Only "PST" and "CSV" start work; any other process type just writes the start and finish
-        // log lines. After ExportToPst the form is closed here through WhatToDo, while ExportToCsv
-        // closes it itself.
-        if (_processType == "PST")
+        // "Manually" (the checked folders) and "Unattended" (every folder) start work; any other
+        // process type just writes the start and finish log lines. After ExportToPst the form is
+        // closed here through WhatToDo, while ExportToCsv closes it itself.
+        if (_processType == "Manually")
         {
             ExportToPst();
             Invoke(new MethodInvoker(WhatToDo));
         }
-        else if (_processType == "CSV")
+        else if (_processType == "Unattended")
         {
             ExportToCsv();
         }

@@ -878,7 +878,7 @@ public sealed class PstExportForm : Form
         {
             if (radioBtnNewLog.Checked)
             {
-                logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
+                logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
                 if (logExtra.ShowDialog() == DialogResult.OK)
                 {
                     MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -917,7 +917,7 @@ public sealed class PstExportForm : Form
                 {
                     if (radioBtnNewLog.Checked)
                     {
-                        logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
+                        logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
                         if (logExtra.ShowDialog() == DialogResult.OK)
                         {
                             MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

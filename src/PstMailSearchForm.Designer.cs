@@ -400,6 +400,12 @@ partial class PstMailSearchForm
         this.listView.UseCompatibleStateImageBehavior = false;
         this.listView.View = System.Windows.Forms.View.Details;
         this.listView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView_MouseDoubleClick);
+        this.listView.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+        this.listView.ContextMenuStrip.Items.Add("Save as MSG", null, this.As_MSG_Format_Click);
+        this.listView.ContextMenuStrip.Items.Add("Save as EML", null, this.As_EML_Click);
+        this.listView.ContextMenuStrip.Items.Add("Save as TXT", null, this.As_TXT_Click);
+        this.listView.ContextMenuStrip.Items.Add("Save as HTML", null, this.As_HTML_Click);
+        this.listView.ContextMenuStrip.Items.Add("Save as MHTML", null, this.As_MHTML_Click);
         // 
         // columnHeader1
         // 

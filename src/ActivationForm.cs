@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using TreeksLicensingLibrary2.EasyIntegration;
 
-public sealed partial class LicenseForm : Form
+public sealed partial class ActivationForm : Form
 {
 	internal GroupBox HeaderGroup;
 
@@ -35,7 +35,7 @@ public sealed partial class LicenseForm : Form
 
 	private IContainer components = null;
 
-	public LicenseForm()
+	public ActivationForm()
 	{
 		this.InitializeComponent();
 	}
@@ -211,7 +211,7 @@ public sealed partial class LicenseForm : Form
 	private void InitializeComponent()
 	{
 
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(LicenseForm));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(ActivationForm));
 
 		this.HeaderGroup = new GroupBox();
 		this.HeaderLabel = new Label();
@@ -430,7 +430,7 @@ public sealed partial class LicenseForm : Form
 
 	private sealed partial class SerialActivationContext
 	{
-		public LicenseForm OwnerForm;
+		public ActivationForm OwnerForm;
 
 		public string ActivationResult;
 	}
