@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -11,20 +10,9 @@ public sealed class AboutDialog : Form
 
     internal Button btnOk;
 
-    private IContainer components = null;
-
     public AboutDialog()
     {
         InitializeComponent();
-    }
-
-    protected override void Dispose(bool disposing)
-    {
-        if (disposing && components != null)
-        {
-            components.Dispose();
-        }
-        base.Dispose(disposing);
     }
 
     private void InitializeComponent()

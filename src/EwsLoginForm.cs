@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Aspose.Email;
@@ -17,8 +16,6 @@ public sealed class EwsLoginForm : Form
     internal Label lblStatus;
 
     internal ProgressBar prgUpload;
-
-    private IContainer components = null;
 
     public EwsLoginForm(bool trial, List<MapiMessage> messages)
     {
@@ -39,20 +36,14 @@ public sealed class EwsLoginForm : Form
             }
             client = login.GetEwsClient();
         }
-        // Runs on the UI thread; DoEvents keeps the window painted between messages.
+        // Runs on the UI thread; DoEvents keeps the window painted between messages. On the trial
+        // path only the first 20 are tried, as on the program's other trial paths.
         int total = trial ? Math.Min(messages.Count, 20) : messages.Count;
         prgUpload.Maximum = total;
         int uploaded = 0;
-        bool stoppedEarly = false;
-        for (int i = 0; i < messages.Count; i++)
+        for (int i = 0; i < total; i++)
         {
-            if (trial && uploaded >= 20)
-            {
-                stoppedEarly = true;
-                break;
-            }
-            // In trial mode failed messages do not count, so more than 20 may be tried.
-            lblStatus.Text = "Uploading " + Math.Min(i + 1, total) + " of " + total + ": " + messages[i].Subject;
+            lblStatus.Text = "Uploading " + (i + 1) + " of " + total + ": " + messages[i].Subject;
             Application.DoEvents();
             try
             {
@@ -63,24 +54,15 @@ public sealed class EwsLoginForm : Form
             {
                 // A message that cannot be appended is counted as not uploaded.
             }
-            prgUpload.Value = Math.Min(i + 1, total);
+            prgUpload.Value = i + 1;
         }
         string report = uploaded + " message(s) uploaded to the Inbox.";
-        if (stoppedEarly)
+        if (total < messages.Count)
         {
             report += " The trial version uploads at most 20 messages.";
         }
         MessageBox.Show(report, "Upload", MessageBoxButtons.OK, MessageBoxIcon.Information);
         DialogResult = DialogResult.OK;
-    }
-
-    protected override void Dispose(bool disposing)
-    {
-        if (disposing && components != null)
-        {
-            components.Dispose();
-        }
-        base.Dispose(disposing);
     }
 
     private void InitializeComponent()

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Aspose.Email.Clients.Exchange.WebService;
@@ -24,8 +23,6 @@ public sealed class ExchangeLoginForm : Form
     internal Button btnOk;
 
     internal Button btnCancel;
-
-    private IContainer components = null;
 
     public ExchangeLoginForm()
     {
@@ -60,15 +57,6 @@ public sealed class ExchangeLoginForm : Form
             Cursor = Cursors.Default;
         }
         DialogResult = DialogResult.OK;
-    }
-
-    protected override void Dispose(bool disposing)
-    {
-        if (disposing && components != null)
-        {
-            components.Dispose();
-        }
-        base.Dispose(disposing);
     }
 
     private void InitializeComponent()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -34,8 +33,6 @@ public sealed class MainForm : Form
     internal Button btnActivate;
 
     private OpenFileDialog openFileDialog;
-
-    private IContainer components = null;
 
     public MainForm()
     {
@@ -144,15 +141,6 @@ public sealed class MainForm : Form
         new ActivationForm().ShowDialog(this);
     }
 
-    protected override void Dispose(bool disposing)
-    {
-        if (disposing && components != null)
-        {
-            components.Dispose();
-        }
-        base.Dispose(disposing);
-    }
-
     private Button AddButton(string text, int top, EventHandler click)
     {
         Button button = new Button();
@@ -171,7 +159,6 @@ public sealed class MainForm : Form
 
     private void InitializeComponent()
     {
-        components = new Container();
         treeFolders = new TreeView();
         openFileDialog = new OpenFileDialog();
         SuspendLayout();

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -18,8 +17,6 @@ public sealed class MessageViewerForm : Form
 
     private Button btnClose;
 
-    private IContainer components = null;
-
     public MessageViewerForm(MapiMessage message)
     {
         InitializeComponent();
@@ -29,15 +26,6 @@ public sealed class MessageViewerForm : Form
         txtSubject.Text = message.Subject;
         txtDate.Text = message.DeliveryTime.ToString();
         txtBody.Text = (message.Body ?? string.Empty).Replace("\r\n", "\n").Replace("\n", "\r\n");
-    }
-
-    protected override void Dispose(bool disposing)
-    {
-        if (disposing && components != null)
-        {
-            components.Dispose();
-        }
-        base.Dispose(disposing);
     }
 
     private void InitializeComponent()
