@@ -292,6 +292,8 @@ namespace Aspose.Email.Clients.Exchange.WebService
 
         private PersonalStorage Open(string address)
         {
+            // A server folder gone after sign-in is an unreachable server, as at sign-in.
+            if (!Directory.Exists(folder)) throw new WebException("Unable to connect to the remote server", WebExceptionStatus.ConnectFailure);
             string path = Path.Combine(folder, Mailbox(address) + ".pst");
             Tuple<PersonalStorage, DateTime, long> cached;
             if (open.TryGetValue(path, out cached) && File.Exists(path)
