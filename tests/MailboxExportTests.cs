@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+using Xunit;
+
+/// <summary>Export... with manually checked folders, and export into a mailbox of the Exchange stand-in.</summary>
+public class MailboxExportTests
+{
+    private const string Done = "The process completed successfully.";
+
+    /// <summary>Runs Export... in the main window on the trial path; setUp fills PstExportForm before Process.</summary>
+    private static void Export(TestData data, Dialogs dialogs, Action<PstExportForm> setUp, params string[] folders)
+    {
+        MainForm main = ExportTests.Open(data.Pst("source", folders));
+        dialogs.On<PstExportForm>(form =>
+        {
+            setUp(form);
+            Dialogs.Click(form, "btnPublish");
+            form.Close();
+        }).On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
+        main.btnExport.PerformClick();
+        main.Close();
+    }
+
+    /// <summary>Chooses manual selection (which unchecks the whole tree) and checks the named top-level folders.</summary>
+    private static void Check(PstExportForm form, params string[] names)
+    {
+        Dialogs.Get<RadioButton>(form, "rbManual").Checked = true;
+        TreeNode root = Dialogs.Get<TreeView>(form, "trPstFolders").Nodes[0];
+        foreach (string name in names)
+        {
+            root.Nodes[name].Checked = true;
+        }
+    }
+
+    /// <summary>
+    /// Mailbox output with no log: checked null means auto-select (every folder), else manual with those
+    /// folders checked; inbox picks "import to inbox" (rdbEml) over "import to root" (rdbMsg); a non-empty
+    /// dest names the destination folder through that option's own box.
+    /// </summary>
+    private static Action<PstExportForm> ToMailbox(string[] checkedFolders, bool inbox, string dest, Action<PstExportForm> more = null)
+    {
+        return form =>
+        {
+            Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = false;
+            if (checkedFolders != null)
+            {
+                Check(form, checkedFolders);
+            }
+            Dialogs.Get<RadioButton>(form, inbox ? "rdbEml" : "rdbMsg").Checked = true;
+            if (dest != "")
+            {
+                Dialogs.Get<CheckBox>(form, inbox ? "chkEML" : "chkMsg").Checked = true;
+                Dialogs.Get<TextBox>(form, inbox ? "txtFilePath" : "txtEML").Text = dest;
+            }
+            if (more != null)
+            {
+                more(form);
+            }
+        };
+    }
+
+    /// <summary>Answers the login window with the stand-in server folder; then runs after (if any).</summary>
+    private static string Server(TestData data, Dialogs dialogs, Action<ExchangeLoginForm> after = null)
+    {
+        string server = data.PathOf("server");
+        Directory.CreateDirectory(server);
+        dialogs.On<ExchangeLoginForm>(login =>
+        {
+            login.txtServiceUrl.Text = server;
+            login.txtMailbox.Text = "user@example.com";
+            login.txtPassword.Text = "secret";
+            login.btnOk.PerformClick();
+            if (after != null)
+            {
+                after(login);
+            }
+        });
+        return server;
+    }
+
+    /// <summary>Every mailbox folder holding messages, as "path=count", in name order.</summary>
+    private static string Contents(PersonalStorage mailbox)
+    {
+        List<string> found = new List<string>();
+        Action<FolderInfo, string> walk = null;
+        walk = (folder, path) =>
+        {
+            foreach (FolderInfo sub in folder.GetSubFolders())
+            {
+                if (sub.ContentCount > 0)
+                {
+                    found.Add(path + sub.DisplayName + "=" + sub.ContentCount);
+                }
+                walk(sub, path + sub.DisplayName + "/");
+            }
+        };
+        walk(mailbox.RootFolder, "");
+        return string.Join(", ", found.OrderBy(s => s, StringComparer.Ordinal));
+    }
+
+    private static FolderInfo Folder(PersonalStorage mailbox, string path)
+    {
+        return path.Split('/').Aggregate(mailbox.RootFolder, (folder, name) => folder.GetSubFolder(name));
+    }
+
+    [Fact]
+    public void ExportOfCheckedFoldersToANewFileCopiesOnlyThem()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string output = data.PathOf("out");
+            Directory.CreateDirectory(output);
+            Export(data, dialogs, form =>
+            {
+                Check(form, "Inbox", "Projects");
+                Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+                Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
+                Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = false;
+            }, "Inbox:25", "Projects:1", "Archive:1");
+            Assert.Equal(new[] { Done }, dialogs.Messages);
+            PersonalStorage written = ExportTests.Load(Directory.GetFiles(output, "source_*.pst").Single());
+            Assert.Equal("Inbox=20, Projects=1", Contents(written));
+            Assert.Equal(new[] { "Inbox", "Projects" }, written.RootFolder.GetSubFolders().Select(f => f.DisplayName));
+        }
+    }
+
+    /// <summary>
+    /// PstExportForm refuses before anything starts. With no folder checked the refusal is "Please select
+    /// folder to export."; the later "Please select at least one folder to export." is never reached, as the
+    /// same check has already returned.
+    /// </summary>
+    [Theory]
+    [InlineData("chkMsg", "Please select Local Files to Save Attachments.")]
+    [InlineData("chkEML", "Please select Local Files to Save Attachments.")]
+    [InlineData("chkFilterMail", "Please select Local Storage to save PST files.")]
+    [InlineData("rbManual", "Please select folder to export.")]
+    public void ExportRefusesAnIncompleteForm(string missing, string refusal)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string output = data.PathOf("out");
+            Directory.CreateDirectory(output);
+            Export(data, dialogs, form =>
+            {
+                Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+                Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
+                Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = missing == "chkFilterMail";
+                Dialogs.Get<RadioButton>(form, missing == "chkEML" ? "rdbEml" : "rdbMsg").Checked = true;
+                Dialogs.Get<CheckBox>(form, "chkMsg").Checked = missing == "chkMsg";
+                Dialogs.Get<CheckBox>(form, "chkEML").Checked = missing == "chkEML";
+                Dialogs.Get<RadioButton>(form, "rbManual").Checked = missing == "rbManual";
+            }, "Inbox:2");
+            Assert.Equal(new[] { refusal }, dialogs.Messages);
+            Assert.Equal(new[] { "PstExportForm" }, dialogs.Shown);
+            Assert.Empty(Directory.GetFiles(output));
+        }
+    }
+
+    /// <summary>
+    /// Where the upload puts each folder, as the code decides it: auto-select maps the top folders onto
+    /// the mailbox's folders of the same name (UploadFolder); manual selection to the root sends the source
+    /// Inbox to Deleted Items (UploadCheckedFolderToMailbox's name check); a named destination, and the
+    /// inbox import, get a folder of the same name per source folder. Only checked folders go in manual
+    /// mode, the trial stops each folder at 20, and read messages stay read.
+    /// </summary>
+    [Theory]
+    [InlineData(false, false, "", "Archive=1, Inbox=20, Projects=1")]
+    [InlineData(false, false, "Imported", "Imported/Archive=1, Imported/Inbox=20, Imported/Projects=1")]
+    [InlineData(false, true, "", "Inbox/Archive=1, Inbox/Inbox=20, Inbox/Projects=1")]
+    [InlineData(false, true, "Imported", "Inbox/Imported/Archive=1, Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
+    [InlineData(true, false, "", "Deleted Items=20, Projects=1")]
+    [InlineData(true, false, "Imported", "Imported/Inbox=20, Imported/Projects=1")]
+    [InlineData(true, true, "", "Inbox/Inbox=20, Inbox/Projects=1")]
+    [InlineData(true, true, "Imported", "Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
+    public void ExportToAMailboxPutsTheFoldersWhereTheCodeSays(bool manual, bool inbox, string dest, string expected)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string server = Server(data, dialogs);
+            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox", "Projects" } : null, inbox, dest), "Inbox:25", "Projects:1", "Archive:1");
+            Assert.Equal(new[] { Done }, dialogs.Messages);
+            PersonalStorage mailbox = ExportTests.Load(Path.Combine(server, "user@example.com.pst"));
+            Assert.Equal(expected, Contents(mailbox));
+            string inboxPath = expected.Split(new[] { ", " }, StringSplitOptions.None).Single(s => s.EndsWith("=20")).Split('=')[0];
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => "Inbox " + i), Folder(mailbox, inboxPath).EnumerateMapiMessages().Select(m => m.Subject));
+            Assert.All(Folder(mailbox, inboxPath).EnumerateMapiMessages(), m => Assert.Equal(MapiMessageFlags.MSGFLAG_READ, m.Flags & MapiMessageFlags.MSGFLAG_READ));
+        }
+    }
+
+    /// <summary>The date range on the upload, once through each of the four upload methods.</summary>
+    [Theory]
+    [InlineData(false, false, "", "Inbox")]
+    [InlineData(false, false, "Imported", "Imported/Inbox")]
+    [InlineData(true, false, "", "Deleted Items")]
+    [InlineData(true, true, "", "Inbox/Inbox")]
+    public void ExportToAMailboxWithTheDateFilterUploadsOnlyTheRange(bool manual, bool inbox, string dest, string target)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string server = Server(data, dialogs);
+            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, inbox, dest, form =>
+            {
+                Dialogs.Get<CheckBox>(form, "chkFilterDate").Checked = true;
+                Dialogs.Get<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 3, 2);
+                Dialogs.Get<DateTimePicker>(form, "dateTimePicker3").Value = new DateTime(2024, 3, 3);
+            }), "Inbox:5");
+            PersonalStorage mailbox = ExportTests.Load(Path.Combine(server, "user@example.com.pst"));
+            Assert.Equal(target + "=2", Contents(mailbox));
+            Assert.Equal(new[] { "Inbox 2", "Inbox 3" }, Folder(mailbox, target).EnumerateMapiMessages().Select(m => m.Subject));
+        }
+    }
+
+    [Fact]
+    public void SigningInToAnUnreachableServerShowsTheErrorAndKeepsTheLoginOpen()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            bool stayedOpen = false;
+            string[] messages = null;
+            dialogs.On<ExchangeLoginForm>(login =>
+            {
+                login.txtServiceUrl.Text = data.PathOf("no-such-server");
+                login.txtMailbox.Text = "user@example.com";
+                login.txtPassword.Text = "secret";
+                login.btnOk.PerformClick();
+                lock (dialogs.Messages)
+                {
+                    messages = dialogs.Messages.ToArray();
+                }
+                stayedOpen = login.Visible && login.DialogResult == DialogResult.None;
+                login.btnCancel.PerformClick();
+            });
+            Export(data, dialogs, ToMailbox(null, false, ""), "Inbox:2");
+            Assert.Equal(new[] { "Unable to connect to the remote server" }, messages);
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "Unable to connect to the remote server" }, dialogs.Messages);
+            Assert.DoesNotContain("MailboxExportForm", dialogs.Shown);
+        }
+    }
+
+    /// <summary>
+    /// The server's folder disappears after sign-in: the inbox import meets the unreachable server and
+    /// shows ErrorDialog from the worker thread. After it, the manual export still closes with its
+    /// success message; the auto-select export leaves the progress window open until the user closes it.
+    /// </summary>
+    [Theory]
+    [InlineData(true, Done)]
+    [InlineData(false, "The process is canceled.")]
+    public void ExportToAMailboxThatIsGoneShowsTheConnectionError(bool manual, string closing)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            bool shown = false;
+            bool leftOpen = false;
+            string server = Server(data, dialogs, login => Directory.Delete(data.PathOf("server"), true));
+            dialogs.On<ErrorDialog>(d =>
+            {
+                shown = true;
+                d.btnOk.PerformClick();
+            });
+            if (!manual)
+            {
+                dialogs.On<MailboxExportForm>(form =>
+                {
+                    Dialogs.WaitFor(() => Dialogs.Get<Thread>(form, "_threadProcess") != null && !Dialogs.Get<Thread>(form, "_threadProcess").IsAlive);
+                    leftOpen = form.Visible;
+                    form.Close();
+                });
+            }
+            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, true, ""), "Inbox:2");
+            Assert.True(shown);
+            Assert.Equal(!manual, leftOpen);
+            Assert.Equal(new[] { closing }, dialogs.Messages);
+            Assert.False(Directory.Exists(server));
+        }
+    }
+}
