@@ -1650,7 +1650,7 @@ public sealed partial class MailboxExportForm : Form
                 {
                     targetFolder = ewsClient.GetFolderInfo(ewsClient.MailboxInfo.JunkeMailsUri);
                 }
-                else if (_directoryName == "Inbox")
+                else if (_directoryName == "Deleted Items")
                 {
                     targetFolder = ewsClient.GetFolderInfo(ewsClient.MailboxInfo.DeletedItemsUri);
                 }

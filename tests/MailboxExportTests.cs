@@ -166,27 +166,27 @@ public class MailboxExportTests
 
     /// <summary>
     /// Where the upload puts each folder, as the code decides it: auto-select maps the top folders onto
-    /// the mailbox's folders of the same name (UploadFolder); manual selection to the root sends the source
-    /// Inbox to Deleted Items (UploadCheckedFolderToMailbox's name check); a named destination, and the
+    /// the mailbox's folders of the same name (UploadFolder), and so does manual selection to the root
+    /// (UploadCheckedFolderToMailbox); a named destination, and the
     /// inbox import, get a folder of the same name per source folder. Only checked folders go in manual
     /// mode, the trial stops each folder at 20, and read messages stay read.
     /// </summary>
     [Theory]
-    [InlineData(false, false, "", "Archive=1, Inbox=20, Projects=1")]
-    [InlineData(false, false, "Imported", "Imported/Archive=1, Imported/Inbox=20, Imported/Projects=1")]
-    [InlineData(false, true, "", "Inbox/Archive=1, Inbox/Inbox=20, Inbox/Projects=1")]
-    [InlineData(false, true, "Imported", "Inbox/Imported/Archive=1, Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
-    [InlineData(true, false, "", "Deleted Items=20, Projects=1")]
-    [InlineData(true, false, "Imported", "Imported/Inbox=20, Imported/Projects=1")]
-    [InlineData(true, true, "", "Inbox/Inbox=20, Inbox/Projects=1")]
-    [InlineData(true, true, "Imported", "Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
+    [InlineData(false, false, "", "Archive=1, Deleted Items=1, Inbox=20, Projects=1")]
+    [InlineData(false, false, "Imported", "Imported/Archive=1, Imported/Deleted Items=1, Imported/Inbox=20, Imported/Projects=1")]
+    [InlineData(false, true, "", "Inbox/Archive=1, Inbox/Deleted Items=1, Inbox/Inbox=20, Inbox/Projects=1")]
+    [InlineData(false, true, "Imported", "Inbox/Imported/Archive=1, Inbox/Imported/Deleted Items=1, Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
+    [InlineData(true, false, "", "Deleted Items=1, Inbox=20, Projects=1")]
+    [InlineData(true, false, "Imported", "Imported/Deleted Items=1, Imported/Inbox=20, Imported/Projects=1")]
+    [InlineData(true, true, "", "Inbox/Deleted Items=1, Inbox/Inbox=20, Inbox/Projects=1")]
+    [InlineData(true, true, "Imported", "Inbox/Imported/Deleted Items=1, Inbox/Imported/Inbox=20, Inbox/Imported/Projects=1")]
     public void ExportToAMailboxPutsTheFoldersWhereTheCodeSays(bool manual, bool inbox, string dest, string expected)
     {
         using (TestData data = new TestData())
         using (Dialogs dialogs = new Dialogs())
         {
             string server = Server(data, dialogs);
-            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox", "Projects" } : null, inbox, dest), "Inbox:25", "Projects:1", "Archive:1");
+            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox", "Projects", "Deleted Items" } : null, inbox, dest), "Inbox:25", "Projects:1", "Archive:1", "Deleted Items:1");
             Assert.Equal(new[] { Done }, dialogs.Messages);
             PersonalStorage mailbox = ExportTests.Load(Path.Combine(server, "user@example.com.pst"));
             Assert.Equal(expected, Contents(mailbox));
@@ -200,7 +200,7 @@ public class MailboxExportTests
     [Theory]
     [InlineData(false, false, "", "Inbox")]
     [InlineData(false, false, "Imported", "Imported/Inbox")]
-    [InlineData(true, false, "", "Deleted Items")]
+    [InlineData(true, false, "", "Inbox")]
     [InlineData(true, true, "", "Inbox/Inbox")]
     public void ExportToAMailboxWithTheDateFilterUploadsOnlyTheRange(bool manual, bool inbox, string dest, string target)
     {
