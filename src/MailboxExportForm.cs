@@ -1650,7 +1650,7 @@ public sealed partial class MailboxExportForm : Form
                 {
                     targetFolder = ewsClient.GetFolderInfo(ewsClient.MailboxInfo.JunkeMailsUri);
                 }
-                else if (_directoryName == "Deleted Items")
+                else if (_directoryName == StringDecoder.Decode(1391287049))
                 {
                     targetFolder = ewsClient.GetFolderInfo(ewsClient.MailboxInfo.DeletedItemsUri);
                 }
