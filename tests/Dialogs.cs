@@ -48,6 +48,16 @@ internal sealed class Dialogs : IDisposable
         return this;
     }
 
+    /// <summary>An answer for a window whose type a test cannot name, e.g. Mono's file dialog window (CommonDialog+DialogForm).</summary>
+    public Dialogs On(Type type, Action<Form> answer)
+    {
+        lock (answers)
+        {
+            answers[type] = answer;
+        }
+        return this;
+    }
+
     /// <summary>The private field of a window, as its own code names it.</summary>
     public static T Get<T>(object owner, string name)
     {

@@ -45,6 +45,14 @@ internal sealed class TestData : IDisposable
         return path;
     }
 
+    /// <summary>A CSV file of the given lines, as ExchangeExportForm reads it.</summary>
+    public string Csv(string name, params string[] lines)
+    {
+        string path = PathOf(name);
+        File.WriteAllLines(path, lines);
+        return path;
+    }
+
     private static string Message(string subject, string messageClass, DateTime date, bool attachment)
     {
         string s = SecurityElement.Escape(subject);

@@ -1,0 +1,286 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Aspose.Email.Storage.Pst;
+using Xunit;
+
+public class MigrationTests
+{
+    /// <summary>Mono's file dialog window: a Form type no test can name.</summary>
+    private static readonly Type FileDialogWindow = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
+
+    /// <summary>A control of Mono's file dialog, which its FileDialog object holds.</summary>
+    private static T FileDialogPart<T>(FileDialog dialog, string name)
+    {
+        return (T)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+    }
+
+    /// <summary>Signs in to the Exchange stand-in over the folder "server" of the test data.</summary>
+    internal static void SignIn(Dialogs dialogs, TestData data)
+    {
+        Directory.CreateDirectory(data.PathOf("server"));
+        dialogs.On<ExchangeLoginForm>(login =>
+        {
+            login.txtServiceUrl.Text = data.PathOf("server");
+            login.txtMailbox.Text = "user@example.com";
+            login.txtPassword.Text = "secret";
+            login.btnOk.PerformClick();
+        });
+    }
+
+    /// <summary>The stand-in file of a mailbox, or null when the migration never touched it.</summary>
+    internal static PersonalStorage Mailbox(TestData data, string address)
+    {
+        string path = Path.Combine(data.PathOf("server"), address + ".pst");
+        return File.Exists(path) ? ExportTests.Load(path) : null;
+    }
+
+    internal static string[] Subjects(PersonalStorage mailbox, string folder)
+    {
+        return mailbox.RootFolder.GetSubFolder(folder).EnumerateMapiMessages().Select(m => m.Subject).ToArray();
+    }
+
+    /// <summary>Loads a CSV file through the window's Browse button, typing its path into the file dialog.</summary>
+    private static void Browse(Dialogs dialogs, ExchangeExportForm form, string csv)
+    {
+        OpenFileDialog files = Dialogs.Get<OpenFileDialog>(form, "openFileDialog");
+        dialogs.On(FileDialogWindow, window =>
+        {
+            FileDialogPart<ComboBox>(files, "fileNameComboBox").Text = csv;
+            FileDialogPart<Button>(files, "openSaveButton").PerformClick();
+        });
+        Dialogs.Click(form, "btnBrowse");
+    }
+
+    /// <summary>
+    /// Runs Migrate... in the main window: signs in, loads the CSV (none when null), sets the log
+    /// folder, lets the test set up the window, clicks Migrate and continues the welcome dialog;
+    /// the migration window runs by itself. A test may answer the welcome dialog otherwise.
+    /// </summary>
+    internal static void Migrate(TestData data, Dialogs dialogs, string csv, Action<ExchangeExportForm> setUp, Action<WelcomeDialog> welcome = null)
+    {
+        SignIn(dialogs, data);
+        dialogs.On<ExchangeExportForm>(form =>
+        {
+            if (csv != null)
+            {
+                Browse(dialogs, form, csv);
+            }
+            Dialogs.Get<TextBox>(form, "txtLogPath").Text = data.PathOf("logs");
+            setUp(form);
+            Dialogs.Click(form, "btnMigrate");
+            form.Close();
+        }).On<WelcomeDialog>(welcome ?? (form => Dialogs.Click(form, "continueButton")));
+        MainForm main = new MainForm();
+        main.Show();
+        main.btnMigrate.PerformClick();
+        main.Close();
+    }
+
+    /// <summary>The migration's log file in the log folder the tests set, or "" before it exists.</summary>
+    private static string Log(TestData data)
+    {
+        string folder = Path.Combine(data.PathOf("logs"), "Logs");
+        string[] logs = Directory.Exists(folder) ? Directory.GetFiles(folder, "PST_to_Office365_Logs_*.txt") : new string[0];
+        return logs.Length == 0 ? string.Empty : File.ReadAllText(logs.Single());
+    }
+
+    private static ListView Users(ExchangeExportForm form)
+    {
+        return Dialogs.Get<ListView>(form, "lstUsers");
+    }
+
+    /// <summary>Ticks the rows of these addresses and the two log boxes that switch on calendar and contacts.</summary>
+    internal static void Choose(ExchangeExportForm form, bool calendar, bool contacts, params string[] addresses)
+    {
+        foreach (ListViewItem item in Users(form).Items)
+        {
+            item.Checked = addresses.Contains(item.SubItems[1].Text);
+        }
+        Dialogs.Get<CheckBox>(form, "chkLogSuccesses").Checked = calendar;
+        Dialogs.Get<CheckBox>(form, "chkLogFailures").Checked = contacts;
+    }
+
+    [Fact]
+    public void MigrateMovesTheCheckedRowsCalendarAndContactsIntoTheirMailboxes()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:2", "Calendar:25:IPF.Appointment", "Contacts:2:IPF.Contact");
+            string bob = data.Pst("bob@example.com", "Inbox:1", "Calendar:1:IPF.Appointment");
+            string csv = data.Csv("users.csv", "PST file,Mailbox", alice + ",alice@example.com", bob + ",bob@example.com");
+            string[] rows = null;
+            Migrate(data, dialogs, csv, form =>
+            {
+                rows = Users(form).Items.Cast<ListViewItem>().Select(i => i.Text + " > " + i.SubItems[1].Text).ToArray();
+                Choose(form, true, true, "alice@example.com");
+            });
+            Assert.Equal(new[] { alice + " > alice@example.com", bob + " > bob@example.com" }, rows);
+            Assert.Equal(new[] { "1. Do you wish to open log file?" }, dialogs.Messages);
+            PersonalStorage mailbox = Mailbox(data, "alice@example.com");
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => "Calendar " + i), Subjects(mailbox, "Calendar"));
+            Assert.Equal(new[] { "Contacts 1", "Contacts 2" }, Subjects(mailbox, "Contacts"));
+            Assert.Empty(Subjects(mailbox, "Inbox"));
+            Assert.Null(Mailbox(data, "bob@example.com"));
+            Assert.Contains("Migration Process Started.", Log(data));
+            Assert.Contains("Migration Process Completed.", Log(data));
+        }
+    }
+
+    [Theory]
+    [InlineData("csv", "Please, select CSV file!")]
+    [InlineData("nickname", "Enter value of NickName attribute!")]
+    [InlineData("log folder", "Please, enter the path to save the log file.")]
+    [InlineData("user", "No users selected for migration!")]
+    public void MigrateRefusesWhatIsMissing(string missing, string message)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:1", "Calendar:1:IPF.Appointment");
+            string csv = data.Csv("users.csv", alice + ",alice@example.com");
+            Migrate(data, dialogs, missing == "csv" ? null : csv, form =>
+            {
+                Choose(form, true, false, missing == "user" ? new string[0] : new[] { "alice@example.com" });
+                Dialogs.Get<CheckBox>(form, "chkNickName").Checked = missing == "nickname";
+                if (missing == "log folder")
+                {
+                    Dialogs.Get<TextBox>(form, "txtLogPath").Text = string.Empty;
+                }
+            });
+            Assert.Equal(new[] { message }, dialogs.Messages);
+            Assert.DoesNotContain("WelcomeDialog", dialogs.Shown);
+            Assert.Empty(Directory.GetFiles(data.PathOf("server")));
+        }
+    }
+
+    /// <summary>
+    /// The two log-file boxes are what the migration window takes as its calendar and contacts
+    /// switches; with neither, its whole-file branch looks its source folder up under a hidden
+    /// name, finds none, and still counts the file.
+    /// </summary>
+    [Theory]
+    [InlineData(true, false, 3, 0)]
+    [InlineData(false, true, 0, 2)]
+    [InlineData(false, false, -1, -1)]
+    public void TheLogBoxesChooseCalendarOrContacts(bool calendar, bool contacts, int calendarItems, int contactItems)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:2", "Calendar:3:IPF.Appointment", "Contacts:2:IPF.Contact");
+            Migrate(data, dialogs, data.Csv("users.csv", alice + ",alice@example.com"), form => Choose(form, calendar, contacts, "alice@example.com"));
+            Assert.Equal(new[] { "1. Do you wish to open log file?" }, dialogs.Messages);
+            PersonalStorage mailbox = Mailbox(data, "alice@example.com");
+            if (calendarItems < 0)
+            {
+                Assert.Null(mailbox);
+                return;
+            }
+            Assert.Equal(calendarItems, Subjects(mailbox, "Calendar").Length);
+            Assert.Equal(contactItems, Subjects(mailbox, "Contacts").Length);
+        }
+    }
+
+    [Fact]
+    public void TheDateRangeKeepsAppointmentsEndingInsideIt()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:1", "Calendar:6:IPF.Appointment");
+            Migrate(data, dialogs, data.Csv("users.csv", alice + ",alice@example.com"), form =>
+            {
+                Choose(form, true, false, "alice@example.com");
+                Dialogs.Get<CheckBox>(form, "chkMigrateSpecificData").Checked = true;
+                // Only the date parts count: "Calendar 3" ends at 01:00 on 3 March, before noon.
+                Dialogs.Get<DateTimePicker>(form, "dtpFromDate").Value = new DateTime(2024, 3, 3, 12, 0, 0);
+                Dialogs.Get<DateTimePicker>(form, "dtpToDate").Value = new DateTime(2024, 3, 5);
+            });
+            Assert.Equal(new[] { "Calendar 3", "Calendar 4", "Calendar 5" }, Subjects(Mailbox(data, "alice@example.com"), "Calendar"));
+        }
+    }
+
+    [Fact]
+    public void BrowseSkipsRowsWithoutAtAndStopsAtARowWithoutAMailbox()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string csv = data.Csv("users.csv", "PST file,Mailbox", "c@x.pst,carol@example.com", "no at sign,dave@example.com", "e@x.pst", "f@x.pst,frank@example.com");
+            string[] rows = null;
+            SignIn(dialogs, data);
+            dialogs.On<ExchangeExportForm>(form =>
+            {
+                Browse(dialogs, form, csv);
+                rows = Users(form).Items.Cast<ListViewItem>().Select(i => i.Text + " > " + i.SubItems[1].Text).ToArray();
+                form.Close();
+            });
+            MainForm main = new MainForm();
+            main.Show();
+            main.btnMigrate.PerformClick();
+            main.Close();
+            Assert.Equal(new[] { "c@x.pst > carol@example.com" }, rows);
+            Assert.Equal(new[] { new IndexOutOfRangeException().Message }, dialogs.Messages);
+        }
+    }
+
+    [Fact]
+    public void AMissingPstFileIsReportedAndCancelStopsTheMigration()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string gone = data.PathOf("gone@example.com.pst");
+            dialogs.On<MigrationForm>(form =>
+            {
+                // Cancel once the worker has ended, after its error message was closed.
+                Dialogs.WaitFor(() => !Dialogs.Get<Thread>(form, "mainthread").IsAlive);
+                Dialogs.Click(form, "btnCancel");
+            });
+            Migrate(data, dialogs, data.Csv("users.csv", gone + ",alice@example.com"), form => Choose(form, true, false, "alice@example.com"));
+            Assert.Equal(2, dialogs.Messages.Count);
+            Assert.Contains(gone, dialogs.Messages[0]);
+            Assert.Equal("Migration stopped and removing uploaded users.", dialogs.Messages[1]);
+            Assert.Null(Mailbox(data, "alice@example.com"));
+            Assert.Contains("Migration Process Completed.", Log(data));
+        }
+    }
+
+    /// <summary>
+    /// Import... hands the open file and the signed-in mailbox to the import window, which starts
+    /// on Load, asks the welcome dialog from its worker and closes itself when done. With the
+    /// default folders each top-level folder goes to the mailbox folder of its name, made when
+    /// missing, subfolders below it, at most twenty items a folder on the trial.
+    /// </summary>
+    [Fact]
+    public void ImportCopiesTheOpenFileIntoTheSignedInMailbox()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string source = data.Pst("source", "Inbox:25", "Projects:3", "Calendar:2:IPF.Appointment");
+            using (PersonalStorage pst = ExportTests.Load(source))
+            {
+                FolderInfo projects = pst.RootFolder.GetSubFolder("Projects");
+                projects.AddSubFolder("Alpha").AddMessage(projects.EnumerateMapiMessages().First());
+            }
+            MainForm main = ExportTests.Open(source);
+            SignIn(dialogs, data);
+            dialogs.On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
+            main.btnImport.PerformClick();
+            main.Close();
+            PersonalStorage mailbox = Mailbox(data, "user@example.com");
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => "Inbox " + i), Subjects(mailbox, "Inbox"));
+            Assert.Equal(new[] { "Projects 1", "Projects 2", "Projects 3" }, Subjects(mailbox, "Projects"));
+            Assert.Equal(new[] { "Projects 1" }, mailbox.RootFolder.GetSubFolder("Projects").GetSubFolder("Alpha").EnumerateMapiMessages().Select(m => m.Subject));
+            Assert.Equal(new[] { "Calendar 1", "Calendar 2" }, Subjects(mailbox, "Calendar"));
+            Assert.Empty(dialogs.Messages);
+            Assert.Contains("WelcomeDialog", dialogs.Shown);
+        }
+    }
+}
