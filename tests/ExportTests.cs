@@ -39,23 +39,32 @@ public class ExportTests
         }
     }
 
-    /// <summary>Runs Export... in the main window with every folder, on the trial path, into a new file.</summary>
-    private static PersonalStorage ExportAll(TestData data, Action<PstExportForm> setUp, Dialogs dialogs)
+    /// <summary>Runs Export... in the main window on the trial path; setUp fills PstExportForm before Process.</summary>
+    internal static void Export(TestData data, Dialogs dialogs, Action<PstExportForm> setUp, params string[] folders)
     {
-        string output = data.PathOf("out");
-        Directory.CreateDirectory(output);
-        MainForm main = Open(data.Pst("source", "Inbox:25", "Projects:3"));
+        MainForm main = ExportTests.Open(data.Pst("source", folders));
         dialogs.On<PstExportForm>(form =>
         {
-            Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
-            Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
-            Dialogs.Get<TextBox>(form, "txtAttachmentsPath").Text = data.PathOf("logs");
             setUp(form);
             Dialogs.Click(form, "btnPublish");
             form.Close();
         }).On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
         main.btnExport.PerformClick();
         main.Close();
+    }
+
+    /// <summary>Runs Export... in the main window with every folder, on the trial path, into a new file.</summary>
+    private static PersonalStorage ExportAll(TestData data, Action<PstExportForm> setUp, Dialogs dialogs)
+    {
+        string output = data.PathOf("out");
+        Directory.CreateDirectory(output);
+        Export(data, dialogs, form =>
+        {
+            Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+            Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
+            Dialogs.Get<TextBox>(form, "txtAttachmentsPath").Text = data.PathOf("logs");
+            setUp(form);
+        }, "Inbox:25", "Projects:3");
         string written = Directory.GetFiles(output, "*.pst").Single();
         Assert.Contains("The process completed successfully.", dialogs.Messages);
         Assert.Single(Directory.GetFiles(data.PathOf("logs"), "*.txt", SearchOption.AllDirectories));

@@ -13,20 +13,6 @@ public class MailboxExportTests
 {
     private const string Done = "The process completed successfully.";
 
-    /// <summary>Runs Export... in the main window on the trial path; setUp fills PstExportForm before Process.</summary>
-    private static void Export(TestData data, Dialogs dialogs, Action<PstExportForm> setUp, params string[] folders)
-    {
-        MainForm main = ExportTests.Open(data.Pst("source", folders));
-        dialogs.On<PstExportForm>(form =>
-        {
-            setUp(form);
-            Dialogs.Click(form, "btnPublish");
-            form.Close();
-        }).On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
-        main.btnExport.PerformClick();
-        main.Close();
-    }
-
     /// <summary>Chooses manual selection (which unchecks the whole tree) and checks the named top-level folders.</summary>
     private static void Check(PstExportForm form, params string[] names)
     {
@@ -117,7 +103,7 @@ public class MailboxExportTests
         {
             string output = data.PathOf("out");
             Directory.CreateDirectory(output);
-            Export(data, dialogs, form =>
+            ExportTests.Export(data, dialogs, form =>
             {
                 Check(form, "Inbox", "Projects");
                 Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
@@ -148,7 +134,7 @@ public class MailboxExportTests
         {
             string output = data.PathOf("out");
             Directory.CreateDirectory(output);
-            Export(data, dialogs, form =>
+            ExportTests.Export(data, dialogs, form =>
             {
                 Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
@@ -186,7 +172,7 @@ public class MailboxExportTests
         using (Dialogs dialogs = new Dialogs())
         {
             string server = Server(data, dialogs);
-            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox", "Projects", "Deleted Items" } : null, inbox, dest), "Inbox:25", "Projects:1", "Archive:1", "Deleted Items:1");
+            ExportTests.Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox", "Projects", "Deleted Items" } : null, inbox, dest), "Inbox:25", "Projects:1", "Archive:1", "Deleted Items:1");
             Assert.Equal(new[] { Done }, dialogs.Messages);
             PersonalStorage mailbox = ExportTests.Load(Path.Combine(server, "user@example.com.pst"));
             Assert.Equal(expected, Contents(mailbox));
@@ -208,7 +194,7 @@ public class MailboxExportTests
         using (Dialogs dialogs = new Dialogs())
         {
             string server = Server(data, dialogs);
-            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, inbox, dest, form =>
+            ExportTests.Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, inbox, dest, form =>
             {
                 Dialogs.Get<CheckBox>(form, "chkFilterDate").Checked = true;
                 Dialogs.Get<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 3, 2);
@@ -241,7 +227,7 @@ public class MailboxExportTests
                 stayedOpen = login.Visible && login.DialogResult == DialogResult.None;
                 login.btnCancel.PerformClick();
             });
-            Export(data, dialogs, ToMailbox(null, false, ""), "Inbox:2");
+            ExportTests.Export(data, dialogs, ToMailbox(null, false, ""), "Inbox:2");
             Assert.Equal(new[] { "Unable to connect to the remote server" }, messages);
             Assert.True(stayedOpen);
             Assert.Equal(new[] { "Unable to connect to the remote server" }, dialogs.Messages);
@@ -279,7 +265,7 @@ public class MailboxExportTests
                     form.Close();
                 });
             }
-            Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, true, ""), "Inbox:2");
+            ExportTests.Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, true, ""), "Inbox:2");
             Assert.True(shown);
             Assert.Equal(!manual, leftOpen);
             Assert.Equal(new[] { closing }, dialogs.Messages);
