@@ -267,53 +267,6 @@ public sealed partial class PstMailSearchForm : Form
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
                     }
-
-                    // Only the direct subfolders' messages are read here. Deeper folders are
-                    // reached only through the child-node recursion below.
-                    if (fo.HasSubFolders)
-                    {
-                        foreach (FolderInfo fin in fo.GetSubFolders())
-                        {
-                            foreach (MapiMessage message in fin.EnumerateMapiMessages())
-                            {
-                                if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.DisplayTo.ToLower().Contains(txt_Receiver.Text.ToLower()))
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.SenderName == null ? message.SenderEmailAddress.ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.Subject.ToLower().Contains(txt_Subject.Text.ToLower()))
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.DeliveryTime < DateBefore.Value)
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.DeliveryTime > DateAfter.Value)
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
-                                {
-                                    if (message.DeliveryTime.ToLongDateString() == DateIs.Value.ToLongDateString())
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
-                                {
-                                    if (message.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))
-                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
-                                }
-                            }
-                        }
-                    }
                 }
             }
             // The check flag is cleared before each child so that a result left over from an

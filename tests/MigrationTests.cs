@@ -47,6 +47,8 @@ public class MigrationTests
     private static void Browse(Dialogs dialogs, ExchangeExportForm form, string csv)
     {
         OpenFileDialog files = Dialogs.Get<OpenFileDialog>(form, "openFileDialog");
+        // Mono's dialog would otherwise open in the last folder it remembers, which may be gone.
+        files.InitialDirectory = Path.GetDirectoryName(csv);
         dialogs.On(FileDialogWindow, window =>
         {
             FileDialogPart<ComboBox>(files, "fileNameComboBox").Text = csv;

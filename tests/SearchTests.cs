@@ -140,6 +140,30 @@ public class SearchTests
         }
     }
 
+    /// <summary>A subfolder's hits are listed once, by the search of its own node.</summary>
+    [Fact]
+    public void ASubfolderIsSearchedOnce()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string pst = data.Pst("source", "Inbox:1", "Sub:2");
+            XmlDocument doc = new XmlDocument();
+            doc.Load(pst);
+            doc.SelectSingleNode("//folder[@name='Inbox']").AppendChild(doc.SelectSingleNode("//folder[@name='Sub']"));
+            doc.Save(pst);
+            string[] hits = null;
+            InSearchWindow(pst, dialogs, form =>
+            {
+                Dialogs.Get<RadioButton>(form, "rdo_Subject").Checked = true;
+                Dialogs.Get<TextBox>(form, "txt_Subject").Text = "Sub";
+                Search(form, dialogs);
+                hits = Hits(form);
+            });
+            Assert.Equal(new[] { "Sub 1", "Sub 2" }, hits);
+        }
+    }
+
     /// <summary>Reset empties the criteria and the list and unchecks the folders.</summary>
     [Fact]
     public void ResetClearsTheCriteriaTheHitsAndTheCheckedFolders()

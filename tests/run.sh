@@ -4,7 +4,7 @@ set -u
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all MONO_ENV_OPTIONS=--debug
 rm -rf tests/TestResults
-xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test PstTool.slnx --logger "trx;LogFileName=result.trx" --results-directory tests/TestResults
+xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test PstTool.slnx --blame-hang-timeout 10m --logger "trx;LogFileName=result.trx" --results-directory tests/TestResults
 status=$?
 python3 - <<'PY' || status=1
 import glob, re, sys
