@@ -186,11 +186,7 @@ namespace Aspose.Email.Clients.Exchange.WebService
 
         public string AppendMessage(string folderUri, MailMessage message)
         {
-            PersonalStorage pst;
-            var f = Existing(folderUri, out pst);
-            string id = f.AddMessage(MapiMessage.FromMail(message));
-            Save(pst);
-            return UriOf(f) + "#" + id;
+            return AppendItem(folderUri, MapiMessage.FromMail(message));
         }
 
         public void SetReadFlag(string messageId, bool isRead)

@@ -135,9 +135,8 @@ namespace Aspose.Email.Storage.Pst
             catch (XmlException e) { throw new InvalidDataException("Not a stand-in PST file (this build reads only its own XML format): " + e.Message, e); }
             var top = doc.DocumentElement;
             if (top == null || top.Name != "pst") throw new InvalidDataException("Not a stand-in PST file (no <pst> element).");
-            var pst = new PersonalStorage { DisplayName = top.GetAttribute("displayName") };
+            var pst = New(null, top.GetAttribute("displayName"));
             var rootElement = top.SelectSingleNode("folder") as XmlElement;
-            pst.RootFolder = new FolderInfo { Owner = pst, DisplayName = "Root", ContainerClass = "" };
             if (rootElement != null) ReadFolder(rootElement, pst.RootFolder);
             var file = stream as FileStream;
             if (file != null) pst.Path = file.Name;
