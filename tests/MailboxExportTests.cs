@@ -52,7 +52,7 @@ public class MailboxExportTests
     }
 
     /// <summary>Answers the login window with the stand-in server folder; then runs after (if any).</summary>
-    private static string Server(TestData data, Dialogs dialogs, Action<ExchangeLoginForm> after = null)
+    internal static string Server(TestData data, Dialogs dialogs, Action<ExchangeLoginForm> after = null)
     {
         string server = data.PathOf("server");
         Directory.CreateDirectory(server);

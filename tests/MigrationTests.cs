@@ -18,19 +18,6 @@ public class MigrationTests
         return (T)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
     }
 
-    /// <summary>Signs in to the Exchange stand-in over the folder "server" of the test data.</summary>
-    internal static void SignIn(Dialogs dialogs, TestData data)
-    {
-        Directory.CreateDirectory(data.PathOf("server"));
-        dialogs.On<ExchangeLoginForm>(login =>
-        {
-            login.txtServiceUrl.Text = data.PathOf("server");
-            login.txtMailbox.Text = "user@example.com";
-            login.txtPassword.Text = "secret";
-            login.btnOk.PerformClick();
-        });
-    }
-
     /// <summary>The stand-in file of a mailbox, or null when the migration never touched it.</summary>
     internal static PersonalStorage Mailbox(TestData data, string address)
     {
@@ -64,7 +51,7 @@ public class MigrationTests
     /// </summary>
     internal static void Migrate(TestData data, Dialogs dialogs, string csv, Action<ExchangeExportForm> setUp, Action<WelcomeDialog> welcome = null)
     {
-        SignIn(dialogs, data);
+        MailboxExportTests.Server(data, dialogs);
         dialogs.On<ExchangeExportForm>(form =>
         {
             if (csv != null)
@@ -215,7 +202,7 @@ public class MigrationTests
         {
             string csv = data.Csv("users.csv", "PST file,Mailbox", "c@x.pst,carol@example.com", "no at sign,dave@example.com", "e@x.pst", "f@x.pst,frank@example.com");
             string[] rows = null;
-            SignIn(dialogs, data);
+            MailboxExportTests.Server(data, dialogs);
             dialogs.On<ExchangeExportForm>(form =>
             {
                 Browse(dialogs, form, csv);
@@ -272,7 +259,7 @@ public class MigrationTests
                 projects.AddSubFolder("Alpha").AddMessage(projects.EnumerateMapiMessages().First());
             }
             MainForm main = ExportTests.Open(source);
-            SignIn(dialogs, data);
+            MailboxExportTests.Server(data, dialogs);
             dialogs.On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
             main.btnImport.PerformClick();
             main.Close();

@@ -296,15 +296,8 @@ public class SearchTests
     /// </summary>
     private static string[] Upload(TestData data, Dialogs dialogs, params int[] rows)
     {
-        string server = data.PathOf("server");
-        Directory.CreateDirectory(server);
-        dialogs.On<WelcomeDialog>(welcome => Dialogs.Click(welcome, "continueButton")).On<ExchangeLoginForm>(login =>
-        {
-            login.txtServiceUrl.Text = server;
-            login.txtMailbox.Text = "user@example.com";
-            login.txtPassword.Text = "secret";
-            login.btnOk.PerformClick();
-        });
+        string server = MailboxExportTests.Server(data, dialogs);
+        dialogs.On<WelcomeDialog>(welcome => Dialogs.Click(welcome, "continueButton"));
         InSearchWindow(data.Pst("source", "Inbox:25"), dialogs, form =>
         {
             Dialogs.Get<RadioButton>(form, "rdo_Subject").Checked = true;
