@@ -23,6 +23,7 @@ public sealed partial class ActivationForm
 		internal void OnActivationFailed()
 		{
 			MessageBox.Show(OwnerForm, StringDecoder.Decode(1391288109) + ActivationResult, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			OwnerForm.SerialStatusLabel.Text = StringDecoder.Decode(1391291864);
 			OwnerForm.SerialButton.Enabled = true;
 			OwnerForm.UseWaitCursor = false;
 		}

@@ -132,7 +132,16 @@ public sealed class MainForm : Form
             record.Key(storagePath);
             record.Value(mailbox);
             List<ImportRecord> records = new List<ImportRecord> { record };
-            new ExchangeImportForm(client, records, IsDemo(), true, string.Empty, false, DateTime.Now, DateTime.Now, false, string.Empty, false, false, false).ShowDialog(this);
+            ExchangeImportForm importForm = new ExchangeImportForm(client, records, IsDemo(), true, string.Empty, false, DateTime.Now, DateTime.Now, false, string.Empty, false, false, false);
+            DialogResult result = importForm.ShowDialog(this);
+            if (result == DialogResult.OK)
+            {
+                MessageBox.Show(this, importForm.GetProcessedCount() + " file(s) imported into " + mailbox + ".", "Import", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            else if (result == DialogResult.Abort)
+            {
+                MessageBox.Show(this, "Import stopped.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
         }
     }
 

@@ -890,7 +890,7 @@ public sealed class PstExportForm : Form
             }
             else
             {
-                ExchangeLoginForm account = new ExchangeLoginForm();
+                using (ExchangeLoginForm account = new ExchangeLoginForm())
                 if (account.ShowDialog() == DialogResult.OK)
                 {
                     logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked);
@@ -929,7 +929,7 @@ public sealed class PstExportForm : Form
                     }
                     else
                     {
-                        ExchangeLoginForm account = new ExchangeLoginForm();
+                        using (ExchangeLoginForm account = new ExchangeLoginForm())
                         if (account.ShowDialog() == DialogResult.OK)
                         {
                             logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked);

@@ -41,8 +41,9 @@ public class LicenceTests
 
     /// <summary>
     /// The serial box starts visible, so the serial button's first click sends the typed serial:
-    /// its refusal is a message, and the box is hidden. The next click, with the box hidden, tries
-    /// hardware-ID activation, whose refusal only sets the status label and shows the box again.
+    /// its refusal is a message, the status is back at its starting text, and the box is hidden. The
+    /// next click, with the box hidden, tries hardware-ID activation, whose refusal only sets the
+    /// status label and shows the box again.
     /// </summary>
     [Fact]
     public void TheSerialButtonSendsTheTypedSerialThenTriesTheHardwareId()
@@ -51,6 +52,7 @@ public class LicenceTests
         {
             bool[] serialBox = new bool[3];
             string status = null;
+            string refusedStatus = null;
             Activate(dialogs, form =>
             {
                 serialBox[0] = form.SerialTextBox.Visible;
@@ -58,6 +60,7 @@ public class LicenceTests
                 form.SerialButton.PerformClick();
                 Dialogs.WaitFor(() => dialogs.Messages.Count == 1 && form.SerialButton.Enabled);
                 serialBox[1] = form.SerialTextBox.Visible;
+                refusedStatus = form.SerialStatusLabel.Text;
                 form.SerialButton.PerformClick();
                 Dialogs.WaitFor(() => form.SerialTextBox.Visible && form.SerialButton.Enabled);
                 serialBox[2] = form.SerialTextBox.Visible;
@@ -65,6 +68,7 @@ public class LicenceTests
             });
             Assert.Equal(new[] { true, false, true }, serialBox);
             Assert.EndsWith(Refusal, dialogs.Messages.Single());
+            Assert.Equal(StringDecoder.Decode(1391291864), refusedStatus);
             Assert.Equal(StringDecoder.Decode(1391291760), status);
         }
     }

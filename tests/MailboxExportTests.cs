@@ -214,8 +214,10 @@ public class MailboxExportTests
         {
             bool stayedOpen = false;
             string[] messages = null;
+            ExchangeLoginForm signIn = null;
             dialogs.On<ExchangeLoginForm>(login =>
             {
+                signIn = login;
                 login.txtServiceUrl.Text = data.PathOf("no-such-server");
                 login.txtMailbox.Text = "user@example.com";
                 login.txtPassword.Text = "secret";
@@ -232,6 +234,8 @@ public class MailboxExportTests
             Assert.True(stayedOpen);
             Assert.Equal(new[] { "Unable to connect to the remote server" }, dialogs.Messages);
             Assert.DoesNotContain("MailboxExportForm", dialogs.Shown);
+            // Left to Mono's finalizer, a sign-in window is laid out after its parts are gone and ends the program.
+            Assert.True(signIn.IsDisposed);
         }
     }
 

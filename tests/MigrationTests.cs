@@ -242,7 +242,8 @@ public class MigrationTests
 
     /// <summary>
     /// Import... hands the open file and the signed-in mailbox to the import window, which starts
-    /// on Load, asks the welcome dialog from its worker and closes itself when done. With the
+    /// on Load, asks the welcome dialog from its worker and closes itself when done, and the main
+    /// window reports the count of files imported. With the
     /// default folders each top-level folder goes to the mailbox folder of its name, made when
     /// missing, subfolders below it, at most twenty items a folder on the trial.
     /// </summary>
@@ -268,7 +269,7 @@ public class MigrationTests
             Assert.Equal(new[] { "Projects 1", "Projects 2", "Projects 3" }, Subjects(mailbox, "Projects"));
             Assert.Equal(new[] { "Projects 1" }, mailbox.RootFolder.GetSubFolder("Projects").GetSubFolder("Alpha").EnumerateMapiMessages().Select(m => m.Subject));
             Assert.Equal(new[] { "Calendar 1", "Calendar 2" }, Subjects(mailbox, "Calendar"));
-            Assert.Empty(dialogs.Messages);
+            Assert.Equal(new[] { "1 file(s) imported into user@example.com." }, dialogs.Messages);
             Assert.Contains("WelcomeDialog", dialogs.Shown);
         }
     }
