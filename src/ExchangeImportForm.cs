@@ -943,6 +943,7 @@ public sealed partial class ExchangeImportForm : Form
                         appointment = (MapiCalendar)item.ToMapiMessageItem();
                         MemoryStream memory = new MemoryStream();
                         appointment.Save(memory, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                        memory.Position = 0;
                         OtherMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391286440))
@@ -950,6 +951,7 @@ public sealed partial class ExchangeImportForm : Form
                         MapiContact contact = (MapiContact)item.ToMapiMessageItem();
                         MemoryStream memory = new MemoryStream();
                         contact.Save(memory, Aspose.Email.Mapi.ContactSaveFormat.Msg);
+                        memory.Position = 0;
                         OtherMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391286462))
@@ -957,6 +959,7 @@ public sealed partial class ExchangeImportForm : Form
                         MapiJournal journal = (MapiJournal)item.ToMapiMessageItem();
                         MemoryStream memory = new MemoryStream();
                         journal.Save(memory);
+                        memory.Position = 0;
                         OtherMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391287116))
@@ -964,6 +967,7 @@ public sealed partial class ExchangeImportForm : Form
                         MapiNote note = (MapiNote)item.ToMapiMessageItem();
                         MemoryStream memory = new MemoryStream();
                         note.Save(memory, NoteSaveFormat.Msg);
+                        memory.Position = 0;
                         OtherMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391287127))
@@ -971,6 +975,7 @@ public sealed partial class ExchangeImportForm : Form
                         MapiTask task = (MapiTask)item.ToMapiMessageItem();
                         MemoryStream memory = new MemoryStream();
                         task.Save(memory, TaskSaveFormat.Msg);
+                        memory.Position = 0;
                         OtherMessage = MailMessage.Load(memory);
                     }
                     else
@@ -1121,6 +1126,7 @@ public sealed partial class ExchangeImportForm : Form
                     {
                         MemoryStream memory = new MemoryStream();
                         contact.Save(memory, Aspose.Email.Mapi.ContactSaveFormat.Msg);
+                        memory.Position = 0;
                         MailMessage PDFMessage = MailMessage.Load(memory);
                         GetExchangeClient().AppendMessage(contactpath.Uri, PDFMessage);
                     }
@@ -1234,6 +1240,7 @@ public sealed partial class ExchangeImportForm : Form
                     // item.
                     MemoryStream memory = new MemoryStream();
                     appointment.Save(memory, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                    memory.Position = 0;
                     if (dateFilterEnabled)
                     {
                         if ((appointment.EndDate.Date >= filterFrom.Date) && (appointment.EndDate.Date <= filterTo.Date))

@@ -1145,6 +1145,7 @@ public sealed partial class MailboxExportForm : Form
                             var calendarItem = (MapiCalendar)mapiMessage.ToMapiMessageItem();
                             var calendarStream = new MemoryStream();
                             calendarItem.Save(calendarStream, AppointmentSaveFormat.Msg);
+                            calendarStream.Position = 0;
                             mailMessage = MailMessage.Load(calendarStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391286440))
@@ -1152,6 +1153,7 @@ public sealed partial class MailboxExportForm : Form
                             var contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                             var contactStream = new MemoryStream();
                             contact.Save(contactStream, (ContactSaveFormat)2);
+                            contactStream.Position = 0;
                             mailMessage = MailMessage.Load(contactStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391286462))
@@ -1159,6 +1161,7 @@ public sealed partial class MailboxExportForm : Form
                             var journal = (MapiJournal)mapiMessage.ToMapiMessageItem();
                             var journalStream = new MemoryStream();
                             journal.Save(journalStream);
+                            journalStream.Position = 0;
                             mailMessage = MailMessage.Load(journalStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391287116))
@@ -1166,6 +1169,7 @@ public sealed partial class MailboxExportForm : Form
                             var note = (MapiNote)mapiMessage.ToMapiMessageItem();
                             var noteStream = new MemoryStream();
                             note.Save(noteStream, (NoteSaveFormat)0);
+                            noteStream.Position = 0;
                             mailMessage = MailMessage.Load(noteStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391287127))
@@ -1485,6 +1489,7 @@ public sealed partial class MailboxExportForm : Form
                             var calendarItem = (MapiCalendar)mapiMessage.ToMapiMessageItem();
                             var calendarStream = new MemoryStream();
                             calendarItem.Save(calendarStream, AppointmentSaveFormat.Msg);
+                            calendarStream.Position = 0;
                             mailMessage = MailMessage.Load(calendarStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391286440))
@@ -1492,6 +1497,7 @@ public sealed partial class MailboxExportForm : Form
                             var contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                             var contactStream = new MemoryStream();
                             contact.Save(contactStream, (ContactSaveFormat)2);
+                            contactStream.Position = 0;
                             mailMessage = MailMessage.Load(contactStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391286462))
@@ -1499,6 +1505,7 @@ public sealed partial class MailboxExportForm : Form
                             var journal = (MapiJournal)mapiMessage.ToMapiMessageItem();
                             var journalStream = new MemoryStream();
                             journal.Save(journalStream);
+                            journalStream.Position = 0;
                             mailMessage = MailMessage.Load(journalStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391287116))
@@ -1506,6 +1513,7 @@ public sealed partial class MailboxExportForm : Form
                             var note = (MapiNote)mapiMessage.ToMapiMessageItem();
                             var noteStream = new MemoryStream();
                             note.Save(noteStream, (NoteSaveFormat)0);
+                            noteStream.Position = 0;
                             mailMessage = MailMessage.Load(noteStream);
                         }
                         else if (_sourceFolderInfo.ContainerClass == StringDecoder.Decode(1391287127))

@@ -1038,6 +1038,7 @@ public sealed class MigrationForm : Form
                         Calendar = (MapiCalendar)PSTMapiMessage.ToMapiMessageItem();
                         MemoryStream mem = new MemoryStream();
                         Calendar.Save(mem, AppointmentSaveFormat.Msg);
+                        mem.Position = 0;
                         // This is the SplitCal=false path's message for appointments; in split
                         // mode it is built but not appended.
                         MailMsg = MailMessage.Load(mem);
@@ -1047,6 +1048,7 @@ public sealed class MigrationForm : Form
                         MapiContact Contact = (MapiContact)PSTMapiMessage.ToMapiMessageItem();
                         MemoryStream mem = new MemoryStream();
                         Contact.Save(mem, ContactSaveFormat.Mht);
+                        mem.Position = 0;
                         MailMsg = MailMessage.Load(mem);
                     }
                     else if (PSTFolder.ContainerClass == StringDecoder.auj(1391286462))
@@ -1054,6 +1056,7 @@ public sealed class MigrationForm : Form
                         MapiJournal journal = (MapiJournal)PSTMapiMessage.ToMapiMessageItem();
                         MemoryStream mem = new MemoryStream();
                         journal.Save(mem);
+                        mem.Position = 0;
                         MailMsg = MailMessage.Load(mem);
                     }
                     else if (PSTFolder.ContainerClass == StringDecoder.auj(1391287116))
@@ -1061,6 +1064,7 @@ public sealed class MigrationForm : Form
                         MapiNote note = (MapiNote)PSTMapiMessage.ToMapiMessageItem();
                         MemoryStream mem = new MemoryStream();
                         note.Save(mem, NoteSaveFormat.Msg);
+                        mem.Position = 0;
                         MailMsg = MailMessage.Load(mem);
                     }
                     else if (PSTFolder.ContainerClass == StringDecoder.auj(1391287127))
@@ -1068,6 +1072,7 @@ public sealed class MigrationForm : Form
                         MapiTask task = (MapiTask)PSTMapiMessage.ToMapiMessageItem();
                         MemoryStream mem = new MemoryStream();
                         task.Save(mem, TaskSaveFormat.Msg);
+                        mem.Position = 0;
                         MailMsg = MailMessage.Load(mem);
                     }
                     else
@@ -1218,6 +1223,7 @@ public sealed class MigrationForm : Form
                     {
                         MemoryStream mem = new MemoryStream();
                         Contact.Save(mem, ContactSaveFormat.Mht);
+                        mem.Position = 0;
                         MailMessage ConMail = MailMessage.Load(mem);
                         EwsClient.AppendMessage(SubFolder.Uri, ConMail);
                     }
@@ -1313,6 +1319,7 @@ public sealed class MigrationForm : Form
                     // The MSG copy is used only when ConvertFolders is false. The other path
                     // appends a TNEF conversion of the original message.
                     Calendar.Save(mem, AppointmentSaveFormat.Msg);
+                    mem.Position = 0;
                     if (DateBasedCalConvert)
                     {//date filtering
                         if (Calendar.EndDate.Date >= FromDate.Date && Calendar.EndDate.Date <= ToDate.Date)

@@ -23,12 +23,11 @@ namespace Aspose.Email
         public MailMessage() { }
 
         // Reads what an item's Save(Stream, ...) or MailMessage.Save wrote: .msg, vCard, iCalendar or
-        // MIME (EML / MHTML). The stream is read from its start whatever its position.
+        // MIME (EML / MHTML). The stream is read from its current position, as a stream reader does.
         public static MailMessage Load(Stream stream)
         {
             if (stream == null) throw new ArgumentNullException(nameof(stream));
             var data = new MemoryStream();
-            if (stream.CanSeek) stream.Position = 0;
             stream.CopyTo(data);
             data.Position = 0;
             byte[] head = new byte[Math.Min(64, (int)data.Length)];
