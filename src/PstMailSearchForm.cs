@@ -90,6 +90,8 @@ public sealed partial class PstMailSearchForm : Form
  #region Searching
     private void search_Click(object sender, EventArgs e)
     {
+        if (_th != null && _th.IsAlive)
+            return;
         button4.Enabled = false;
      isRegistered= false;
         // The search only goes ahead if at least one folder node in the tree is checked.
@@ -110,7 +112,7 @@ public sealed partial class PstMailSearchForm : Form
                 return;
             }
         // The search runs in the background, so the button is enabled again right away, while
-        // results are still arriving.
+        // results are still arriving; a click before the search ends or is stopped does nothing.
         _th.Start();
             button4.Enabled = true;
         }
@@ -217,7 +219,7 @@ public sealed partial class PstMailSearchForm : Form
                 // Tag holds the folder id string copied from the source tree by Clone in the
                 // constructor.
                 FolderInfo fo = _pst.GetFolderById((string)nd.Tag);
-                if (fo.ContentCount > 0 && fo != null)
+                if (fo != null && fo.ContentCount > 0)
                 {
                     foreach (MapiMessage message in fo.EnumerateMapiMessages())
                     {
@@ -227,19 +229,19 @@ public sealed partial class PstMailSearchForm : Form
                         {
                             // An empty search text matches every message, because Contains("") is
                             // always true.
-                            if (message.DisplayTo.ToLower().Contains(txt_Receiver.Text.ToLower()))
+                            if ((message.DisplayTo ?? string.Empty).ToLower().Contains(txt_Receiver.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
                         else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             // When SenderName is null, the sender's e-mail address is matched
                             // instead.
-                            if (message.SenderName == null ? message.SenderEmailAddress.ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
+                            if (message.SenderName == null ? (message.SenderEmailAddress ?? string.Empty).ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
                         else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
-                            if (message.Subject.ToLower().Contains(txt_Subject.Text.ToLower()))
+                            if ((message.Subject ?? string.Empty).ToLower().Contains(txt_Subject.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
                         else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
@@ -452,9 +454,9 @@ public sealed partial class PstMailSearchForm : Form
             ActivationForm dlg5 = new ActivationForm();
             dlg5.ShowDialog();
         }
-        else
+        else if (listView.SelectedItems.Count > 0)
         {
-            // Needs a selected row. Its position in listView is also its position in messages.
+            // The selected row's position in listView is also its position in messages.
             MapiMessage m = messages[listView.Items.IndexOf(listView.SelectedItems[0])];
             FileSaveDialog.FileName = m.Subject;
             FileSaveDialog.Filter = StringDecoder.auj(1391296486);
@@ -472,7 +474,7 @@ public sealed partial class PstMailSearchForm : Form
             ActivationForm dlg5 = new ActivationForm();
             dlg5.ShowDialog();
         }
-        else
+        else if (listView.SelectedItems.Count > 0)
         {
             MapiMessage m = messages[listView.Items.IndexOf(listView.SelectedItems[0])];
             // The conversion happens before the dialog here, so it also runs when the user
@@ -497,7 +499,7 @@ public sealed partial class PstMailSearchForm : Form
             ActivationForm dlg5 = new ActivationForm();
             dlg5.ShowDialog();
         }
-        else
+        else if (listView.SelectedItems.Count > 0)
         {
             MapiMessage m = messages[listView.Items.IndexOf(listView.SelectedItems[0])];
             FileSaveDialog.FileName = m.Subject;
@@ -509,7 +511,7 @@ public sealed partial class PstMailSearchForm : Form
                 using (FileStream f_s = new FileStream(FileSaveDialog.FileName, FileMode.Create))
                 using (TextWriter tw = new StreamWriter(f_s))
                 {
-                    tw.Write(m.BodyRtf);
+                    tw.Write(m.Body);
                     tw.Flush();
                 }
             }
@@ -523,7 +525,7 @@ public sealed partial class PstMailSearchForm : Form
             ActivationForm dlg5 = new ActivationForm();
             dlg5.ShowDialog();
         }
-        else
+        else if (listView.SelectedItems.Count > 0)
         {
             MapiMessage m = messages[listView.Items.IndexOf(listView.SelectedItems[0])];
 
@@ -544,7 +546,7 @@ public sealed partial class PstMailSearchForm : Form
             ActivationForm dlg5 = new ActivationForm();
             dlg5.ShowDialog();
         }
-        else
+        else if (listView.SelectedItems.Count > 0)
         {
             MapiMessage m = messages[listView.Items.IndexOf(listView.SelectedItems[0])];
 

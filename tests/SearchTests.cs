@@ -164,6 +164,31 @@ public class SearchTests
         }
     }
 
+    /// <summary>A second click on Search while a search runs starts no second search.</summary>
+    [Fact]
+    public void ClickingSearchDuringASearchListsEachHitOnce()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string[] hits = null;
+            InSearchWindow(data.Pst("source", "Inbox:3"), dialogs, form =>
+            {
+                Dialogs.Get<RadioButton>(form, "rdo_Subject").Checked = true;
+                Dialogs.Get<TextBox>(form, "txt_Subject").Text = "Inbox";
+                Dialogs.Get<TreeView>(form, "treeView1").Nodes[0].Checked = true;
+                Dialogs.Click(form, "button4");
+                Dialogs.Click(form, "button4");
+                Dialogs.WaitFor(() => MessageCount(dialogs) > 0);
+                DateTime end = DateTime.Now.AddSeconds(1);
+                Dialogs.WaitFor(() => DateTime.Now > end);
+                hits = Hits(form);
+            });
+            Assert.Equal(new[] { "Inbox 1", "Inbox 2", "Inbox 3" }, hits);
+            Assert.Equal(new[] { 3 + StringDecoder.auj(1391272129) }, dialogs.Messages);
+        }
+    }
+
     /// <summary>Reset empties the criteria and the list and unchecks the folders.</summary>
     [Fact]
     public void ResetClearsTheCriteriaTheHitsAndTheCheckedFolders()
