@@ -269,6 +269,56 @@ public sealed partial class PstMailSearchForm : Form
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
                     }
+
+                    // Only the direct subfolders' messages are read here, and only those whose
+                    // node is unchecked: checked ones and deeper folders are reached through the
+                    // child-node recursion below.
+                    if (fo.HasSubFolders)
+                    {
+                        foreach (FolderInfo fin in fo.GetSubFolders())
+                        {
+                            if (nd.Nodes.Cast<TreeNode>().Any(child => child.Checked && (string)child.Tag == fin.EntryIdString))
+                                continue;
+                            foreach (MapiMessage message in fin.EnumerateMapiMessages())
+                            {
+                                if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if ((message.DisplayTo ?? string.Empty).ToLower().Contains(txt_Receiver.Text.ToLower()))
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if (message.SenderName == null ? (message.SenderEmailAddress ?? string.Empty).ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if ((message.Subject ?? string.Empty).ToLower().Contains(txt_Subject.Text.ToLower()))
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if (message.DeliveryTime < DateBefore.Value)
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if (message.DeliveryTime > DateAfter.Value)
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                {
+                                    if (message.DeliveryTime.ToLongDateString() == DateIs.Value.ToLongDateString())
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
+                                {
+                                    if (message.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))
+                                        this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
+                                }
+                            }
+                        }
+                    }
                 }
             }
             // The check flag is cleared before each child so that a result left over from an
