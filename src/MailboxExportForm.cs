@@ -150,6 +150,7 @@ public sealed partial class MailboxExportForm : Form
 
         // Only hosted-mailbox runs react to network changes; the file constructor does not
         // subscribe. The handler uses _threadProcess, which is created only when the form loads.
+        // Dispose removes the subscription.
         NetworkChange.NetworkAvailabilityChanged += ChangeNetworkAvailability;
     }
 
@@ -178,8 +179,12 @@ public sealed partial class MailboxExportForm : Form
             Invoke(new MethodInvoker(SetResumedButtonText));
             // NetworkAvailabilityChanged is raised off the UI thread, so the button text goes
             // through Invoke. After resuming, the pause button reads "Cancel" again, which is the
-            // running state PauseButtonClick expects.
-            _threadProcess.Resume();
+            // running state PauseButtonClick expects. Only a suspended worker is resumed, since
+            // availability can also come without a loss or after Continue has resumed it.
+            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            {
+                _threadProcess.Resume();
+            }
             if (_createLog)
             {
                 using (var file = new StreamWriter(GetLogFilePath(), true))
@@ -193,8 +198,11 @@ public sealed partial class MailboxExportForm : Form
             Invoke(new MethodInvoker(SetPausedButtonText));
             // The worker is frozen wherever it is until availability returns or the user presses
             // Continue. The message box is shown from the event's thread after the suspend, so the
-            // worker is already stopped while it is up.
-            _threadProcess.Suspend();
+            // worker is already stopped while it is up. A worker that has ended is left alone.
+            if (_threadProcess != null && _threadProcess.IsAlive)
+            {
+                _threadProcess.Suspend();
+            }
             if (_createLog)
             {
                 using (var file = new StreamWriter(GetLogFilePath(), true))
@@ -218,11 +226,15 @@ public sealed partial class MailboxExportForm : Form
 
     private void CancelButtonClick(object sender, EventArgs e)
     {
-        // Only a thread in the Running state is aborted. A worker that is suspended (after Pause
-        // or a network drop) or blocked in WaitSleepJoin, for example inside Invoke, is left
-        // alone, and the form stays open.
-        if (_threadProcess != null && _threadProcess.ThreadState == ThreadState.Running)
+        // A live worker is aborted whether it is running, blocked in WaitSleepJoin (for example
+        // inside Invoke) or suspended (after Pause or a network drop). A suspended one is resumed
+        // first, because Abort throws on a suspended thread.
+        if (_threadProcess != null && _threadProcess.IsAlive)
         {
+            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            {
+                _threadProcess.Resume();
+            }
             _threadProcess.Abort();
             if (_createLog)
             {
@@ -240,8 +252,8 @@ public sealed partial class MailboxExportForm : Form
     {
         // The button text doubles as the pause state: "Cancel" means running and "Continue" means
         // suspended. The network handler sets the same two texts, so both paths stay in step.
-        // Suspend and Resume must stay paired, because Resume on a thread that is not suspended
-        // throws ThreadStateException.
+        // Only a live worker is suspended and only a suspended one resumed, because Suspend and
+        // Resume otherwise throw ThreadStateException.
         if (_buttonPause.Text == @"Cancel")
         {
             if (_createLog)
@@ -252,7 +264,10 @@ public sealed partial class MailboxExportForm : Form
                 }
             }
             _buttonPause.Text = @"Continue";
-            _threadProcess.Suspend();
+            if (_threadProcess != null && _threadProcess.IsAlive)
+            {
+                _threadProcess.Suspend();
+            }
         }
         else
         {
@@ -264,7 +279,10 @@ public sealed partial class MailboxExportForm : Form
                 }
             }
             _buttonPause.Text = @"Cancel";
-            _threadProcess.Resume();
+            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            {
+                _threadProcess.Resume();
+            }
         }
     }
 
@@ -449,25 +467,24 @@ public sealed partial class MailboxExportForm : Form
                 else
                 {
                     // MaxValue and MaxValue1 bracket the split. The bar is primed before any file
-                    // is written and forced full afterwards, even when SplitInto throws, since
-                    // that exception is swallowed.
+                    // is written and forced full afterwards. When SplitInto throws, the form closes
+                    // with Abort instead, so the split is not reported as done.
                     Invoke(new MethodInvoker(MaxValue));
                     try
                     {
                         // The option text must match this string exactly; any other value takes
-                        // the else branch and its 1024³ multiplier. Here the limit passed to
-                        // SplitInto is _sizeInGb × 1,048,576, so 2 gives 2,097,152, and the files
-                        // go straight into the output folder.
+                        // the else branch. Both pass SplitInto the limit _sizeInGb × 1024³; here
+                        // the files go straight into the output folder.
                         if (_sizeOption == "Size of each .pst file in GB")
                         {
                             // Estimated number of output files, used only to size each progress
                             // step. Convert.ToInt32 rounds the decimal quotient to the nearest
                             // whole number, with halves going to the even neighbour, so 2.5 gives
                             // 2 and 3.5 gives 4.
-                            _fileCount = Convert.ToInt32(_dataSize / (_sizeInGb * 1024 * 1024));
+                            _fileCount = Convert.ToInt32(_dataSize / (_sizeInGb * 1024 * 1024 * 1024));
                             _personalStorage.StorageProcessed += OnStorageProcessed;
                             _personalStorage.ItemMoved += OnItemMoved;
-                            _personalStorage.SplitInto((long)(_sizeInGb * 1024 * 1024), _outputPath + "\\");
+                            _personalStorage.SplitInto((long)(_sizeInGb * 1024 * 1024 * 1024), _outputPath + "\\");
                         }
                         else
                         {
@@ -483,6 +500,8 @@ public sealed partial class MailboxExportForm : Form
                     }
                     catch (Exception)
                     {
+                        Invoke(new MethodInvoker(delegate { DialogResult = DialogResult.Abort; Close(); }));
+                        return;
                     }
                     Invoke(new MethodInvoker(MaxValue1));
                 }
@@ -638,7 +657,7 @@ public sealed partial class MailboxExportForm : Form
         {
             // Invoke throws once the form's handle is gone, for example after Cancel closed it
             // while the worker was finishing, so the closing call is guarded. The early returns
-            // above, after a connection error, skip this call.
+            // above, after a failed split or a connection error, skip this call.
             Invoke(new MethodInvoker(FinishPic));
         }
         catch (Exception)
@@ -821,10 +840,12 @@ public sealed partial class MailboxExportForm : Form
                 break;
             case "Text":
             {
-                var stream = new FileStream(ReturnAvailableFileName(path + ".txt", ".txt"), FileMode.Create);
-                TextWriter tw = new StreamWriter(stream);
-                tw.Write(mailMessage.Body);
-                tw.Flush();
+                using (var stream = new FileStream(ReturnAvailableFileName(path + ".txt", ".txt"), FileMode.Create))
+                using (TextWriter tw = new StreamWriter(stream))
+                {
+                    tw.Write(mailMessage.Body);
+                    tw.Flush();
+                }
                 break;
             }
             default:
@@ -892,10 +913,11 @@ public sealed partial class MailboxExportForm : Form
             Invoke(new MethodInvoker(ShowProcessingDirectory));
             // Well-known names are mapped onto the destination's predefined folders instead of
             // plain subfolders, wherever they sit in the tree. Inbox is taken from the new file's
-            // root.
+            // root, and made there when the file has none. A name that already exists under the
+            // destination parent reuses that folder.
             if (_directoryName == "Inbox")
             {
-                targetFolder = destPst.RootFolder.GetSubFolder(_directoryName);
+                targetFolder = destPst.RootFolder.GetSubFolder(_directoryName) ?? destPst.CreatePredefinedFolder("Inbox", StandardIpmFolder.Inbox);
             }
             else if (_directoryName == "Sent Items")
             {
@@ -925,13 +947,11 @@ public sealed partial class MailboxExportForm : Form
                 }
                 catch (Exception)
                 {
-                    GetSubFolder(destPst.RootFolder);
-                    targetFolder = _sourceFolderInfo;
+                    targetFolder = folder.GetSubFolder(_directoryName);
                 }
             }
 
-            // This call overwrites _sourceFolderInfo with the source folder. It must come after
-            // the destination branches above, because their fallback reads the same field.
+            // This call sets _sourceFolderInfo to the source folder.
             // Everything below reads messages from the folder found here, and ShowReadingDirectory
             // sizes the bar from it.
             GetSubFolder(_personalStorage.RootFolder);
@@ -1005,7 +1025,7 @@ public sealed partial class MailboxExportForm : Form
                 Invoke(new MethodInvoker(ShowProcessingDirectory));
                 if (_directoryName == "Inbox")
                 {
-                    targetFolder = destPst.RootFolder.GetSubFolder(_directoryName);
+                    targetFolder = destPst.RootFolder.GetSubFolder(_directoryName) ?? destPst.CreatePredefinedFolder("Inbox", StandardIpmFolder.Inbox);
                 }
                 else if (_directoryName == "Sent Items")
                 {
@@ -1035,8 +1055,7 @@ public sealed partial class MailboxExportForm : Form
                     }
                     catch (Exception)
                     {
-                        GetSubFolder(destPst.RootFolder);
-                        targetFolder = _sourceFolderInfo;
+                        targetFolder = folder.GetSubFolder(_directoryName);
                     }
                 }
 
@@ -1849,7 +1868,6 @@ public sealed partial class MailboxExportForm : Form
                 _labelCurrent.Text = @"Reading Directory: " + folder.DisplayName + @" ";
             }));
 
-            var contact = new MapiContact();
             foreach (MapiMessage mapiMessage in folder.EnumerateMapiMessages())
             {
                 Invoke(new MethodInvoker(delegate { _labelCurrent.Text = @"Processing Message #" + folder.DisplayName + @": " + mapiMessage.Subject + @" "; }));
@@ -1865,7 +1883,7 @@ public sealed partial class MailboxExportForm : Form
                     {
                         using (var file = new StreamWriter(GetLogFilePath(), true))
                         {
-                            file.WriteLine(DateTime.Now + StringDecoder.Decode(1391287244) + contact.NameInfo.DisplayName +
+                            file.WriteLine(DateTime.Now + StringDecoder.Decode(1391287244) + mapiMessage.Subject +
                                            "\" on index \"" + currentIndexFile + "\" has this message: " + ex.Message);
                         }
                     }
@@ -2028,10 +2046,11 @@ public sealed partial class MailboxExportForm : Form
             // out of 102. With _fileCount 4, each file adds 25: 2, 27, 52, 77, 102. Math.Max keeps
             // the divisor at least 1, so an estimate of 0 adds the whole 100 on the first file
             // instead of dividing by zero. Integer division drops the remainder, so 3 files add 33
-            // each and end at 101.
+            // each and end at 101. A split can give more files than the estimate, so the value
+            // stops at the maximum.
             if (_pictureBoxProgress.Value < _pictureBoxProgress.Maximum)
             {
-                _pictureBoxProgress.Value += 100 / Math.Max(_fileCount, 1);
+                _pictureBoxProgress.Value = Math.Min(_pictureBoxProgress.Value + 100 / Math.Max(_fileCount, 1), _pictureBoxProgress.Maximum);
             }
         }));
     }
@@ -2158,6 +2177,7 @@ public sealed partial class MailboxExportForm : Form
         {
             components.Dispose();
         }
+        NetworkChange.NetworkAvailabilityChanged -= ChangeNetworkAvailability;
         base.Dispose(disposing);
     }
 

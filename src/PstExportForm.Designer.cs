@@ -812,15 +812,16 @@ public sealed class PstExportForm : Form
 
     private void FolderNode_Publish(object sender, EventArgs e)
     {
+        flag = false;
         FolderNode_CheckNodeRecursive(trPstFolders.Nodes[0]);
-        if (chkMsg.Checked && txtEML.Text == string.Empty)
+        if (chkMsg.Checked && rdbMsg.Checked && txtEML.Text == string.Empty)
         {
             MessageBox.Show("Please select Local Files to Save Attachments.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             txtEML.Focus();
             return;
         }
 
-        if (chkEML.Checked && txtFilePath.Text == string.Empty)
+        if (chkEML.Checked && rdbEml.Checked && txtFilePath.Text == string.Empty)
         {
             MessageBox.Show("Please select Local Files to Save Attachments.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             txtFilePath.Focus();
@@ -841,7 +842,7 @@ public sealed class PstExportForm : Form
 
         if ((this.tll.MyLicense == null) || this.tll.MyLicense.IsDemo)
         {
-            WelcomeDialog confirmation = new WelcomeDialog();
+            using (WelcomeDialog confirmation = new WelcomeDialog())
             if (confirmation.ShowDialog() == DialogResult.OK)
             {
 
@@ -853,7 +854,7 @@ public sealed class PstExportForm : Form
                 else
                 {
                     _bCheckHasPST = true;
-                    ActivationForm key = new ActivationForm();
+                    using (ActivationForm key = new ActivationForm())
                     key.ShowDialog();
                 }
             }
@@ -868,9 +869,9 @@ public sealed class PstExportForm : Form
     {
         MailboxExportForm logExtra = null;
         string strAttachmentPath = string.Empty;
-        if (chkMsg.Checked || chkEML.Checked)
+        if ((chkMsg.Checked && rdbMsg.Checked) || (chkEML.Checked && rdbEml.Checked))
         {
-            strAttachmentPath = chkMsg.Checked ? txtEML.Text : txtFilePath.Text;
+            strAttachmentPath = rdbMsg.Checked ? txtEML.Text : txtFilePath.Text;
         }
 
         bool _bgmail = rbAuto.Checked;
@@ -878,7 +879,7 @@ public sealed class PstExportForm : Form
         {
             if (radioBtnNewLog.Checked)
             {
-                logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
+                using (logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text))
                 if (logExtra.ShowDialog() == DialogResult.OK)
                 {
                     MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -893,7 +894,7 @@ public sealed class PstExportForm : Form
                 using (ExchangeLoginForm account = new ExchangeLoginForm())
                 if (account.ShowDialog() == DialogResult.OK)
                 {
-                    logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked);
+                    using (logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked))
                     if (logExtra.ShowDialog() == DialogResult.OK)
                     {
                         MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -917,7 +918,7 @@ public sealed class PstExportForm : Form
                 {
                     if (radioBtnNewLog.Checked)
                     {
-                        logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text);
+                        using (logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text))
                         if (logExtra.ShowDialog() == DialogResult.OK)
                         {
                             MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -932,7 +933,7 @@ public sealed class PstExportForm : Form
                         using (ExchangeLoginForm account = new ExchangeLoginForm())
                         if (account.ShowDialog() == DialogResult.OK)
                         {
-                            logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked);
+                            using (logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked))
                             if (logExtra.ShowDialog() == DialogResult.OK)
                             {
                                 MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

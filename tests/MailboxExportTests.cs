@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -13,14 +15,14 @@ public class MailboxExportTests
 {
     private const string Done = "The process completed successfully.";
 
-    /// <summary>Chooses manual selection (which unchecks the whole tree) and checks the named top-level folders.</summary>
+    /// <summary>Chooses manual selection (which unchecks the whole tree) and checks the named folders ("Parent/Name" below the top).</summary>
     private static void Check(PstExportForm form, params string[] names)
     {
         Dialogs.Get<RadioButton>(form, "rbManual").Checked = true;
         TreeNode root = Dialogs.Get<TreeView>(form, "trPstFolders").Nodes[0];
         foreach (string name in names)
         {
-            root.Nodes[name].Checked = true;
+            name.Split('/').Aggregate(root, (node, part) => node.Nodes[part]).Checked = true;
         }
     }
 
@@ -95,6 +97,7 @@ public class MailboxExportTests
         return path.Split('/').Aggregate(mailbox.RootFolder, (folder, name) => folder.GetSubFolder(name));
     }
 
+    /// <summary>A checked folder under an unchecked parent goes to the new file's root, joining the copy of a checked folder of the same name.</summary>
     [Fact]
     public void ExportOfCheckedFoldersToANewFileCopiesOnlyThem()
     {
@@ -105,14 +108,14 @@ public class MailboxExportTests
             Directory.CreateDirectory(output);
             ExportTests.Export(data, dialogs, form =>
             {
-                Check(form, "Inbox", "Projects");
+                Check(form, "Inbox", "Projects", "Old/Projects");
                 Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
                 Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = false;
-            }, "Inbox:25", "Projects:1", "Archive:1");
+            }, "Inbox:25", "Projects:1", "Archive:1", "Old/Projects:2");
             Assert.Equal(new[] { Done }, dialogs.Messages);
             PersonalStorage written = ExportTests.Load(Directory.GetFiles(output, "source_*.pst").Single());
-            Assert.Equal("Inbox=20, Projects=1", Contents(written));
+            Assert.Equal("Inbox=20, Projects=3", Contents(written));
             Assert.Equal(new[] { "Inbox", "Projects" }, written.RootFolder.GetSubFolders().Select(f => f.DisplayName));
         }
     }
@@ -206,6 +209,71 @@ public class MailboxExportTests
         }
     }
 
+    /// <summary>
+    /// Calendar, contact, journal and note folders (their classes as the code names them) are saved
+    /// and read back as mail, into a named folder (UploadCheckedFolder) and into the inbox
+    /// (UploadCheckedFolderItems).
+    /// </summary>
+    [Theory]
+    [InlineData(false, "Imported/")]
+    [InlineData(true, "Inbox/")]
+    public void ExportToAMailboxUploadsCalendarContactJournalAndNoteFolders(bool inbox, string target)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string server = Server(data, dialogs);
+            ExportTests.Export(data, dialogs, ToMailbox(new[] { "Calendar", "Contacts", "Journal", "Notes" }, inbox, inbox ? "" : "Imported"),
+                "Calendar:2:" + StringDecoder.Decode(1391286406) + ":IPM.Appointment", "Contacts:2:" + StringDecoder.Decode(1391286440) + ":IPM.Contact",
+                "Journal:2:" + StringDecoder.Decode(1391286462) + ":IPM.Activity", "Notes:2:" + StringDecoder.Decode(1391287116) + ":IPM.StickyNote");
+            Assert.Equal(new[] { Done }, dialogs.Messages);
+            Assert.Equal(string.Format("{0}Calendar=2, {0}Contacts=2, {0}Journal=2, {0}Notes=2", target), Contents(ExportTests.Load(Path.Combine(server, "user@example.com.pst"))));
+        }
+    }
+
+    /// <summary>A name box ticked under the other option (now disabled) neither blocks the export nor names its folder.</summary>
+    [Theory]
+    [InlineData("")]
+    [InlineData("Old")]
+    public void ExportToAMailboxTakesTheFolderNameOfTheChosenOption(string otherName)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string server = Server(data, dialogs);
+            ExportTests.Export(data, dialogs, ToMailbox(new[] { "Inbox" }, true, "Imported", form =>
+            {
+                Dialogs.Get<RadioButton>(form, "rdbMsg").Checked = true;
+                Dialogs.Get<CheckBox>(form, "chkMsg").Checked = true;
+                Dialogs.Get<TextBox>(form, "txtEML").Text = otherName;
+                Dialogs.Get<RadioButton>(form, "rdbEml").Checked = true;
+            }), "Inbox:2");
+            Assert.Equal(new[] { Done }, dialogs.Messages);
+            Assert.Equal("Inbox/Imported/Inbox=2", Contents(ExportTests.Load(Path.Combine(server, "user@example.com.pst"))));
+        }
+    }
+
+    /// <summary>Pause and then Cancel during an upload stop it and close the window.</summary>
+    [Fact]
+    public void ExportToAMailboxCanBeCancelledWhilePaused()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            Server(data, dialogs);
+            Thread worker = null;
+            dialogs.On<MailboxExportForm>(form =>
+            {
+                Dialogs.Click(form, "_buttonPause");
+                worker = Dialogs.Get<Thread>(form, "_threadProcess");
+                Dialogs.Click(form, "button1");
+            });
+            ExportTests.Export(data, dialogs, ToMailbox(null, false, ""), Enumerable.Range(1, 10).Select(i => "Folder" + i + ":20").ToArray());
+            Assert.Equal(new[] { "The process is canceled." }, dialogs.Messages);
+            Assert.True(worker.Join(10000));
+        }
+    }
+
     [Fact]
     public void SigningInToAnUnreachableServerShowsTheErrorAndKeepsTheLoginOpen()
     {
@@ -242,7 +310,8 @@ public class MailboxExportTests
     /// <summary>
     /// The server's folder disappears after sign-in: the inbox import meets the unreachable server and
     /// shows ErrorDialog from the worker thread. After it, the manual export still closes with its
-    /// success message; the auto-select export leaves the progress window open until the user closes it.
+    /// success message; the auto-select export leaves the progress window open until the user closes it,
+    /// and the network coming back or Pause on it meet no worker to resume or suspend.
     /// </summary>
     [Theory]
     [InlineData(true, Done)]
@@ -254,6 +323,7 @@ public class MailboxExportTests
         {
             bool shown = false;
             bool leftOpen = false;
+            Exception thrown = null;
             string server = Server(data, dialogs, login => Directory.Delete(data.PathOf("server"), true));
             dialogs.On<ErrorDialog>(d =>
             {
@@ -266,12 +336,23 @@ public class MailboxExportTests
                 {
                     Dialogs.WaitFor(() => Dialogs.Get<Thread>(form, "_threadProcess") != null && !Dialogs.Get<Thread>(form, "_threadProcess").IsAlive);
                     leftOpen = form.Visible;
+                    try
+                    {
+                        object available = Activator.CreateInstance(typeof(NetworkAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { true }, null);
+                        typeof(MailboxExportForm).GetMethod("ChangeNetworkAvailability", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { null, available });
+                        Dialogs.Click(form, "_buttonPause");
+                    }
+                    catch (Exception e)
+                    {
+                        thrown = e.InnerException ?? e;
+                    }
                     form.Close();
                 });
             }
             ExportTests.Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, true, ""), "Inbox:2");
             Assert.True(shown);
             Assert.Equal(!manual, leftOpen);
+            Assert.Null(thrown);
             Assert.Equal(new[] { closing }, dialogs.Messages);
             Assert.False(Directory.Exists(server));
         }

@@ -21,8 +21,9 @@ internal sealed class TestData : IDisposable
 
     /// <summary>
     /// A stand-in PST file whose root holds the given folders; a folder is "Name:count" (count
-    /// mail messages, one a day from 1 March 2024) or "Name:count:IPF.Class". Messages are numbered
-    /// "Name 1", "Name 2", ...; the second of each folder has an attachment.
+    /// mail messages, one a day from 1 March 2024), "Name:count:IPF.Class" or
+    /// "Name:count:FolderClass:MessageClass"; "Parent/Name" puts it in a new folder Parent. Messages
+    /// are numbered "Name 1", "Name 2", ...; the second of each folder has an attachment.
     /// </summary>
     public string Pst(string name, params string[] folders)
     {
@@ -31,13 +32,17 @@ internal sealed class TestData : IDisposable
         {
             string[] parts = folder.Split(':');
             string container = parts.Length > 2 ? parts[2] : "IPF.Note";
-            string messageClass = container == "IPF.Note" ? "IPM.Note" : "IPM." + container.Substring(4);
-            xml.Append("<folder name=\"" + parts[0] + "\" id=\"" + Guid.NewGuid().ToString("N") + "\" class=\"" + container + "\">");
+            string messageClass = parts.Length > 3 ? parts[3] : container == "IPF.Note" ? "IPM.Note" : "IPM." + container.Substring(4);
+            string[] nesting = parts[0].Split('/');
+            foreach (string part in nesting)
+            {
+                xml.Append("<folder name=\"" + part + "\" id=\"" + Guid.NewGuid().ToString("N") + "\" class=\"" + container + "\">");
+            }
             for (int i = 1; i <= int.Parse(parts[1]); i++)
             {
                 xml.Append(Message(parts[0] + " " + i, messageClass, new DateTime(2024, 3, 1).AddDays(i - 1), i == 2));
             }
-            xml.Append("</folder>");
+            xml.Append(string.Concat(Enumerable.Repeat("</folder>", nesting.Length)));
         }
         xml.Append("</folder></pst>");
         string path = PathOf(name + ".pst");
