@@ -111,7 +111,10 @@ public sealed partial class ExchangeImportForm : Form
         if (IsNetworkAvailable)
         {
             this.Invoke(new MethodInvoker(ShowHideCaption));
-            workerThread.Resume();
+            if ((workerThread.ThreadState & (System.Threading.ThreadState.Suspended | System.Threading.ThreadState.SuspendRequested)) != 0)
+            {
+                workerThread.Resume();
+            }
             if (loggingEnabled)
             {
                 StreamWriter writer = new StreamWriter(GetOutputPath(), true);
@@ -122,7 +125,10 @@ public sealed partial class ExchangeImportForm : Form
         else
         {
             this.Invoke(new MethodInvoker(ShowResumeCaption));
-            workerThread.Suspend();
+            if ((workerThread != null) && workerThread.IsAlive)
+            {
+                workerThread.Suspend();
+            }
 
             if (loggingEnabled)
             {
@@ -141,10 +147,14 @@ public sealed partial class ExchangeImportForm : Form
 
     private void btnstop_Click(object sender, EventArgs e)
     {
-        // Cancel acts only while ThreadState equals exactly Running. A paused worker is Suspended,
-        // and one blocked in Invoke or a wait is WaitSleepJoin, so neither state passes this test.
-        if ((workerThread != null) && (workerThread.ThreadState == System.Threading.ThreadState.Running))
+        // Cancel stops the worker whenever it is alive. A paused worker is resumed first, as Abort
+        // cannot stop a suspended thread.
+        if ((workerThread != null) && workerThread.IsAlive)
         {
+            if ((workerThread.ThreadState & (System.Threading.ThreadState.Suspended | System.Threading.ThreadState.SuspendRequested)) != 0)
+            {
+                workerThread.Resume();
+            }
 
             // After Abort the form closes with DialogResult.Abort so the caller can tell a
             // cancelled run from a finished one.
@@ -249,11 +259,11 @@ public sealed partial class ExchangeImportForm : Form
             try
             {
 
-                // Each record starts with an empty progress bar.
+                // Each record starts with an empty progress bar and the running caption.
                 this.Invoke(new MethodInvoker(() =>
                 {
                     prb.Value = 0;
-                    btnhide.Text = StringDecoder.auj(1391286851);
+                    btnhide.Text = StringDecoder.auj(1391287208);
                 }));
 
                 if (GetExchangeClient() != null)
@@ -447,7 +457,10 @@ public sealed partial class ExchangeImportForm : Form
                     GetExchangeClient().MoveItem(ContactLink, em.ContactsUri);
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        prb.Value += 1;
+                        if (prb.Value < prb.Maximum)
+                        {
+                            prb.Value += 1;
+                        }
                     }));
                 }
                 catch (Exception ex)
@@ -532,7 +545,10 @@ public sealed partial class ExchangeImportForm : Form
                     // items examined, not items sent.
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        prb.Value += 1;
+                        if (prb.Value < prb.Maximum)
+                        {
+                            prb.Value += 1;
+                        }
                     }));
                 }
                 catch (Exception ex)
@@ -645,7 +661,10 @@ public sealed partial class ExchangeImportForm : Form
                     }
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        prb.Value += 1;
+                        if (prb.Value < prb.Maximum)
+                        {
+                            prb.Value += 1;
+                        }
                     }));
                 }
                 catch (Exception ex)
@@ -701,6 +720,7 @@ public sealed partial class ExchangeImportForm : Form
         else if (folders == StringDecoder.auj(1391295320))
         {
             MigrateFirstTimeTasks(em, folder);
+            return;
         }
         else if (folders == StringDecoder.auj(1391290171))
         {
@@ -770,11 +790,12 @@ public sealed partial class ExchangeImportForm : Form
 
             try
             {
-                if (GetExchangeClient().FolderExists(childfolder.Uri, folder.DisplayName))
+                // A folder that a branch above already mapped is kept.
+                if ((todofolder.Uri == null) && GetExchangeClient().FolderExists(childfolder.Uri, folder.DisplayName))
                 {
                     GetExchangeClient().FolderExists(childfolder.Uri, folder.DisplayName, out todofolder);
                 }
-                else
+                else if (todofolder.Uri == null)
                 {
                     todofolder = GetExchangeClient().CreateFolder(childfolder.Uri, folder.DisplayName);
                 }
@@ -982,21 +1003,21 @@ public sealed partial class ExchangeImportForm : Form
                     {
                         OtherMessage = item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true });
                     }
-                    // Calendar-to-default items are filtered on the appointment EndDate. They are
-                    // sent to the calendar of the client's own MailboxInfo, not em's. All other
-                    // items are filtered on the converted message Date and go to partialpath.
+                    // Calendar-to-default items are filtered on the appointment EndDate and sent to
+                    // em's calendar. All other items are filtered on the converted message Date and
+                    // go to partialpath.
                     if ((folder.ContainerClass == StringDecoder.auj(1391286406)) && calendarToDefault)
                     {
                         if (dateFilterEnabled)
                         {
                             if ((appointment.EndDate.Date >= filterFrom.Date) && (appointment.EndDate.Date <= filterTo.Date))
                             {
-                                GetExchangeClient().AppendMessage(GetExchangeClient().MailboxInfo.CalendarUri, item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
+                                GetExchangeClient().AppendMessage(em.CalendarUri, item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
                             }
                         }
                         else
                         {
-                            GetExchangeClient().AppendMessage(GetExchangeClient().MailboxInfo.CalendarUri, item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
+                            GetExchangeClient().AppendMessage(em.CalendarUri, item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
                         }
                     }
                     else
@@ -1309,10 +1330,11 @@ public sealed partial class ExchangeImportForm : Form
     }
 
     /// <summary>
-    /// Disposes the designer container along with the form.
+    /// Disposes the designer container along with the form and stops listening for network changes.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
+        NetworkChange.NetworkAvailabilityChanged -= new NetworkAvailabilityChangedEventHandler(NetworkChange_NetworkAvailabilityChanged);
         if (disposing && (components != null))
         {
             components.Dispose();

@@ -142,6 +142,7 @@ public sealed class MainForm : Form
             {
                 MessageBox.Show(this, "Import stopped.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
+            importForm.Dispose();
         }
     }
 

@@ -245,7 +245,9 @@ public class MigrationTests
     /// on Load, asks the welcome dialog from its worker and closes itself when done, and the main
     /// window reports the count of files imported. With the
     /// default folders each top-level folder goes to the mailbox folder of its name, made when
-    /// missing, subfolders below it, at most twenty items a folder on the trial.
+    /// missing, subfolders below it, at most twenty items a folder on the trial. A folder named as
+    /// the drafts folder goes to the mailbox's Drafts; one named as the tasks folder gives tasks
+    /// only. Hide pauses the running import and a second click resumes it.
     /// </summary>
     [Fact]
     public void ImportCopiesTheOpenFileIntoTheSignedInMailbox()
@@ -253,15 +255,41 @@ public class MigrationTests
         using (TestData data = new TestData())
         using (Dialogs dialogs = new Dialogs())
         {
-            string source = data.Pst("source", "Inbox:25", "Projects:3", "Calendar:2:IPF.Appointment");
+            string drafts = StringDecoder.Decode(1391290306);
+            string source = data.Pst("source", "Inbox:25", "Projects:3", "Calendar:2:IPF.Appointment", drafts + ":1:IPF.Task");
             using (PersonalStorage pst = ExportTests.Load(source))
             {
                 FolderInfo projects = pst.RootFolder.GetSubFolder("Projects");
                 projects.AddSubFolder("Alpha").AddMessage(projects.EnumerateMapiMessages().First());
+                FolderInfo draft = pst.RootFolder.GetSubFolder(drafts);
+                draft.AddSubFolder(StringDecoder.Decode(1391295320)).AddMessage(draft.EnumerateMapiMessages().First());
             }
             MainForm main = ExportTests.Open(source);
             MailboxExportTests.Server(data, dialogs);
-            dialogs.On<WelcomeDialog>(form => Dialogs.Click(form, "continueButton"));
+            ManualResetEvent shown = new ManualResetEvent(false);
+            bool paused = false;
+            Exception error = null;
+            dialogs.On<ExchangeImportForm>(form =>
+            {
+                shown.Set();
+                Button hide = Dialogs.Get<Button>(form, "btnhide");
+                // Once the record has started; the worker then waits for this thread.
+                Dialogs.WaitFor(() => hide.Text != "Hide");
+                try
+                {
+                    hide.PerformClick();
+                    paused = (Dialogs.Get<Thread>(form, "workerThread").ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0;
+                    hide.PerformClick();
+                }
+                catch (ThreadStateException e)
+                {
+                    error = e;
+                }
+            }).On<WelcomeDialog>(form =>
+            {
+                shown.WaitOne();
+                Dialogs.Click(form, "continueButton");
+            });
             main.btnImport.PerformClick();
             main.Close();
             PersonalStorage mailbox = Mailbox(data, "user@example.com");
@@ -269,6 +297,12 @@ public class MigrationTests
             Assert.Equal(new[] { "Projects 1", "Projects 2", "Projects 3" }, Subjects(mailbox, "Projects"));
             Assert.Equal(new[] { "Projects 1" }, mailbox.RootFolder.GetSubFolder("Projects").GetSubFolder("Alpha").EnumerateMapiMessages().Select(m => m.Subject));
             Assert.Equal(new[] { "Calendar 1", "Calendar 2" }, Subjects(mailbox, "Calendar"));
+            Assert.Equal(new[] { drafts + " 1" }, Subjects(mailbox, "Drafts"));
+            Assert.Equal(new[] { drafts + " 1" }, Subjects(mailbox, "Tasks"));
+            Assert.Null(mailbox.RootFolder.GetSubFolder(drafts));
+            Assert.False(mailbox.RootFolder.GetSubFolder("Drafts").HasSubFolders);
+            Assert.Null(error);
+            Assert.True(paused);
             Assert.Equal(new[] { "1 file(s) imported into user@example.com." }, dialogs.Messages);
             Assert.Contains("WelcomeDialog", dialogs.Shown);
         }
