@@ -170,7 +170,7 @@ public sealed partial class ExchangeImportForm : Form
         // The button caption doubles as the pause flag. The caption from auj(1391287208) means
         // running, and a click pauses the worker. Any other caption means paused, and a click
         // resumes it. The caption is switched together with Suspend or Resume so the two stay in
-        // step.
+        // step. A worker that has already ended is left alone.
         if (btnhide.Text == StringDecoder.auj(1391287208))
         {
             if (loggingEnabled)
@@ -180,7 +180,10 @@ public sealed partial class ExchangeImportForm : Form
                 writer.Dispose();
             }
             btnhide.Text = StringDecoder.auj(1391286851);
-            workerThread.Suspend();
+            if ((workerThread != null) && workerThread.IsAlive)
+            {
+                workerThread.Suspend();
+            }
         }
         else
         {
@@ -191,7 +194,10 @@ public sealed partial class ExchangeImportForm : Form
                 writer.Dispose();
             }
             btnhide.Text = StringDecoder.auj(1391287208);
-            workerThread.Resume();
+            if ((workerThread.ThreadState & (System.Threading.ThreadState.Suspended | System.Threading.ThreadState.SuspendRequested)) != 0)
+            {
+                workerThread.Resume();
+            }
         }
     }
     private void CheckLicenseAndMigrate()

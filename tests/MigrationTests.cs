@@ -307,4 +307,35 @@ public class MigrationTests
             Assert.Contains("WelcomeDialog", dialogs.Shown);
         }
     }
+
+    /// <summary>Activate in the welcome dialog ends the import's worker; Hide then leaves it alone.</summary>
+    [Fact]
+    public void HideAfterActivateInTheWelcomeDialogDoesNotThrow()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            MainForm main = ExportTests.Open(data.Pst("source", "Inbox:2"));
+            MailboxExportTests.Server(data, dialogs);
+            Exception error = null;
+            dialogs.On<WelcomeDialog>(form => Dialogs.Click(form, "activateButton")).On<ActivationForm>(form => form.Close()).On<ExchangeImportForm>(form =>
+            {
+                Dialogs.WaitFor(() => !Dialogs.Get<Thread>(form, "workerThread").IsAlive);
+                try
+                {
+                    Dialogs.Click(form, "btnhide");
+                    Dialogs.Click(form, "btnhide");
+                }
+                catch (ThreadStateException e)
+                {
+                    error = e;
+                }
+                form.Close();
+            });
+            main.btnImport.PerformClick();
+            main.Close();
+            Assert.Null(error);
+            Assert.Null(Mailbox(data, "user@example.com"));
+        }
+    }
 }
