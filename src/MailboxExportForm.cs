@@ -181,7 +181,7 @@ public sealed partial class MailboxExportForm : Form
             // through Invoke. After resuming, the pause button reads "Cancel" again, which is the
             // running state PauseButtonClick expects. Only a suspended worker is resumed, since
             // availability can also come without a loss or after Continue has resumed it.
-            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            if ((_threadProcess.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 _threadProcess.Resume();
             }
@@ -231,7 +231,7 @@ public sealed partial class MailboxExportForm : Form
         // first, because Abort throws on a suspended thread.
         if (_threadProcess != null && _threadProcess.IsAlive)
         {
-            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            if ((_threadProcess.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 _threadProcess.Resume();
             }
@@ -279,7 +279,7 @@ public sealed partial class MailboxExportForm : Form
                 }
             }
             _buttonPause.Text = @"Cancel";
-            if ((_threadProcess.ThreadState & ThreadState.Suspended) != 0)
+            if ((_threadProcess.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 _threadProcess.Resume();
             }
