@@ -251,11 +251,13 @@ public sealed class ExchangeExportForm : Form
                                             MessageBox.Show(this, "Migration stopped and removing uploaded users.", "Log File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                         }
                                     }
+                                    welcomeDialog.Dispose();
                                 }
+                                migrationForm.Dispose();
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show(this, "Please, select CSV file!", "Incompatible", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                MessageBox.Show(this, ex.Message, "Incompatible", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }
                         }
                     }
@@ -278,7 +280,7 @@ public sealed class ExchangeExportForm : Form
 
     private void LnkHowToCreateCsv_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        AboutDialog dialog = new AboutDialog();
+        using (AboutDialog dialog = new AboutDialog())
         dialog.ShowDialog();
     }
 

@@ -161,7 +161,10 @@ public sealed class MigrationForm : Form
         if (e.IsAvailable)
         {
             this.Invoke(new MethodInvoker(OnAvailable));
-            mainthread.Resume();
+            if (mainthread != null && (mainthread.ThreadState & ThreadState.Suspended) != 0)
+            {
+                mainthread.Resume();
+            }
             if (tms)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
@@ -173,9 +176,12 @@ public sealed class MigrationForm : Form
         else
         {
             this.Invoke(new MethodInvoker(OnNotAvailable));
-            // While the network is down the worker is suspended here, and the handler branch above
-            // resumes it. The Start/Pause button drives the same Suspend/Resume pair.
-            mainthread.Suspend();
+            // While the network is down a live worker is suspended here, and the handler branch
+            // above resumes it. The Start/Pause button drives the same Suspend/Resume pair.
+            if (mainthread != null && mainthread.IsAlive)
+            {
+                mainthread.Suspend();
+            }
             if (tms)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
@@ -203,10 +209,15 @@ public sealed class MigrationForm : Form
     /// </summary>
     private void btnCancel_Click(object sender, EventArgs e)
     {
-        // ThreadState must equal Running exactly, so a worker that is suspended or blocked (for
-        // example inside Invoke or a MessageBox) is not aborted. The form closes in every case.
-        if (mainthread != null && mainthread.ThreadState == ThreadState.Running)
+        // A live worker is aborted whether it runs, is blocked (for example inside Invoke or a
+        // MessageBox) or is paused; a paused one is resumed first, as Abort throws on a suspended
+        // thread. The form closes in every case.
+        if (mainthread != null && mainthread.IsAlive)
         {
+            if ((mainthread.ThreadState & ThreadState.Suspended) != 0)
+            {
+                mainthread.Resume();
+            }
             mainthread.Abort();
         }
         this.DialogResult = DialogResult.Abort;
@@ -265,7 +276,7 @@ public sealed class MigrationForm : Form
 
                             // The file is opened read-only, and other readers may keep it open at
                             // the same time.
-                            FileStream filestream = new FileStream(Batch.Key(), FileMode.Open, FileAccess.Read, FileShare.Read);// Input PST File Path
+                            using (FileStream filestream = new FileStream(Batch.Key(), FileMode.Open, FileAccess.Read, FileShare.Read))// Input PST File Path
                             //Create PersonalStorage object by passing stream as parameter
                             using (PersonalStorage pstStorage = PersonalStorage.FromStream(filestream))
                             {
@@ -326,7 +337,7 @@ public sealed class MigrationForm : Form
                                             }
                                         }
                                         catch (Exception)
-                                        { }
+                                        { throw; }
                                     }
                                     else//else if the Folder name is not empty
                                     {
@@ -375,11 +386,11 @@ public sealed class MigrationForm : Form
                                         }
                                         catch (Exception)
                                         {
-
+                                            throw;
                                         }
                                     }
-                                    // The file is counted even when the inner catch swallowed an
-                                    // error.
+                                    // An error above goes on to the record's handler below, which
+                                    // shows it, and the file is not counted.
                                     ++folderCount;
                                 }
                                 else
@@ -417,11 +428,10 @@ public sealed class MigrationForm : Form
 
                                                     if (IsSystemFolder)
                                                     {
-                                                        // Here the client's own MailboxInfo is passed, not
-                                                        // the one looked up for Batch.Value().
+                                                        // The target mailbox's MailboxInfo is passed.
                                                         // ConvertAllPSTFolder uses it only for CalendarUri
                                                         // in split-calendar mode.
-                                                        ConvertAllPSTFolder(EwsClient.MailboxInfo, pstFolder, Folderprnt);
+                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, Folderprnt);
                                                     }
                                                 }
                                                 
@@ -438,11 +448,14 @@ public sealed class MigrationForm : Form
                                         }
                                         catch (Exception ex)
                                         {
-                                            // A 401 is recognised only by this exact message text.
-                                            // Every other error shows errorDialog. Either way the
-                                            // run ends here.
+                                            // A 401 is recognised only by this exact message text;
+                                            // it goes on to the record's handler below, which shows
+                                            // it and moves on to the next record. Every other error
+                                            // shows errorDialog and ends the run here.
                                             if (ex.Message != "The remote server returned an error: (401) Unauthorized.")
                                                 errorDialog.ShowDialog();
+                                            else
+                                                throw;
                                             return;
                                         }
                                     }
@@ -476,7 +489,7 @@ public sealed class MigrationForm : Form
 
                                                     if (IsSystemFolder)
                                                     {
-                                                        ConvertAllPSTFolder(EwsClient.MailboxInfo, pstFolder, Folderprnt);
+                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, Folderprnt);
                                                     }
                                                 }
                                             }
@@ -490,9 +503,12 @@ public sealed class MigrationForm : Form
                                         {
                                             if (ex.Message != "The remote server returned an error: (401) Unauthorized.")
                                                 errorDialog.ShowDialog();
+                                            else
+                                                throw;
                                             return;
                                         }
                                     }
+                                    ++folderCount;
                                 }
                                 }
                             }
@@ -520,11 +536,11 @@ public sealed class MigrationForm : Form
                 }
             }
             // This is set after every record, including skipped ones, so it always equals the
-            // number of files that reached a conversion branch so far.
+            // number of files that went through a conversion branch with no error shown so far.
             SetMigratedCount(folderCount);
         }
 
-        // OK is reported only if at least one file reached a conversion branch.
+        // OK is reported only if at least one file was counted.
         if (folderCount > 0)
         {
             this.DialogResult = DialogResult.OK;
@@ -624,7 +640,7 @@ public sealed class MigrationForm : Form
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
-                            outfile.WriteLine(DateTime.Now + StringDecoder.auj(1391273264) + Contact.NameInfo.DisplayName + "   ItemConverted: " + emailConvertedCounter + "    " + ex.Message);
+                            outfile.WriteLine(DateTime.Now + StringDecoder.auj(1391273264) + PSTMapiMessage.Subject + "   ItemConverted: " + emailConvertedCounter + "    " + ex.Message);
                         }
                     }
                 }
@@ -1383,7 +1399,8 @@ public sealed class MigrationForm : Form
     private void btnStart_Click(object sender, EventArgs e)
     {
         // The label shows the current state rather than the action: "Start" while the worker runs,
-        // and "Pause" while it is suspended. A click flips both the thread and the label.
+        // and "Pause" while it is suspended. A click flips the label, and the thread too while it
+        // is alive.
         if (btnStart.Text == "Start")
         {
             if (tms)
@@ -1394,7 +1411,10 @@ public sealed class MigrationForm : Form
                 }
             }
             btnStart.Text = "Pause";
-            mainthread.Suspend();
+            if (mainthread != null && mainthread.IsAlive)
+            {
+                mainthread.Suspend();
+            }
         }
         else
         {
@@ -1406,7 +1426,10 @@ public sealed class MigrationForm : Form
                 }
             }
             btnStart.Text = "Start";
-            mainthread.Resume();
+            if (mainthread != null && (mainthread.ThreadState & ThreadState.Suspended) != 0)
+            {
+                mainthread.Resume();
+            }
         }
     }
 
@@ -1419,6 +1442,7 @@ public sealed class MigrationForm : Form
         {
             components.Dispose();
         }
+        NetworkChange.NetworkAvailabilityChanged -= new NetworkAvailabilityChangedEventHandler(NetworkChange_NetworkAvailabilityChanged);
         base.Dispose(disposing);
     }
 

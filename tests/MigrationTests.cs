@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using Aspose.Email.Clients.Exchange.WebService;
 using Aspose.Email.Storage.Pst;
 using Xunit;
 
@@ -93,6 +97,45 @@ public class MigrationTests
         Dialogs.Get<CheckBox>(form, "chkLogFailures").Checked = contacts;
     }
 
+    /// <summary>Runs the migration window's handler as if the network went (false) or came back (true).</summary>
+    private static void Network(MigrationForm form, bool available)
+    {
+        object args = Activator.CreateInstance(typeof(NetworkAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { available }, null);
+        typeof(MigrationForm).GetMethod("NetworkChange_NetworkAvailabilityChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { null, args });
+    }
+
+    /// <summary>The migration windows that NetworkChange.NetworkAvailabilityChanged still holds (Mono keeps its handlers in networkChange).</summary>
+    private static int NetworkSubscribers()
+    {
+        object change = typeof(NetworkChange).GetField("networkChange", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Delegate handlers = change == null ? null : Dialogs.Get<Delegate>(change, "AvailabilityChanged");
+        return handlers == null ? 0 : handlers.GetInvocationList().Count(h => h.Target is MigrationForm);
+    }
+
+    /// <summary>
+    /// Answers the migration window once its worker has ended: with errors, the network going and
+    /// coming back and Start/Pause twice must leave the finished worker alone (what they throw is
+    /// added to errors); then Cancel.
+    /// </summary>
+    private static Action<MigrationForm> CancelWhenDone(List<Exception> errors = null)
+    {
+        return form =>
+        {
+            Dialogs.WaitFor(() => !Dialogs.Get<Thread>(form, "mainthread").IsAlive);
+            if (errors != null)
+            {
+                errors.Add(Record.Exception(() =>
+                {
+                    Network(form, false);
+                    Network(form, true);
+                    Dialogs.Click(form, "btnStart");
+                    Dialogs.Click(form, "btnStart");
+                }));
+            }
+            Dialogs.Click(form, "btnCancel");
+        };
+    }
+
     [Fact]
     public void MigrateMovesTheCheckedRowsCalendarAndContactsIntoTheirMailboxes()
     {
@@ -115,6 +158,7 @@ public class MigrationTests
             Assert.Equal(new[] { "Contacts 1", "Contacts 2" }, Subjects(mailbox, "Contacts"));
             Assert.Empty(Subjects(mailbox, "Inbox"));
             Assert.Null(Mailbox(data, "bob@example.com"));
+            Assert.Equal(0, NetworkSubscribers());
             Assert.Contains("Migration Process Started.", Log(data));
             Assert.Contains("Migration Process Completed.", Log(data));
         }
@@ -150,7 +194,7 @@ public class MigrationTests
     /// <summary>
     /// The two log-file boxes are what the migration window takes as its calendar and contacts
     /// switches; with neither, its whole-file branch looks its source folder up under a hidden
-    /// name, finds none, and still counts the file.
+    /// name, finds none and shows that error; no file is counted, so the window waits for Cancel.
     /// </summary>
     [Theory]
     [InlineData(true, false, 3, 0)]
@@ -162,14 +206,20 @@ public class MigrationTests
         using (Dialogs dialogs = new Dialogs())
         {
             string alice = data.Pst("alice@example.com", "Inbox:2", "Calendar:3:IPF.Appointment", "Contacts:2:IPF.Contact");
+            if (calendarItems < 0)
+            {
+                dialogs.On<MigrationForm>(CancelWhenDone());
+            }
             Migrate(data, dialogs, data.Csv("users.csv", alice + ",alice@example.com"), form => Choose(form, calendar, contacts, "alice@example.com"));
-            Assert.Equal(new[] { "1. Do you wish to open log file?" }, dialogs.Messages);
             PersonalStorage mailbox = Mailbox(data, "alice@example.com");
             if (calendarItems < 0)
             {
+                Assert.StartsWith(new NullReferenceException().Message.TrimEnd('.'), dialogs.Messages.First());
+                Assert.Equal(new[] { "Migration stopped and removing uploaded users." }, dialogs.Messages.Skip(1));
                 Assert.Null(mailbox);
                 return;
             }
+            Assert.Equal(new[] { "1. Do you wish to open log file?" }, dialogs.Messages);
             Assert.Equal(calendarItems, Subjects(mailbox, "Calendar").Length);
             Assert.Equal(contactItems, Subjects(mailbox, "Contacts").Length);
         }
@@ -225,18 +275,91 @@ public class MigrationTests
         using (Dialogs dialogs = new Dialogs())
         {
             string gone = data.PathOf("gone@example.com.pst");
-            dialogs.On<MigrationForm>(form =>
-            {
-                // Cancel once the worker has ended, after its error message was closed.
-                Dialogs.WaitFor(() => !Dialogs.Get<Thread>(form, "mainthread").IsAlive);
-                Dialogs.Click(form, "btnCancel");
-            });
+            List<Exception> errors = new List<Exception>();
+            dialogs.On<MigrationForm>(CancelWhenDone(errors));
             Migrate(data, dialogs, data.Csv("users.csv", gone + ",alice@example.com"), form => Choose(form, true, false, "alice@example.com"));
-            Assert.Equal(2, dialogs.Messages.Count);
+            Assert.Equal(new Exception[] { null }, errors);
+            Assert.Equal(3, dialogs.Messages.Count);
             Assert.Contains(gone, dialogs.Messages[0]);
-            Assert.Equal("Migration stopped and removing uploaded users.", dialogs.Messages[1]);
+            Assert.Equal("Network Connection is Slow. PST to Exchange Server Migration process suspended.", dialogs.Messages[1]);
+            Assert.Equal("Migration stopped and removing uploaded users.", dialogs.Messages[2]);
             Assert.Null(Mailbox(data, "alice@example.com"));
             Assert.Contains("Migration Process Completed.", Log(data));
+        }
+    }
+
+    /// <summary>
+    /// The migration window, shown here by itself with ten files to keep its worker busy: Start/Pause
+    /// suspends the worker, and Cancel resumes and aborts it before it reaches the last mailbox.
+    /// </summary>
+    [Fact]
+    public void CancelStopsAPausedMigration()
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:1", "Calendar:20:IPF.Appointment");
+            List<ImportRecord> records = new List<ImportRecord>();
+            for (int i = 0; i < 10; i++)
+            {
+                records.Add(new ImportRecord());
+                records[i].Key(alice);
+                records[i].Value("user" + i + "@example.com");
+            }
+            IEWSClient client = EWSClient.GetEWSClient(MailboxExportTests.Server(data, dialogs), "user@example.com", "secret");
+            Thread worker = null;
+            dialogs.On<MigrationForm>(form =>
+            {
+                worker = Dialogs.Get<Thread>(form, "mainthread");
+                Dialogs.Click(form, "btnStart");
+                Dialogs.WaitFor(() => (worker.ThreadState & ThreadState.Suspended) != 0);
+                Dialogs.Click(form, "btnCancel");
+            });
+            using (MigrationForm migration = new MigrationForm(client, records, true, true, string.Empty, false, DateTime.Now, DateTime.Now, false, string.Empty, true, false, false))
+            {
+                Assert.Equal(DialogResult.Abort, migration.ShowDialog());
+            }
+            Dialogs.WaitFor(() => !worker.IsAlive, 10);
+            Assert.Null(Mailbox(data, "user9@example.com"));
+        }
+    }
+
+    /// <summary>
+    /// The whole-file branches copy the folders below a folder of a hidden name in the file's second
+    /// top folder (built here under its placeholder). By nickname into a named folder, each goes below
+    /// Archive\(file)_(date), appointments and contacts saved and loaded again; by e-mail with split
+    /// calendars, below a folder of a hidden name in the signed-in mailbox, but appointments go to the
+    /// target mailbox's calendar.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheWholeFileBranchesCopyAppointmentsAndContacts(bool split)
+    {
+        using (TestData data = new TestData())
+        using (Dialogs dialogs = new Dialogs())
+        {
+            string alice = data.Pst("alice@example.com", "Inbox:1", "Calendar:2:IPF.Appointment", "Contacts:2:IPF.Contact");
+            XDocument xml = XDocument.Load(alice);
+            XElement[] typed = xml.Root.Element("folder").Elements().Skip(1).ToArray();
+            typed.Remove();
+            xml.Root.Element("folder").Add(new XElement("folder", new XAttribute("name", "Top"), new XElement("folder", new XAttribute("name", StringDecoder.Decode(1391294880)), typed)));
+            xml.Save(alice);
+            Directory.CreateDirectory(data.PathOf("server"));
+            data.Pst(Path.Combine("server", "user@example.com"), StringDecoder.Decode(1391286630) + ":0");
+            Migrate(data, dialogs, data.Csv("users.csv", alice + ",alice@example.com"), form =>
+            {
+                Choose(form, false, false, "alice@example.com");
+                Dialogs.Get<RadioButton>(form, split ? "rdoEmail" : "rdoNickName").Checked = true;
+                Dialogs.Get<CheckBox>(form, "chkNickName").Checked = !split;
+                Dialogs.Get<TextBox>(form, "txtNickName").Text = "Archive";
+                Dialogs.Get<CheckBox>(form, "chkItemNotFound").Checked = split;
+            });
+            Assert.Equal(new[] { "1. Do you wish to open log file?" }, dialogs.Messages);
+            FolderInfo copy = Mailbox(data, split ? "user@example.com" : "alice@example.com").RootFolder.GetSubFolder(split ? StringDecoder.Decode(1391286630) : "Archive").GetSubFolders().Single();
+            Assert.Equal(new[] { "Contacts 1", "Contacts 2" }, copy.GetSubFolder("Contacts").EnumerateMapiMessages().Select(m => m.Subject));
+            FolderInfo calendar = split ? Mailbox(data, "alice@example.com").RootFolder.GetSubFolder("Calendar") : copy.GetSubFolder("Calendar");
+            Assert.Equal(new[] { "Calendar 1", "Calendar 2" }, calendar.EnumerateMapiMessages().Select(m => m.Subject));
         }
     }
 
