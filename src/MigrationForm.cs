@@ -161,7 +161,7 @@ public sealed class MigrationForm : Form
         if (e.IsAvailable)
         {
             this.Invoke(new MethodInvoker(OnAvailable));
-            if (mainthread != null && (mainthread.ThreadState & ThreadState.Suspended) != 0)
+            if (mainthread != null && (mainthread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 mainthread.Resume();
             }
@@ -214,7 +214,7 @@ public sealed class MigrationForm : Form
         // thread. The form closes in every case.
         if (mainthread != null && mainthread.IsAlive)
         {
-            if ((mainthread.ThreadState & ThreadState.Suspended) != 0)
+            if ((mainthread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 mainthread.Resume();
             }
@@ -1426,7 +1426,7 @@ public sealed class MigrationForm : Form
                 }
             }
             btnStart.Text = "Start";
-            if (mainthread != null && (mainthread.ThreadState & ThreadState.Suspended) != 0)
+            if (mainthread != null && (mainthread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
             {
                 mainthread.Resume();
             }
