@@ -70,6 +70,13 @@ internal sealed class Dialogs : IDisposable
         Get<Button>(owner, name).PerformClick();
     }
 
+    /// <summary>Runs a window's network handler, named as its own code names it, as if the network went (false) or came back (true).</summary>
+    public static void Network(object owner, string handler, bool available)
+    {
+        object args = Activator.CreateInstance(typeof(System.Net.NetworkInformation.NetworkAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { available }, null);
+        owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new[] { null, args });
+    }
+
     private void Watch()
     {
         while (!stopping)

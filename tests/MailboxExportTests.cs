@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.NetworkInformation;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -338,8 +336,7 @@ public class MailboxExportTests
                     leftOpen = form.Visible;
                     try
                     {
-                        object available = Activator.CreateInstance(typeof(NetworkAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { true }, null);
-                        typeof(MailboxExportForm).GetMethod("ChangeNetworkAvailability", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { null, available });
+                        Dialogs.Network(form, "ChangeNetworkAvailability", true);
                         Dialogs.Click(form, "_buttonPause");
                     }
                     catch (Exception e)

@@ -97,13 +97,6 @@ public class MigrationTests
         Dialogs.Get<CheckBox>(form, "chkLogFailures").Checked = contacts;
     }
 
-    /// <summary>Runs the migration window's handler as if the network went (false) or came back (true).</summary>
-    private static void Network(MigrationForm form, bool available)
-    {
-        object args = Activator.CreateInstance(typeof(NetworkAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { available }, null);
-        typeof(MigrationForm).GetMethod("NetworkChange_NetworkAvailabilityChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { null, args });
-    }
-
     /// <summary>The migration windows that NetworkChange.NetworkAvailabilityChanged still holds (Mono keeps its handlers in networkChange).</summary>
     private static int NetworkSubscribers()
     {
@@ -126,8 +119,8 @@ public class MigrationTests
             {
                 errors.Add(Record.Exception(() =>
                 {
-                    Network(form, false);
-                    Network(form, true);
+                    Dialogs.Network(form, "NetworkChange_NetworkAvailabilityChanged", false);
+                    Dialogs.Network(form, "NetworkChange_NetworkAvailabilityChanged", true);
                     Dialogs.Click(form, "btnStart");
                     Dialogs.Click(form, "btnStart");
                 }));
