@@ -39,16 +39,16 @@ partial class PstMailSearchForm
         this.txt_Receiver = new System.Windows.Forms.TextBox();
         this.txt_Sender = new System.Windows.Forms.TextBox();
         this.txt_Subject = new System.Windows.Forms.TextBox();
-        this.rateStart = new System.Windows.Forms.RadioButton();
+        this.rdo_DateStart = new System.Windows.Forms.RadioButton();
         this.rdo_DateEq = new System.Windows.Forms.RadioButton();
         this.DateIs = new System.Windows.Forms.DateTimePicker();
-        this.button4 = new System.Windows.Forms.Button();
+        this.searchBtn = new System.Windows.Forms.Button();
         this.rdo_SendTo = new System.Windows.Forms.RadioButton();
         this.rdo_DateEnd = new System.Windows.Forms.RadioButton();
         this.DateAfter = new System.Windows.Forms.DateTimePicker();
-        this.button5 = new System.Windows.Forms.Button();
+        this.stopBtn = new System.Windows.Forms.Button();
         this.rdo_Sender = new System.Windows.Forms.RadioButton();
-        this.button6 = new System.Windows.Forms.Button();
+        this.resetBtn = new System.Windows.Forms.Button();
         this.DateBefore = new System.Windows.Forms.DateTimePicker();
         this.rdo_Attach = new System.Windows.Forms.RadioButton();
         this.convertBtn = new System.Windows.Forms.Button();
@@ -149,9 +149,9 @@ partial class PstMailSearchForm
         this.cancelBtn.TabIndex = 32;
         this.cancelBtn.Text = "Cancel";
         this.cancelBtn.UseVisualStyleBackColor = false;
-        this.cancelBtn.Click += new System.EventHandler(this.button9_Click);
-        this.cancelBtn.MouseEnter += new System.EventHandler(this.button9_MouseEnter);
-        this.cancelBtn.MouseLeave += new System.EventHandler(this.button9_MouseLeave);
+        this.cancelBtn.Click += new System.EventHandler(this.cancelBtn_Click);
+        this.cancelBtn.MouseEnter += new System.EventHandler(this.cancelBtn_MouseEnter);
+        this.cancelBtn.MouseLeave += new System.EventHandler(this.cancelBtn_MouseLeave);
         // 
         // groupBox1
         // 
@@ -159,16 +159,16 @@ partial class PstMailSearchForm
         this.groupBox1.Controls.Add(this.txt_Receiver);
         this.groupBox1.Controls.Add(this.txt_Sender);
         this.groupBox1.Controls.Add(this.txt_Subject);
-        this.groupBox1.Controls.Add(this.rateStart);
+        this.groupBox1.Controls.Add(this.rdo_DateStart);
         this.groupBox1.Controls.Add(this.rdo_DateEq);
         this.groupBox1.Controls.Add(this.DateIs);
-        this.groupBox1.Controls.Add(this.button4);
+        this.groupBox1.Controls.Add(this.searchBtn);
         this.groupBox1.Controls.Add(this.rdo_SendTo);
         this.groupBox1.Controls.Add(this.rdo_DateEnd);
         this.groupBox1.Controls.Add(this.DateAfter);
-        this.groupBox1.Controls.Add(this.button5);
+        this.groupBox1.Controls.Add(this.stopBtn);
         this.groupBox1.Controls.Add(this.rdo_Sender);
-        this.groupBox1.Controls.Add(this.button6);
+        this.groupBox1.Controls.Add(this.resetBtn);
         this.groupBox1.Controls.Add(this.DateBefore);
         this.groupBox1.Controls.Add(this.rdo_Attach);
         this.groupBox1.Dock = System.Windows.Forms.DockStyle.Top;
@@ -188,7 +188,7 @@ partial class PstMailSearchForm
         this.rdo_Subject.TabIndex = 17;
         this.rdo_Subject.Text = "From/To";
         this.rdo_Subject.UseVisualStyleBackColor = true;
-        this.rdo_Subject.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
+        this.rdo_Subject.CheckedChanged += new System.EventHandler(this.rdo_Subject_CheckedChanged);
         // 
         // txt_Sender
         // 
@@ -216,16 +216,16 @@ partial class PstMailSearchForm
         this.txt_Subject.Size = new System.Drawing.Size(402, 26);
         this.txt_Subject.TabIndex = 1;
         // 
-        // rateStart
+        // rdo_DateStart
         // 
-        this.rateStart.AutoSize = true;
-        this.rateStart.Location = new System.Drawing.Point(8, 165);
-        this.rateStart.Name = "rateStart";
-        this.rateStart.Size = new System.Drawing.Size(105, 17);
-        this.rateStart.TabIndex = 17;
-        this.rateStart.Text = "A specific date";
-        this.rateStart.UseVisualStyleBackColor = true;
-        this.rateStart.CheckedChanged += new System.EventHandler(this.radioButton7_CheckedChanged);
+        this.rdo_DateStart.AutoSize = true;
+        this.rdo_DateStart.Location = new System.Drawing.Point(8, 165);
+        this.rdo_DateStart.Name = "rateStart";
+        this.rdo_DateStart.Size = new System.Drawing.Size(105, 17);
+        this.rdo_DateStart.TabIndex = 17;
+        this.rdo_DateStart.Text = "A specific date";
+        this.rdo_DateStart.UseVisualStyleBackColor = true;
+        this.rdo_DateStart.CheckedChanged += new System.EventHandler(this.rdo_DateStart_CheckedChanged);
         // 
         // rdo_DateEq
         // 
@@ -236,7 +236,7 @@ partial class PstMailSearchForm
         this.rdo_DateEq.TabIndex = 15;
         this.rdo_DateEq.Text = "Received on";
         this.rdo_DateEq.UseVisualStyleBackColor = true;
-        this.rdo_DateEq.CheckedChanged += new System.EventHandler(this.radioButton5_CheckedChanged);
+        this.rdo_DateEq.CheckedChanged += new System.EventHandler(this.rdo_DateEq_CheckedChanged);
         // 
         // DateIs
         // 
@@ -246,21 +246,21 @@ partial class PstMailSearchForm
         this.DateIs.Size = new System.Drawing.Size(200, 20);
         this.DateIs.TabIndex = 14;
         // 
-        // button4
+        // searchBtn
         // 
-        this.button4.BackColor = System.Drawing.Color.White;
-        this.button4.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-        this.button4.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-        this.button4.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
-        this.button4.Location = new System.Drawing.Point(499, 21);
-        this.button4.Name = "button4";
-        this.button4.Size = new System.Drawing.Size(105, 31);
-        this.button4.TabIndex = 12;
-        this.button4.Text = "Search";
-        this.button4.UseVisualStyleBackColor = false;
-        this.button4.Click += new System.EventHandler(this.search_Click);
-        this.button4.MouseEnter += new System.EventHandler(this.button4_MouseEnter);
-        this.button4.MouseLeave += new System.EventHandler(this.button4_MouseLeave);
+        this.searchBtn.BackColor = System.Drawing.Color.White;
+        this.searchBtn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+        this.searchBtn.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.searchBtn.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
+        this.searchBtn.Location = new System.Drawing.Point(499, 21);
+        this.searchBtn.Name = "button4";
+        this.searchBtn.Size = new System.Drawing.Size(105, 31);
+        this.searchBtn.TabIndex = 12;
+        this.searchBtn.Text = "Search";
+        this.searchBtn.UseVisualStyleBackColor = false;
+        this.searchBtn.Click += new System.EventHandler(this.search_Click);
+        this.searchBtn.MouseEnter += new System.EventHandler(this.searchBtn_MouseEnter);
+        this.searchBtn.MouseLeave += new System.EventHandler(this.searchBtn_MouseLeave);
         // 
         // rdo_SendTo
         // 
@@ -273,7 +273,7 @@ partial class PstMailSearchForm
         this.rdo_SendTo.TabStop = true;
         this.rdo_SendTo.Text = "Title";
         this.rdo_SendTo.UseVisualStyleBackColor = true;
-        this.rdo_SendTo.CheckedChanged += new System.EventHandler(this.radioButton4_CheckedChanged);
+        this.rdo_SendTo.CheckedChanged += new System.EventHandler(this.rdo_SendTo_CheckedChanged);
         // 
         // rdo_DateEnd
         // 
@@ -284,7 +284,7 @@ partial class PstMailSearchForm
         this.rdo_DateEnd.TabIndex = 15;
         this.rdo_DateEnd.Text = "Not Received ";
         this.rdo_DateEnd.UseVisualStyleBackColor = true;
-        this.rdo_DateEnd.CheckedChanged += new System.EventHandler(this.radioButton6_CheckedChanged);
+        this.rdo_DateEnd.CheckedChanged += new System.EventHandler(this.rdo_DateEnd_CheckedChanged);
         // 
         // DateAfter
         // 
@@ -294,22 +294,22 @@ partial class PstMailSearchForm
         this.DateAfter.Size = new System.Drawing.Size(200, 20);
         this.DateAfter.TabIndex = 14;
         // 
-        // button5
+        // stopBtn
         // 
-        this.button5.BackColor = System.Drawing.Color.White;
-        this.button5.Enabled = false;
-        this.button5.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-        this.button5.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-        this.button5.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
-        this.button5.Location = new System.Drawing.Point(499, 70);
-        this.button5.Name = "button5";
-        this.button5.Size = new System.Drawing.Size(105, 31);
-        this.button5.TabIndex = 12;
-        this.button5.Text = "Save Results";
-        this.button5.UseVisualStyleBackColor = false;
-        this.button5.Click += new System.EventHandler(this.stop_Click);
-        this.button5.MouseEnter += new System.EventHandler(this.button5_MouseEnter);
-        this.button5.MouseLeave += new System.EventHandler(this.button5_MouseLeave);
+        this.stopBtn.BackColor = System.Drawing.Color.White;
+        this.stopBtn.Enabled = false;
+        this.stopBtn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+        this.stopBtn.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.stopBtn.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
+        this.stopBtn.Location = new System.Drawing.Point(499, 70);
+        this.stopBtn.Name = "button5";
+        this.stopBtn.Size = new System.Drawing.Size(105, 31);
+        this.stopBtn.TabIndex = 12;
+        this.stopBtn.Text = "Save Results";
+        this.stopBtn.UseVisualStyleBackColor = false;
+        this.stopBtn.Click += new System.EventHandler(this.stop_Click);
+        this.stopBtn.MouseEnter += new System.EventHandler(this.stopBtn_MouseEnter);
+        this.stopBtn.MouseLeave += new System.EventHandler(this.stopBtn_MouseLeave);
         // 
         // rdo_Sender
         // 
@@ -320,23 +320,23 @@ partial class PstMailSearchForm
         this.rdo_Sender.TabIndex = 15;
         this.rdo_Sender.Text = "Sender";
         this.rdo_Sender.UseVisualStyleBackColor = true;
-        this.rdo_Sender.CheckedChanged += new System.EventHandler(this.radioButton3_CheckedChanged);
+        this.rdo_Sender.CheckedChanged += new System.EventHandler(this.rdo_Sender_CheckedChanged);
         // 
-        // button6
+        // resetBtn
         // 
-        this.button6.BackColor = System.Drawing.Color.White;
-        this.button6.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-        this.button6.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-        this.button6.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
-        this.button6.Location = new System.Drawing.Point(499, 119);
-        this.button6.Name = "button6";
-        this.button6.Size = new System.Drawing.Size(105, 31);
-        this.button6.TabIndex = 12;
-        this.button6.Text = "Reset";
-        this.button6.UseVisualStyleBackColor = false;
-        this.button6.Click += new System.EventHandler(this.reset_Click);
-        this.button6.MouseEnter += new System.EventHandler(this.button6_MouseEnter);
-        this.button6.MouseLeave += new System.EventHandler(this.button6_MouseLeave);
+        this.resetBtn.BackColor = System.Drawing.Color.White;
+        this.resetBtn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+        this.resetBtn.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.resetBtn.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
+        this.resetBtn.Location = new System.Drawing.Point(499, 119);
+        this.resetBtn.Name = "button6";
+        this.resetBtn.Size = new System.Drawing.Size(105, 31);
+        this.resetBtn.TabIndex = 12;
+        this.resetBtn.Text = "Reset";
+        this.resetBtn.UseVisualStyleBackColor = false;
+        this.resetBtn.Click += new System.EventHandler(this.reset_Click);
+        this.resetBtn.MouseEnter += new System.EventHandler(this.resetBtn_MouseEnter);
+        this.resetBtn.MouseLeave += new System.EventHandler(this.resetBtn_MouseLeave);
         // 
         // DateBefore
         // 
@@ -372,8 +372,8 @@ partial class PstMailSearchForm
         this.convertBtn.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
         this.convertBtn.UseVisualStyleBackColor = false;
         this.convertBtn.Click += new System.EventHandler(this.convertBtn_Click);
-        this.convertBtn.MouseEnter += new System.EventHandler(this.button8_MouseEnter);
-        this.convertBtn.MouseLeave += new System.EventHandler(this.button8_MouseLeave);
+        this.convertBtn.MouseEnter += new System.EventHandler(this.convertBtn_MouseEnter);
+        this.convertBtn.MouseLeave += new System.EventHandler(this.convertBtn_MouseLeave);
         // 
         // listView
         // 
@@ -443,7 +443,7 @@ partial class PstMailSearchForm
         // 
         // PstMailSearchForm
         // 
-        this.AcceptButton = this.button4;
+        this.AcceptButton = this.searchBtn;
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(879, 552);
@@ -477,9 +477,9 @@ partial class PstMailSearchForm
     private System.Windows.Forms.DateTimePicker DateBefore;
     private System.Windows.Forms.DateTimePicker DateAfter;
     private System.Windows.Forms.DateTimePicker DateIs;
-    private System.Windows.Forms.Button button4;
-    private System.Windows.Forms.Button button5;
-    private System.Windows.Forms.Button button6;
+    private System.Windows.Forms.Button searchBtn;
+    private System.Windows.Forms.Button stopBtn;
+    private System.Windows.Forms.Button resetBtn;
     private System.Windows.Forms.TextBox txt_Receiver;
     private System.Windows.Forms.TextBox txt_Sender;
     private System.Windows.Forms.TextBox txt_Subject;
@@ -489,7 +489,7 @@ partial class PstMailSearchForm
     private System.Windows.Forms.RadioButton rdo_Sender;
     private System.Windows.Forms.RadioButton rdo_Subject;
     private System.Windows.Forms.RadioButton rdo_SendTo;
-    private System.Windows.Forms.RadioButton rateStart;
+    private System.Windows.Forms.RadioButton rdo_DateStart;
     private System.Windows.Forms.RadioButton rdo_DateEnd;
     private System.Windows.Forms.RadioButton rdo_DateEq;
     private System.Windows.Forms.SaveFileDialog FileSaveDialog;

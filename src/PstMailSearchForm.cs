@@ -15,13 +15,13 @@ public sealed partial class PstMailSearchForm : Form
 {
     #region Fields
 
-    private FolderInfo f_;
-    private string _fn;
+    private FolderInfo _currentFolder;
+    private string _folderPath;
 
-    private FolderInfo _tar;
-    private string _ft;
+    private FolderInfo _targetFolder;
+    private string _targetFolderName;
     private PersonalStorage _pst;
-    private Thread _th;
+    private Thread _searchThread;
     bool del = false;
     char[] prohibitedChars = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' ' };
 
@@ -32,26 +32,25 @@ public sealed partial class PstMailSearchForm : Form
     TLLInterface libInt = new TLLInterface(ImageResources.GetBinary(),
                              StringDecoder.auj(1391290703), false);
     /// <summary>
-    /// Despite the name, this is scratch state for ChecksSelectedNodes ("some node is checked"). It
-    /// is not a licence flag. Both the UI thread and the search thread reset and read it.
+    /// Scratch state for ChecksSelectedNodes: some node is checked. Both the UI thread and the search thread reset and read it.
     /// </summary>
-    bool isRegistered = false ;
+    bool anyNodeChecked = false ;
     List<MapiMessage> messages = new List<MapiMessage>();
     #endregion
     /// <summary>
     /// Works on a clone of the caller's first root node, so checking and expanding here leaves the
     /// caller's tree unchanged.
     /// </summary>
-    public PstMailSearchForm(TreeView trv, FolderInfo f, string fn, PersonalStorage pst)
+    public PstMailSearchForm(TreeView folderTree, FolderInfo currentFolder, string folderPath, PersonalStorage pst)
     {
         InitializeComponent();
 
-        f_ = f;
-        _fn = fn;
+        _currentFolder = currentFolder;
+        _folderPath = folderPath;
         _pst = pst;
 
         treeView1.Nodes.Clear();
-        treeView1.Nodes.Add((TreeNode)trv.Nodes[0].Clone());
+        treeView1.Nodes.Add((TreeNode)folderTree.Nodes[0].Clone());
         treeView1.Nodes[0].ImageIndex = 0;
         treeView1.Nodes[0].SelectedImageIndex = 0;
         treeView1.Nodes[0].Expand();
@@ -73,11 +72,11 @@ public sealed partial class PstMailSearchForm : Form
         if (listView.SelectedItems.Count > 0)
         {
             // Finds the selected row's position, which is the same position in messages.
-            int ind = listView.Items.IndexOf(listView.SelectedItems[0]);
-            if (ind <= messages.Count)
+            int index = listView.Items.IndexOf(listView.SelectedItems[0]);
+            if (index <= messages.Count)
             {
-                MessageViewerForm f4 = new MessageViewerForm(messages[ind]);
-                f4.ShowDialog();
+                MessageViewerForm viewer = new MessageViewerForm(messages[index]);
+                viewer.ShowDialog();
             }
         }
         else
@@ -90,36 +89,36 @@ public sealed partial class PstMailSearchForm : Form
  #region Searching
     private void search_Click(object sender, EventArgs e)
     {
-        if (_th != null && _th.IsAlive)
+        if (_searchThread != null && _searchThread.IsAlive)
             return;
-        button4.Enabled = false;
-     isRegistered= false;
+        searchBtn.Enabled = false;
+     anyNodeChecked= false;
         // The search only goes ahead if at least one folder node in the tree is checked.
         ChecksSelectedNodes(treeView1.Nodes[0]);
       
 
-        _th = new Thread(SearchMessages);
-        if (isRegistered)
+        _searchThread = new Thread(SearchMessages);
+        if (anyNodeChecked)
         {
-             button5.Enabled = true;
+             stopBtn.Enabled = true;
         // The search is refused only when all three text boxes are empty and no date or attachment
         // option is chosen. The text radio buttons themselves are not part of this test.
         if (txt_Receiver.Text == string.Empty && txt_Sender.Text == string.Empty && txt_Subject.Text == string.Empty
-            && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+            && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
             {
-                button4.Enabled = true;
+                searchBtn.Enabled = true;
                 MessageBox.Show(StringDecoder.auj(1391272029), StringDecoder.auj(1391291520), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
         // The search runs in the background, so the button is enabled again right away, while
         // results are still arriving; a click before the search ends or is stopped does nothing.
-        _th.Start();
-            button4.Enabled = true;
+        _searchThread.Start();
+            searchBtn.Enabled = true;
         }
         else
         {
              MessageBox.Show(StringDecoder.auj(1391272054), StringDecoder.auj(1391291520), MessageBoxButtons.OK, MessageBoxIcon.Information);
-            button4.Enabled = true;
+            searchBtn.Enabled = true;
         }
 
     }
@@ -132,33 +131,33 @@ public sealed partial class PstMailSearchForm : Form
     {
         try
         {
-            this.Invoke(new MethodInvoker(search_To_be_searching));
+            this.Invoke(new MethodInvoker(ShowSearchStarted));
             // This runs after the Invoke above has emptied listView. Both lists therefore start
             // empty together, and the index match holds for the new search.
             messages.Clear();
             foreach (TreeNode node in treeView1.Nodes[0].Nodes)
             {
-                isRegistered = false;
+                anyNodeChecked = false;
                 ChecksSelectedNodes(node);
-                if (isRegistered)
+                if (anyNodeChecked)
                 {
                     // A top-level node with a Tag stands for a folder and is searched itself. A
                     // node without a Tag only groups folders, so its children are searched
                     // instead.
                     if (node.Tag != null)
                     {
-                        searching(node);
+                        SearchNode(node);
                     }
                     else
                     {
                         foreach (TreeNode child in node.Nodes)
                         {
-                            searching(child);
+                            SearchNode(child);
                         }
                     }
                 }
             }
-            this.Invoke(new MethodInvoker(search_To_be_searched));
+            this.Invoke(new MethodInvoker(ShowSearchFinished));
         }
         catch (Exception)
         {
@@ -174,96 +173,96 @@ public sealed partial class PstMailSearchForm : Form
     public ListViewItem CreateListItem(MapiMessage mes)
     {
         messages.Add(mes);
-        ListViewItem n_ = new ListViewItem();
+        ListViewItem item = new ListViewItem();
         try
         {
             // Image index by flags: 0 = read with no attachment, 1 = read with attachment, 2 =
             // unread with no attachment, 3 = unread with attachment.
             if (mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_READ) && (!mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH)))
             {
-                n_.ImageIndex = 0;
+                item.ImageIndex = 0;
             }
             else if (mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_READ) && (mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH)))
             {
-                n_.ImageIndex = 1;
+                item.ImageIndex = 1;
             }
             else if ((!mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_READ) && (!mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))))
             {
-                n_.ImageIndex = 2;
+                item.ImageIndex = 2;
             }
             else if ((!mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_READ) && (mes.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))))
             {
-                n_.ImageIndex = 3;
+                item.ImageIndex = 3;
             }
 
             // SubItems already holds the item's own text, which fills the first column. These four
             // fill the following columns in order: sender shown as "Name<address>", recipients,
             // subject, delivery date and time.
-            n_.SubItems.Add(mes.SenderName + "<" + mes.SenderEmailAddress + ">");
-            n_.SubItems.Add(mes.DisplayTo);
-            n_.SubItems.Add(mes.Subject);
-            n_.SubItems.Add(mes.DeliveryTime.ToLongDateString() + " " + mes.DeliveryTime.ToLongTimeString());
+            item.SubItems.Add(mes.SenderName + "<" + mes.SenderEmailAddress + ">");
+            item.SubItems.Add(mes.DisplayTo);
+            item.SubItems.Add(mes.Subject);
+            item.SubItems.Add(mes.DeliveryTime.ToLongDateString() + " " + mes.DeliveryTime.ToLongTimeString());
         }
         catch (Exception)
         {
         }
-        return n_;
+        return item;
     }
 
-    private void searching(TreeNode nd)
+    private void SearchNode(TreeNode node)
     {
         try
         {
-            if (nd.Checked)
+            if (node.Checked)
             {
                 // Tag holds the folder id string copied from the source tree by Clone in the
                 // constructor.
-                FolderInfo fo = _pst.GetFolderById((string)nd.Tag);
-                if (fo != null && fo.ContentCount > 0)
+                FolderInfo folder = _pst.GetFolderById((string)node.Tag);
+                if (folder != null && folder.ContentCount > 0)
                 {
-                    foreach (MapiMessage message in fo.EnumerateMapiMessages())
+                    foreach (MapiMessage message in folder.EnumerateMapiMessages())
                     {
                         // Each branch requires exactly one option to be checked. With no option
                         // checked, or more than one, a message matches nothing.
-                        if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_DateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             // An empty search text matches every message, because Contains("") is
                             // always true.
                             if ((message.DisplayTo ?? string.Empty).ToLower().Contains(txt_Receiver.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rdo_DateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             // When SenderName is null, the sender's e-mail address is matched
                             // instead.
                             if (message.SenderName == null ? (message.SenderEmailAddress ?? string.Empty).ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             if ((message.Subject ?? string.Empty).ToLower().Contains(txt_Subject.Text.ToLower()))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             // DateTimePicker.Value carries the time of day as well as the date, so
                             // this compares full timestamps and not whole days.
                             if (message.DeliveryTime < DateBefore.Value)
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             if (message.DeliveryTime > DateAfter.Value)
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
                         {
                             // Comparing the long-date strings matches the calendar day and ignores
                             // the time. For example, 10:00 and 23:59 on the same day both match.
                             if (message.DeliveryTime.ToLongDateString() == DateIs.Value.ToLongDateString())
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                         }
-                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
+                        else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
                         {
                             if (message.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))
                                 this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
@@ -273,45 +272,45 @@ public sealed partial class PstMailSearchForm : Form
                     // Only the direct subfolders' messages are read here, and only those whose
                     // node is unchecked: checked ones and deeper folders are reached through the
                     // child-node recursion below.
-                    if (fo.HasSubFolders)
+                    if (folder.HasSubFolders)
                     {
-                        foreach (FolderInfo fin in fo.GetSubFolders())
+                        foreach (FolderInfo subFolder in folder.GetSubFolders())
                         {
-                            if (nd.Nodes.Cast<TreeNode>().Any(child => child.Checked && (string)child.Tag == fin.EntryIdString))
+                            if (node.Nodes.Cast<TreeNode>().Any(child => child.Checked && (string)child.Tag == subFolder.EntryIdString))
                                 continue;
-                            foreach (MapiMessage message in fin.EnumerateMapiMessages())
+                            foreach (MapiMessage message in subFolder.EnumerateMapiMessages())
                             {
-                                if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                if (rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_DateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if ((message.DisplayTo ?? string.Empty).ToLower().Contains(txt_Receiver.Text.ToLower()))
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && rdo_Sender.Checked && !rdo_DateStart.Checked && !rdo_Subject.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if (message.SenderName == null ? (message.SenderEmailAddress ?? string.Empty).ToLower().Contains(txt_Sender.Text.ToLower()) : message.SenderName.ToLower().Contains(txt_Sender.Text.ToLower()))
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if ((message.Subject ?? string.Empty).ToLower().Contains(txt_Subject.Text.ToLower()))
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if (message.DeliveryTime < DateBefore.Value)
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && rdo_DateEnd.Checked && !rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if (message.DeliveryTime > DateAfter.Value)
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && rdo_DateEq.Checked && !rdo_Attach.Checked)
                                 {
                                     if (message.DeliveryTime.ToLongDateString() == DateIs.Value.ToLongDateString())
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
                                 }
-                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
+                                else if (!rdo_SendTo.Checked && !rdo_Sender.Checked && !rdo_Subject.Checked && !rdo_DateStart.Checked && !rdo_DateEnd.Checked && !rdo_DateEq.Checked && rdo_Attach.Checked)
                                 {
                                     if (message.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))
                                         this.Invoke(new MethodInvoker(delegate { listView.Items.Add(CreateListItem(message)); }));
@@ -323,14 +322,14 @@ public sealed partial class PstMailSearchForm : Form
             }
             // The check flag is cleared before each child so that a result left over from an
             // earlier node does not carry over.
-            if (nd.Nodes.Count > 0)
+            if (node.Nodes.Count > 0)
             {
-                foreach (TreeNode nod in nd.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    isRegistered = false;
-                    ChecksSelectedNodes(nd);
-                    if (isRegistered)
-                        searching(nod);
+                    anyNodeChecked = false;
+                    ChecksSelectedNodes(node);
+                    if (anyNodeChecked)
+                        SearchNode(child);
                 }
             }
         }
@@ -342,7 +341,7 @@ public sealed partial class PstMailSearchForm : Form
 
     /// <summary>
     /// Depth-first search by display name. The loop does not stop on a hit, so the last match found
-    /// wins. The subfolders of a matching folder are not searched. If nothing matches, _tar keeps
+    /// wins. The subfolders of a matching folder are not searched. If nothing matches, _targetFolder keeps
     /// its old value.
     /// </summary>
     private void FindTargetFolder(FolderInfo folder)
@@ -353,8 +352,8 @@ public sealed partial class PstMailSearchForm : Form
             {
                 foreach (FolderInfo sub in folder.GetSubFolders())
                 {
-                    if (sub.DisplayName == _ft)
-                        _tar = sub;
+                    if (sub.DisplayName == _targetFolderName)
+                        _targetFolder = sub;
                     else
                         FindTargetFolder(sub);
                 }
@@ -367,16 +366,16 @@ public sealed partial class PstMailSearchForm : Form
     #endregion
     #region Searching Objects
 
-    private void button4_MouseEnter(object sender, EventArgs e)
+    private void searchBtn_MouseEnter(object sender, EventArgs e)
     {
-        button4.BackColor = Color.FromArgb(67, 130, 197);
-        button4.ForeColor = Color.White;
+        searchBtn.BackColor = Color.FromArgb(67, 130, 197);
+        searchBtn.ForeColor = Color.White;
     }
 
-    private void button4_MouseLeave(object sender, EventArgs e)
+    private void searchBtn_MouseLeave(object sender, EventArgs e)
     {
-        button4.BackColor = Color.White;
-        button4.ForeColor = Color.FromArgb(67, 130, 197);
+        searchBtn.BackColor = Color.White;
+        searchBtn.ForeColor = Color.FromArgb(67, 130, 197);
     }
 
     /// <summary>
@@ -386,8 +385,8 @@ public sealed partial class PstMailSearchForm : Form
     private void stop_Click(object sender, EventArgs e)
     {
         pictureBox1.Visible = false;
-        if (_th != null)
-            _th.Abort();
+        if (_searchThread != null)
+            _searchThread.Abort();
         if (messages.Count > 0)
         {
             MessageBox.Show(this, messages.Count + StringDecoder.auj(1391272129), StringDecoder.auj(1391291520), MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -398,13 +397,13 @@ public sealed partial class PstMailSearchForm : Form
         }
     }
 
-    private void search_To_be_searching()
+    private void ShowSearchStarted()
     {
         listView.Items.Clear();
         pictureBox1.Visible = true;
     }
 
-    private void search_To_be_searched()
+    private void ShowSearchFinished()
     {
         pictureBox1.Visible = false;
         if (messages.Count > 0)
@@ -416,24 +415,24 @@ public sealed partial class PstMailSearchForm : Form
             MessageBox.Show(this, StringDecoder.auj(1391272170), StringDecoder.auj(1391291520), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
         // The search has finished, so there is nothing left to stop.
-        button5.Enabled = false;
+        stopBtn.Enabled = false;
     }
 
-    private void button5_MouseEnter(object sender, EventArgs e)
+    private void stopBtn_MouseEnter(object sender, EventArgs e)
     {
-        button5.BackColor = Color.FromArgb(67, 130, 197);
-        button5.ForeColor = Color.White;
+        stopBtn.BackColor = Color.FromArgb(67, 130, 197);
+        stopBtn.ForeColor = Color.White;
     }
 
-    private void button5_MouseLeave(object sender, EventArgs e)
+    private void stopBtn_MouseLeave(object sender, EventArgs e)
     {
-        button5.BackColor = Color.White;
-        button5.ForeColor = Color.FromArgb(67, 130, 197);
+        stopBtn.BackColor = Color.White;
+        stopBtn.ForeColor = Color.FromArgb(67, 130, 197);
     }
 
     private void reset_Click(object sender, EventArgs e)
     {
-        isRegistered = false;
+        anyNodeChecked = false;
         txt_Receiver.Text = string.Empty;
         txt_Sender.Text = string.Empty;
         txt_Subject.Text = string.Empty;
@@ -442,52 +441,52 @@ public sealed partial class PstMailSearchForm : Form
         DateAfter.ResetText();
         DateIs.ResetText();
         listView.Items.Clear();
-        if (_th != null)
-            _th.Abort();
-        foreach (TreeNode n_ in treeView1.Nodes)
+        if (_searchThread != null)
+            _searchThread.Abort();
+        foreach (TreeNode node in treeView1.Nodes)
         {
-            n_.Checked = false;
+            node.Checked = false;
         }
-        button4.Enabled = true;
+        searchBtn.Enabled = true;
     }
 
-    private void button6_MouseEnter(object sender, EventArgs e)
+    private void resetBtn_MouseEnter(object sender, EventArgs e)
     {
-        button6.BackColor = Color.FromArgb(67, 130, 197);
-        button6.ForeColor = Color.White;
+        resetBtn.BackColor = Color.FromArgb(67, 130, 197);
+        resetBtn.ForeColor = Color.White;
     }
 
-    private void button6_MouseLeave(object sender, EventArgs e)
+    private void resetBtn_MouseLeave(object sender, EventArgs e)
     {
-        button6.BackColor = Color.White;
-        button6.ForeColor = Color.FromArgb(67, 130, 197);
+        resetBtn.BackColor = Color.White;
+        resetBtn.ForeColor = Color.FromArgb(67, 130, 197);
     }
-    private void radioButton4_CheckedChanged(object sender, EventArgs e)
+    private void rdo_SendTo_CheckedChanged(object sender, EventArgs e)
     {
         txt_Receiver.Enabled = rdo_SendTo.Checked;
     }
 
-    private void radioButton3_CheckedChanged(object sender, EventArgs e)
+    private void rdo_Sender_CheckedChanged(object sender, EventArgs e)
     {
         txt_Sender.Enabled = rdo_Sender.Checked;
     }
 
-    private void radioButton2_CheckedChanged(object sender, EventArgs e)
+    private void rdo_Subject_CheckedChanged(object sender, EventArgs e)
     {
         txt_Subject.Enabled = rdo_Subject.Checked;
     }
 
-    private void radioButton7_CheckedChanged(object sender, EventArgs e)
+    private void rdo_DateStart_CheckedChanged(object sender, EventArgs e)
     {
-        DateBefore.Enabled = rateStart.Checked;
+        DateBefore.Enabled = rdo_DateStart.Checked;
     }
 
-    private void radioButton6_CheckedChanged(object sender, EventArgs e)
+    private void rdo_DateEnd_CheckedChanged(object sender, EventArgs e)
     {
         DateAfter.Enabled = rdo_DateEnd.Checked;
     }
 
-    private void radioButton5_CheckedChanged(object sender, EventArgs e)
+    private void rdo_DateEq_CheckedChanged(object sender, EventArgs e)
     {
         DateIs.Enabled = rdo_DateEq.Checked;
     }
@@ -611,54 +610,54 @@ public sealed partial class PstMailSearchForm : Form
     }
 
 
-    // Sets isRegistered when the node or one of its descendants is checked
+    // Sets anyNodeChecked when the node or one of its descendants is checked
     private void ChecksSelectedNodes(TreeNode treeNode)
     {
-        // This only ever sets the flag to true and never clears it, so callers reset isRegistered
+        // This only ever sets the flag to true and never clears it, so callers reset anyNodeChecked
         // first. Descent stops at the first checked node.
         if (treeNode.Checked)
         {
-            isRegistered = true;
+            anyNodeChecked = true;
         }
         else
         {
             if (treeNode.Nodes.Count > 0)
             {
-                foreach (TreeNode nod in treeNode.Nodes)
+                foreach (TreeNode child in treeNode.Nodes)
                 {
-                    ChecksSelectedNodes(nod);
+                    ChecksSelectedNodes(child);
                 }
             }
         }
     }
     #endregion
 
-    private void button9_MouseEnter(object sender, EventArgs e)
+    private void cancelBtn_MouseEnter(object sender, EventArgs e)
     {
         cancelBtn.BackColor = Color.FromArgb(67, 130, 197);
         cancelBtn.ForeColor = Color.White;
     }
 
-    private void button9_MouseLeave(object sender, EventArgs e)
+    private void cancelBtn_MouseLeave(object sender, EventArgs e)
     {
         cancelBtn.BackColor = Color.White;
         cancelBtn.ForeColor = Color.FromArgb(67, 130, 197);
     }
 
-    private void button9_Click(object sender, EventArgs e)
+    private void cancelBtn_Click(object sender, EventArgs e)
     {
         // Setting DialogResult on a modal form closes it.
         DialogResult = DialogResult.Cancel;
     }
 
 
-    private void button8_MouseEnter(object sender, EventArgs e)
+    private void convertBtn_MouseEnter(object sender, EventArgs e)
     {
         convertBtn.BackColor = Color.FromArgb(67, 130, 197);
         convertBtn.ForeColor = Color.White;
     }
 
-    private void button8_MouseLeave(object sender, EventArgs e)
+    private void convertBtn_MouseLeave(object sender, EventArgs e)
     {
         convertBtn.BackColor = Color.White;
         convertBtn.ForeColor = Color.FromArgb(67, 130, 197);

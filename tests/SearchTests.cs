@@ -65,7 +65,7 @@ public class SearchTests
             node.Checked = true;
         }
         int before = MessageCount(dialogs);
-        Dialogs.Click(form, "button4");
+        Dialogs.Click(form, "searchBtn");
         Dialogs.WaitFor(() => MessageCount(dialogs) > before);
         return LastMessage(dialogs);
     }
@@ -109,7 +109,7 @@ public class SearchTests
     [InlineData("rdo_Subject", "txt_Subject", "INBOX", "Inbox 1,Inbox 2,Inbox 3")]
     [InlineData("rdo_Subject", "txt_Subject", "2", "Projects 2", "Projects")]
     [InlineData("rdo_Subject", "txt_Subject", "nothing like it", "")]
-    [InlineData("rateStart", "DateBefore", "2024-03-02T12:00", "Inbox 1,Inbox 2,Projects 1,Projects 2")]
+    [InlineData("rdo_DateStart", "DateBefore", "2024-03-02T12:00", "Inbox 1,Inbox 2,Projects 1,Projects 2")]
     [InlineData("rdo_DateEnd", "DateAfter", "2024-03-01T12:00", "Inbox 2,Inbox 3,Projects 2")]
     [InlineData("rdo_DateEq", "DateIs", "2024-03-03T23:30", "Inbox 3")]
     [InlineData("rdo_Attach", null, null, "Inbox 2,Projects 2")]
@@ -177,8 +177,8 @@ public class SearchTests
                 Dialogs.Get<RadioButton>(form, "rdo_Subject").Checked = true;
                 Dialogs.Get<TextBox>(form, "txt_Subject").Text = "Inbox";
                 Dialogs.Get<TreeView>(form, "treeView1").Nodes[0].Checked = true;
-                Dialogs.Click(form, "button4");
-                Dialogs.Click(form, "button4");
+                Dialogs.Click(form, "searchBtn");
+                Dialogs.Click(form, "searchBtn");
                 Dialogs.WaitFor(() => MessageCount(dialogs) > 0);
                 DateTime end = DateTime.Now.AddSeconds(1);
                 Dialogs.WaitFor(() => DateTime.Now > end);
@@ -206,7 +206,7 @@ public class SearchTests
                 Dialogs.Get<TextBox>(form, "txt_Subject").Text = "2";
                 Search(form, dialogs);
                 hits = Hits(form).Length;
-                Dialogs.Click(form, "button6");
+                Dialogs.Click(form, "resetBtn");
                 afterReset = Hits(form);
                 text = Dialogs.Get<TextBox>(form, "txt_Subject").Text;
                 TreeNode root = Dialogs.Get<TreeView>(form, "treeView1").Nodes[0];
@@ -234,7 +234,7 @@ public class SearchTests
                 Dialogs.Get<RadioButton>(form, "rdo_Subject").Checked = true;
                 Dialogs.Get<TextBox>(form, "txt_Subject").Text = subject;
                 Dialogs.Get<TreeView>(form, "treeView1").Nodes[0].Checked = checkFolder;
-                Dialogs.Click(form, "button4");
+                Dialogs.Click(form, "searchBtn");
                 Dialogs.WaitFor(() => MessageCount(dialogs) > 0);
                 hits = Hits(form);
             });
