@@ -60,8 +60,8 @@ public sealed partial class MailboxExportForm
         /// <summary>The bar runs to the folder's item count, or to 20 in trial mode.</summary>
         public void InitFolderItemCount()
         {
-            Owner._pictureBoxProgress.Maximum = Owner._convert ? 20 : Folder.ContentCount;
-            Owner._pictureBoxProgress.Value = 0;
+            Owner._progressBar.Maximum = Owner._convert ? 20 : Folder.ContentCount;
+            Owner._progressBar.Value = 0;
         }
 
         public void AdvanceFolderProgress()

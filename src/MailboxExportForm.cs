@@ -68,8 +68,8 @@ public sealed partial class MailboxExportForm : Form
     private char[] _numberChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' ' };
     private ErrorDialog _failedToConnect = new ErrorDialog();
     private IContainer components = null;
-    private ProgressBar _pictureBoxProgress;
-    private Button button1;
+    private ProgressBar _progressBar;
+    private Button _buttonCancel;
     private Label _labelCurrent;
     private Button _buttonPause;
 
@@ -301,16 +301,16 @@ public sealed partial class MailboxExportForm : Form
         }
 
         // "Manually" (the checked folders) and "Unattended" (every folder) start work; any other
-        // process type just writes the start and finish log lines. After ExportToPst the form is
-        // closed here through WhatToDo, while ExportToCsv closes it itself.
+        // process type just writes the start and finish log lines. After ExportCheckedFolders the form is
+        // closed here through FillBarAndClose, while ExportAllFolders closes it itself.
         if (_processType == "Manually")
         {
-            ExportToPst();
-            Invoke(new MethodInvoker(WhatToDo));
+            ExportCheckedFolders();
+            Invoke(new MethodInvoker(FillBarAndClose));
         }
         else if (_processType == "Unattended")
         {
-            ExportToCsv();
+            ExportAllFolders();
         }
 
         if (_createLog)
@@ -347,7 +347,7 @@ public sealed partial class MailboxExportForm : Form
         }
     }
 
-    private void ExportToPst()
+    private void ExportCheckedFolders()
     {
         Invoke(new MethodInvoker(ShowSavingPst));
         if (_outputType == StringDecoder.Decode(1391280574))
@@ -452,7 +452,7 @@ public sealed partial class MailboxExportForm : Form
         }
     }
 
-    private void ExportToCsv()
+    private void ExportAllFolders()
     {
         if (_outputType == StringDecoder.Decode(1391280574))
         {
@@ -466,10 +466,10 @@ public sealed partial class MailboxExportForm : Form
                 }
                 else
                 {
-                    // MaxValue and MaxValue1 bracket the split. The bar is primed before any file
+                    // StartSplitProgress and FillProgress bracket the split. The bar is primed before any file
                     // is written and forced full afterwards. When SplitInto throws, the form closes
                     // with Abort instead, so the split is not reported as done.
-                    Invoke(new MethodInvoker(MaxValue));
+                    Invoke(new MethodInvoker(StartSplitProgress));
                     try
                     {
                         // The option text must match this string exactly; any other value takes
@@ -503,7 +503,7 @@ public sealed partial class MailboxExportForm : Form
                         Invoke(new MethodInvoker(delegate { DialogResult = DialogResult.Abort; Close(); }));
                         return;
                     }
-                    Invoke(new MethodInvoker(MaxValue1));
+                    Invoke(new MethodInvoker(FillProgress));
                 }
             }
             else
@@ -658,7 +658,7 @@ public sealed partial class MailboxExportForm : Form
             // Invoke throws once the form's handle is gone, for example after Cancel closed it
             // while the worker was finishing, so the closing call is guarded. The early returns
             // above, after a failed split or a connection error, skip this call.
-            Invoke(new MethodInvoker(FinishPic));
+            Invoke(new MethodInvoker(CloseWithOk));
         }
         catch (Exception)
         {
@@ -706,9 +706,9 @@ public sealed partial class MailboxExportForm : Form
 
                 if (node.Nodes.Count > 0)
                 {
-                    foreach (TreeNode node1 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        UploadMailFolder(node1, folder);
+                        UploadMailFolder(child, folder);
                     }
                 }
             }
@@ -755,9 +755,9 @@ public sealed partial class MailboxExportForm : Form
 
                 if (node.Nodes.Count > 0)
                 {
-                    foreach (TreeNode node1 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        UploadMailFolder(node1, folder);
+                        UploadMailFolder(child, folder);
                     }
                 }
             }
@@ -861,7 +861,7 @@ public sealed partial class MailboxExportForm : Form
     private void SaveContact(MapiMessage mapiMessage, String path)
     {
         var contact = (MapiContact)mapiMessage.ToMapiMessageItem();
-        contact.Save(path + ReplaceInvalidChars(contact.NameInfo.DisplayName) + ".vcf", (ContactSaveFormat)0);
+        contact.Save(path + ReplaceInvalidChars(contact.NameInfo.DisplayName) + ".vcf", ContactSaveFormat.VCard);
     }
 
     /// <summary>
@@ -921,23 +921,23 @@ public sealed partial class MailboxExportForm : Form
             }
             else if (_directoryName == "Sent Items")
             {
-                targetFolder = destPst.CreatePredefinedFolder("Sent Items", (StandardIpmFolder)4);
+                targetFolder = destPst.CreatePredefinedFolder("Sent Items", StandardIpmFolder.SentItems);
             }
             else if (_directoryName == "Outbox")
             {
-                targetFolder = destPst.CreatePredefinedFolder("Outbox", (StandardIpmFolder)5);
+                targetFolder = destPst.CreatePredefinedFolder("Outbox", StandardIpmFolder.Outbox);
             }
             else if (_directoryName == "Drafts")
             {
-                targetFolder = destPst.CreatePredefinedFolder("Drafts", (StandardIpmFolder)9);
+                targetFolder = destPst.CreatePredefinedFolder("Drafts", StandardIpmFolder.Drafts);
             }
             else if (_directoryName == "Journal")
             {
-                targetFolder = destPst.CreatePredefinedFolder("Journal", (StandardIpmFolder)8);
+                targetFolder = destPst.CreatePredefinedFolder("Journal", StandardIpmFolder.Journal);
             }
             else if (_directoryName == "Junk Email")
             {
-                targetFolder = destPst.CreatePredefinedFolder("Junk Email", (StandardIpmFolder)7);
+                targetFolder = destPst.CreatePredefinedFolder("Junk Email", StandardIpmFolder.JunkEmail);
             }
             else
             {
@@ -998,9 +998,9 @@ public sealed partial class MailboxExportForm : Form
 
             if (node.Nodes.Count > 0)
             {
-                foreach (TreeNode node1 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    CopyFolder(destPst, node1, targetFolder);
+                    CopyFolder(destPst, child, targetFolder);
                 }
             }
         }
@@ -1029,23 +1029,23 @@ public sealed partial class MailboxExportForm : Form
                 }
                 else if (_directoryName == "Sent Items")
                 {
-                    targetFolder = destPst.CreatePredefinedFolder("Sent Items", (StandardIpmFolder)4);
+                    targetFolder = destPst.CreatePredefinedFolder("Sent Items", StandardIpmFolder.SentItems);
                 }
                 else if (_directoryName == "Outbox")
                 {
-                    targetFolder = destPst.CreatePredefinedFolder("Outbox", (StandardIpmFolder)5);
+                    targetFolder = destPst.CreatePredefinedFolder("Outbox", StandardIpmFolder.Outbox);
                 }
                 else if (_directoryName == "Drafts")
                 {
-                    targetFolder = destPst.CreatePredefinedFolder("Drafts", (StandardIpmFolder)9);
+                    targetFolder = destPst.CreatePredefinedFolder("Drafts", StandardIpmFolder.Drafts);
                 }
                 else if (_directoryName == "Journal")
                 {
-                    targetFolder = destPst.CreatePredefinedFolder("Journal", (StandardIpmFolder)8);
+                    targetFolder = destPst.CreatePredefinedFolder("Journal", StandardIpmFolder.Journal);
                 }
                 else if (_directoryName == "Junk Email")
                 {
-                    targetFolder = destPst.CreatePredefinedFolder("Junk Email", (StandardIpmFolder)7);
+                    targetFolder = destPst.CreatePredefinedFolder("Junk Email", StandardIpmFolder.JunkEmail);
                 }
                 else
                 {
@@ -1100,9 +1100,9 @@ public sealed partial class MailboxExportForm : Form
 
                 if (node.Nodes.Count > 0)
                 {
-                    foreach (TreeNode node1 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        CopyCheckedFolder(destPst, node1, targetFolder);
+                        CopyCheckedFolder(destPst, child, targetFolder);
                     }
                 }
             }
@@ -1114,9 +1114,9 @@ public sealed partial class MailboxExportForm : Form
         {
             // An unchecked node is not copied, but its children are still visited with the same
             // destination parent.
-            foreach (TreeNode node1 in node.Nodes)
+            foreach (TreeNode child in node.Nodes)
             {
-                CopyCheckedFolder(destPst, node1, folder);
+                CopyCheckedFolder(destPst, child, folder);
             }
         }
     }
@@ -1171,7 +1171,7 @@ public sealed partial class MailboxExportForm : Form
                         {
                             var contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                             var contactStream = new MemoryStream();
-                            contact.Save(contactStream, (ContactSaveFormat)2);
+                            contact.Save(contactStream, ContactSaveFormat.Mht);
                             contactStream.Position = 0;
                             mailMessage = MailMessage.Load(contactStream);
                         }
@@ -1187,7 +1187,7 @@ public sealed partial class MailboxExportForm : Form
                         {
                             var note = (MapiNote)mapiMessage.ToMapiMessageItem();
                             var noteStream = new MemoryStream();
-                            note.Save(noteStream, (NoteSaveFormat)0);
+                            note.Save(noteStream, NoteSaveFormat.Msg);
                             noteStream.Position = 0;
                             mailMessage = MailMessage.Load(noteStream);
                         }
@@ -1228,7 +1228,7 @@ public sealed partial class MailboxExportForm : Form
                                     // Read state goes across as a separate call after the append,
                                     // using the id AppendMessage returns. Unread items get no
                                     // second call.
-                                    if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                                    if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                     {
                                         ewsClient.SetReadFlag(uniqueId, true);
                                     }
@@ -1237,7 +1237,7 @@ public sealed partial class MailboxExportForm : Form
                             else
                             {
                                 string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                                if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                                if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                 {
                                     ewsClient.SetReadFlag(uniqueId, true);
                                 }
@@ -1264,10 +1264,10 @@ public sealed partial class MailboxExportForm : Form
 
                 if (node.Nodes.Count > 0)
                 {
-                    foreach (TreeNode node1 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
                         // Children are nested under this node's mailbox folder.
-                        UploadCheckedFolder(node1, targetFolder);
+                        UploadCheckedFolder(child, targetFolder);
                     }
                 }
             }
@@ -1279,12 +1279,12 @@ public sealed partial class MailboxExportForm : Form
         {
             if (node.Nodes.Count > 0)
             {
-                foreach (TreeNode node1 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
                     // An unchecked node is not uploaded, but its subtree is still walked with the
                     // same parent. A checked child therefore lands directly under the nearest
                     // uploaded ancestor.
-                    UploadCheckedFolder(node1, folder);
+                    UploadCheckedFolder(child, folder);
                 }
             }
         }
@@ -1417,7 +1417,7 @@ public sealed partial class MailboxExportForm : Form
                         if ((mailMessage.Date.Date >= _fromDate.Date) && (mailMessage.Date.Date <= _toDate.Date))
                         {
                             string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                            if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                            if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                             {
                                 ewsClient.SetReadFlag(uniqueId, true);
                             }
@@ -1426,7 +1426,7 @@ public sealed partial class MailboxExportForm : Form
                     else
                     {
                         string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                        if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                        if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                         {
                             ewsClient.SetReadFlag(uniqueId, true);
                         }
@@ -1452,13 +1452,13 @@ public sealed partial class MailboxExportForm : Form
 
             if (node.Nodes.Count > 0)
             {
-                foreach (TreeNode node1 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
                     // Below the top level only checked nodes are uploaded, because children go
                     // through UploadCheckedFolder. That method keeps the source names and finds or
                     // creates folders by name instead of mapping them to well-known mailbox
                     // folders.
-                    UploadCheckedFolder(node1, targetFolder);
+                    UploadCheckedFolder(child, targetFolder);
                 }
             }
         }
@@ -1515,7 +1515,7 @@ public sealed partial class MailboxExportForm : Form
                         {
                             var contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                             var contactStream = new MemoryStream();
-                            contact.Save(contactStream, (ContactSaveFormat)2);
+                            contact.Save(contactStream, ContactSaveFormat.Mht);
                             contactStream.Position = 0;
                             mailMessage = MailMessage.Load(contactStream);
                         }
@@ -1531,7 +1531,7 @@ public sealed partial class MailboxExportForm : Form
                         {
                             var note = (MapiNote)mapiMessage.ToMapiMessageItem();
                             var noteStream = new MemoryStream();
-                            note.Save(noteStream, (NoteSaveFormat)0);
+                            note.Save(noteStream, NoteSaveFormat.Msg);
                             noteStream.Position = 0;
                             mailMessage = MailMessage.Load(noteStream);
                         }
@@ -1565,7 +1565,7 @@ public sealed partial class MailboxExportForm : Form
                                 if ((mailMessage.Date.Date >= _fromDate.Date) && (mailMessage.Date.Date <= _toDate.Date))
                                 {
                                     string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                                    if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                                    if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                     {
                                         ewsClient.SetReadFlag(uniqueId, true);
                                     }
@@ -1574,7 +1574,7 @@ public sealed partial class MailboxExportForm : Form
                             else
                             {
                                 string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                                if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                                if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                 {
                                     ewsClient.SetReadFlag(uniqueId, true);
                                 }
@@ -1601,9 +1601,9 @@ public sealed partial class MailboxExportForm : Form
 
                 if (node.Nodes.Count > 0)
                 {
-                    foreach (TreeNode node1 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        UploadCheckedFolderItems(node1, targetFolder);
+                        UploadCheckedFolderItems(child, targetFolder);
                     }
                 }
             }
@@ -1615,9 +1615,9 @@ public sealed partial class MailboxExportForm : Form
         {
             if (node.Nodes.Count > 0)
             {
-                foreach (TreeNode node1 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    UploadCheckedFolderItems(node1, folder);
+                    UploadCheckedFolderItems(child, folder);
                 }
             }
         }
@@ -1732,7 +1732,7 @@ public sealed partial class MailboxExportForm : Form
                             if ((mailMessage.Date.Date >= _fromDate.Date) && (mailMessage.Date.Date <= _toDate.Date))
                             {
                                 string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                                if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                                if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                 {
                                     ewsClient.SetReadFlag(uniqueId, true);
                                 }
@@ -1741,7 +1741,7 @@ public sealed partial class MailboxExportForm : Form
                         else
                         {
                             string uniqueId = ewsClient.AppendMessage(targetFolder.Uri, mailMessage);
-                            if (((int)mapiMessage.Flags & (int)MapiMessageFlags.MSGFLAG_READ) == (int)MapiMessageFlags.MSGFLAG_READ)
+                            if ((mapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                             {
                                 ewsClient.SetReadFlag(uniqueId, true);
                             }
@@ -1778,9 +1778,9 @@ public sealed partial class MailboxExportForm : Form
         // walk their own subfolders.
         if (node.Nodes.Count > 0)
         {
-            foreach (TreeNode node1 in node.Nodes)
+            foreach (TreeNode child in node.Nodes)
             {
-                UploadCheckedFolderToMailbox(node1, targetFolder);
+                UploadCheckedFolderToMailbox(child, targetFolder);
             }
         }
     }
@@ -1859,11 +1859,11 @@ public sealed partial class MailboxExportForm : Form
             {
                 if (_convert)
                 {
-                    _pictureBoxProgress.Maximum = 20;
+                    _progressBar.Maximum = 20;
                 }
                 else
                 {
-                    _pictureBoxProgress.Maximum = folder.ContentCount;
+                    _progressBar.Maximum = folder.ContentCount;
                 }
                 _labelCurrent.Text = @"Reading Directory: " + folder.DisplayName + @" ";
             }));
@@ -1924,11 +1924,11 @@ public sealed partial class MailboxExportForm : Form
                 {
                     if (_convert)
                     {
-                        _pictureBoxProgress.Maximum = 20;
+                        _progressBar.Maximum = 20;
                     }
                     else
                     {
-                        _pictureBoxProgress.Maximum = folder.ContentCount;
+                        _progressBar.Maximum = folder.ContentCount;
                     }
                     _labelCurrent.Text = @"Reading Directory: " + folder.DisplayName + @" ";
                 }));
@@ -1986,11 +1986,11 @@ public sealed partial class MailboxExportForm : Form
             {
                 if (_convert)
                 {
-                    _pictureBoxProgress.Maximum = 20;
+                    _progressBar.Maximum = 20;
                 }
                 else
                 {
-                    _pictureBoxProgress.Maximum = folder.ContentCount;
+                    _progressBar.Maximum = folder.ContentCount;
                 }
                 _labelCurrent.Text = @"Reading Directory: " + folder.DisplayName + @" ";
             }));
@@ -2042,15 +2042,15 @@ public sealed partial class MailboxExportForm : Form
         {
             _labelCurrent.Text = @"Creating " + Path.GetFileName(e.FileName) + @" ";
 
-            // Each finished split file adds an equal share of 100 to a bar that MaxValue set to 2
+            // Each finished split file adds an equal share of 100 to a bar that StartSplitProgress set to 2
             // out of 102. With _fileCount 4, each file adds 25: 2, 27, 52, 77, 102. Math.Max keeps
             // the divisor at least 1, so an estimate of 0 adds the whole 100 on the first file
             // instead of dividing by zero. Integer division drops the remainder, so 3 files add 33
             // each and end at 101. A split can give more files than the estimate, so the value
             // stops at the maximum.
-            if (_pictureBoxProgress.Value < _pictureBoxProgress.Maximum)
+            if (_progressBar.Value < _progressBar.Maximum)
             {
-                _pictureBoxProgress.Value = Math.Min(_pictureBoxProgress.Value + 100 / Math.Max(_fileCount, 1), _pictureBoxProgress.Maximum);
+                _progressBar.Value = Math.Min(_progressBar.Value + 100 / Math.Max(_fileCount, 1), _progressBar.Maximum);
             }
         }));
     }
@@ -2077,10 +2077,10 @@ public sealed partial class MailboxExportForm : Form
     /// Ends a PST export: fills the bar and closes the form with OK. It runs on the UI thread
     /// through Invoke.
     /// </summary>
-    private void WhatToDo()
+    private void FillBarAndClose()
     {
         _labelCurrent.Text = @"If you see this Please Contact Support";
-        _pictureBoxProgress.Value = _pictureBoxProgress.Maximum;
+        _progressBar.Value = _progressBar.Maximum;
         DialogResult = DialogResult.OK;
         Close();
     }
@@ -2090,24 +2090,24 @@ public sealed partial class MailboxExportForm : Form
     /// </summary>
     private void ShowSavingPst()
     {
-        _pictureBoxProgress.Value = 1;
+        _progressBar.Value = 1;
         _labelCurrent.Text = @"Saving Data As PST Please Wait.";
     }
 
-    private void MaxValue()
+    private void StartSplitProgress()
     {
         // During a split the bar runs from 2 to 102. Starting at 2 shows movement at once, and
         // OnStorageProcessed shares out the remaining 100.
-        _pictureBoxProgress.Maximum = 102;
-        _pictureBoxProgress.Value = 2;
+        _progressBar.Maximum = 102;
+        _progressBar.Value = 2;
     }
 
-    private void MaxValue1()
+    private void FillProgress()
     {
-        _pictureBoxProgress.Value = _pictureBoxProgress.Maximum;
+        _progressBar.Value = _progressBar.Maximum;
     }
 
-    private void FinishPic()
+    private void CloseWithOk()
     {
         DialogResult = DialogResult.OK;
         Close();
@@ -2126,11 +2126,11 @@ public sealed partial class MailboxExportForm : Form
     {
         if (_convert)
         {
-            _pictureBoxProgress.Maximum = 20;
+            _progressBar.Maximum = 20;
         }
         else
         {
-            _pictureBoxProgress.Maximum = _sourceFolderInfo.ContentCount;
+            _progressBar.Maximum = _sourceFolderInfo.ContentCount;
         }
         _labelCurrent.Text = @"Reading Directory: " + _directoryName + @" ";
     }
@@ -2139,13 +2139,13 @@ public sealed partial class MailboxExportForm : Form
     {
         if (_convert)
         {
-            _pictureBoxProgress.Maximum = 20;
+            _progressBar.Maximum = 20;
         }
         else
         {
-            _pictureBoxProgress.Maximum = _sourceFolderInfo.ContentCount;
+            _progressBar.Maximum = _sourceFolderInfo.ContentCount;
         }
-        _pictureBoxProgress.Value = 0;
+        _progressBar.Value = 0;
         _labelCurrent.Text = @"Reading Directory: " + _directoryName + @" ";
     }
 
@@ -2156,15 +2156,15 @@ public sealed partial class MailboxExportForm : Form
     /// </summary>
     private void StepProgress()
     {
-        if (_pictureBoxProgress.Value < _pictureBoxProgress.Maximum)
+        if (_progressBar.Value < _progressBar.Maximum)
         {
-            _pictureBoxProgress.Value++;
+            _progressBar.Value++;
         }
     }
 
     private void ResetProgress()
     {
-        _pictureBoxProgress.Value = 0;
+        _progressBar.Value = 0;
     }
 
     #endregion
@@ -2186,38 +2186,37 @@ public sealed partial class MailboxExportForm : Form
     #region Designer
 
     /// <summary>
-    /// _buttonPause starts as "Cancel", which PauseButtonClick reads as the running state. button1
-    /// is the button wired to CancelButtonClick.
+    /// _buttonPause starts as "Cancel", which PauseButtonClick reads as the running state.
     /// </summary>
     private void InitializeComponent()
     {
         var resources = new ComponentResourceManager(typeof(MailboxExportForm));
-        _pictureBoxProgress = new ProgressBar();
-        button1 = new Button();
+        _progressBar = new ProgressBar();
+        _buttonCancel = new Button();
         _labelCurrent = new Label();
         _buttonPause = new Button();
         SuspendLayout();
         // 
-        // _pictureBoxProgress
+        // _progressBar
         // 
-        _pictureBoxProgress.Location = new Point(12, 57);
-        _pictureBoxProgress.Name = "v3";
-        _pictureBoxProgress.Size = new Size(491, 23);
-        _pictureBoxProgress.TabIndex = 0;
+        _progressBar.Location = new Point(12, 57);
+        _progressBar.Name = "v3";
+        _progressBar.Size = new Size(491, 23);
+        _progressBar.TabIndex = 0;
         // 
-        // button1
+        // _buttonCancel
         // 
-        button1.BackColor = Color.White;
-        button1.FlatStyle = FlatStyle.Flat;
-        button1.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
-        button1.ForeColor = Color.FromArgb(67, 130, 197);
-        button1.Location = new Point(114, 94);
-        button1.Name = "button1";
-        button1.Size = new Size(105, 31);
-        button1.TabIndex = 17;
-        button1.Text = "Cancel";
-        button1.UseVisualStyleBackColor = false;
-        button1.Click += CancelButtonClick;
+        _buttonCancel.BackColor = Color.White;
+        _buttonCancel.FlatStyle = FlatStyle.Flat;
+        _buttonCancel.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
+        _buttonCancel.ForeColor = Color.FromArgb(67, 130, 197);
+        _buttonCancel.Location = new Point(114, 94);
+        _buttonCancel.Name = "button1";
+        _buttonCancel.Size = new Size(105, 31);
+        _buttonCancel.TabIndex = 17;
+        _buttonCancel.Text = "Cancel";
+        _buttonCancel.UseVisualStyleBackColor = false;
+        _buttonCancel.Click += CancelButtonClick;
         // 
         // _labelCurrent
         // 
@@ -2253,8 +2252,8 @@ public sealed partial class MailboxExportForm : Form
         ClientSize = new Size(515, 137);
         Controls.Add(_buttonPause);
         Controls.Add(_labelCurrent);
-        Controls.Add(button1);
-        Controls.Add(_pictureBoxProgress);
+        Controls.Add(_buttonCancel);
+        Controls.Add(_progressBar);
         Icon = ((Icon)(resources.GetObject("$this.Icon")));
         MaximizeBox = false;
         MaximumSize = new Size(531, 176);

@@ -264,7 +264,7 @@ public class MailboxExportTests
             {
                 Dialogs.Click(form, "_buttonPause");
                 worker = Dialogs.Get<Thread>(form, "_threadProcess");
-                Dialogs.Click(form, "button1");
+                Dialogs.Click(form, "_buttonCancel");
             });
             ExportTests.Export(data, dialogs, ToMailbox(null, false, ""), Enumerable.Range(1, 10).Select(i => "Folder" + i + ":20").ToArray());
             Assert.Equal(new[] { "The process is canceled." }, dialogs.Messages);
