@@ -48,9 +48,9 @@ public sealed class MigrationForm : Form
     /// </summary>
     private bool SplitCal;
     /// <summary>
-    /// tms holds the logEnabled argument. When it is true, each step appends a line to LogFile.
+    /// When true, each step appends a line to LogFile.
     /// </summary>
-    private bool tms;
+    private bool LogEnabled;
     /// <summary>
     /// Applies to mail folders as well as calendars, always as an inclusive day range from FromDate
     /// to ToDate.
@@ -97,9 +97,9 @@ public sealed class MigrationForm : Form
         this.DateBasedCalConvert = DateBasedConvert;
         this.FromDate = enteredFromDate;
         this.ToDate = enteredToDate;
-        this.tms = logEnabled;
+        this.LogEnabled = logEnabled;
         LogFile = logFile;
-        if (tms)
+        if (LogEnabled)
         {
             Directory.CreateDirectory(this.LogFile + @"\Logs");
             // The time-of-day text, with two substrings removed, becomes the file name. Runs
@@ -165,7 +165,7 @@ public sealed class MigrationForm : Form
             {
                 mainthread.Resume();
             }
-            if (tms)
+            if (LogEnabled)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
                 {
@@ -182,7 +182,7 @@ public sealed class MigrationForm : Form
             {
                 mainthread.Suspend();
             }
-            if (tms)
+            if (LogEnabled)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
                 {
@@ -241,7 +241,7 @@ public sealed class MigrationForm : Form
     /// </summary>
     private void mainthread_process()
     {
-        if (tms)
+        if (LogEnabled)
         {
             using (StreamWriter outfile = new StreamWriter(LogFile, true))
             {
@@ -313,11 +313,11 @@ public sealed class MigrationForm : Form
                                         {
                                             foreach (FolderInfo pstFolder in pstInbox.EnumerateFolders())
                                             {
-                                                bool IsSystemFolder = true;
+                                                bool IsUserFolder = true;
 
                                                 foreach (string systemFolder in lstSystemFolder)
                                                 {
-                                                    // Despite its name, IsSystemFolder ends true only
+                                                    // IsUserFolder ends true only
                                                     // when no entry of lstSystemFolder occurs in the
                                                     // display name, and true means the folder is
                                                     // migrated. The test is a case-sensitive substring
@@ -325,12 +325,12 @@ public sealed class MigrationForm : Form
                                                     // entry is skipped too.
                                                     if (pstFolder.DisplayName.Contains(systemFolder))
                                                     {
-                                                        IsSystemFolder = false;
+                                                        IsUserFolder = false;
                                                         break;
                                                     }
                                                 }
 
-                                                if (IsSystemFolder)
+                                                if (IsUserFolder)
                                                 {
                                                     ConvertFolder(EwsClient.GetMailboxInfo(Batch.Value()), pstFolder);
                                                 }
@@ -343,13 +343,13 @@ public sealed class MigrationForm : Form
                                     {
                                         try
                                         {
-                                            ExchangeFolderInfo FolderInfoo = new ExchangeFolderInfo();
-                                            ExchangeFolderInfo Folderprnt = new ExchangeFolderInfo();
+                                            ExchangeFolderInfo TopFolder = new ExchangeFolderInfo();
+                                            ExchangeFolderInfo ParentFolder = new ExchangeFolderInfo();
                                             //we check the folder already exists or not in exchange server
 
-                                            if (!EwsClient.FolderExists(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName, out FolderInfoo))
+                                            if (!EwsClient.FolderExists(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName, out TopFolder))
                                             {
-                                                FolderInfoo = EwsClient.CreateFolder(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName);
+                                                TopFolder = EwsClient.CreateFolder(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName);
                                                 // Create the FolderName if not exisits
                                             }
 
@@ -359,28 +359,28 @@ public sealed class MigrationForm : Form
                                             // existing folder and appends into it.
                                             string TempFolderName = Path.GetFileNameWithoutExtension(Batch.Key()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
 
-                                            if (!EwsClient.FolderExists(FolderInfoo.Uri, TempFolderName, out Folderprnt))
+                                            if (!EwsClient.FolderExists(TopFolder.Uri, TempFolderName, out ParentFolder))
                                             {
-                                                Folderprnt = EwsClient.CreateFolder(FolderInfoo.Uri, TempFolderName);
+                                                ParentFolder = EwsClient.CreateFolder(TopFolder.Uri, TempFolderName);
                                                 // Create the FolderName if not exisits
                                             }
 
                                             foreach (FolderInfo pstFolder in pstInbox.EnumerateFolders())
                                             {
-                                                bool IsSystemFolder = true;
+                                                bool IsUserFolder = true;
 
                                                 foreach (string systemFolder in lstSystemFolder)
                                                 {
                                                     if (pstFolder.DisplayName.Contains(systemFolder))
                                                     {
-                                                        IsSystemFolder = false;
+                                                        IsUserFolder = false;
                                                         break;
                                                     }
                                                 }
 
-                                                if (IsSystemFolder)
+                                                if (IsUserFolder)
                                                 {
-                                                    ConvertAllPSTFolder(EwsClient.GetMailboxInfo(Batch.Value()), pstFolder, Folderprnt);
+                                                    ConvertAllPSTFolder(EwsClient.GetMailboxInfo(Batch.Value()), pstFolder, ParentFolder);
                                                 }
                                             }
                                         }
@@ -400,38 +400,38 @@ public sealed class MigrationForm : Form
 
                                         try
                                         {
-                                            ExchangeFolderInfo FolderInfoo = EwsClient.GetFolderInfo(StringDecoder.auj(1391286630));
-                                            ExchangeFolderInfo Folderprnt = new ExchangeFolderInfo();
+                                            ExchangeFolderInfo TopFolder = EwsClient.GetFolderInfo(StringDecoder.auj(1391286630));
+                                            ExchangeFolderInfo ParentFolder = new ExchangeFolderInfo();
 
-                                            if (FolderInfoo != null)
+                                            if (TopFolder != null)
                                             {
                                                 string TempFolderName = Path.GetFileNameWithoutExtension(Batch.Key()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
 
-                                                if (!EwsClient.FolderExists(FolderInfoo.Uri, TempFolderName, out Folderprnt))
+                                                if (!EwsClient.FolderExists(TopFolder.Uri, TempFolderName, out ParentFolder))
                                                 {
-                                                    Folderprnt = EwsClient.CreateFolder(FolderInfoo.Uri, TempFolderName);
+                                                    ParentFolder = EwsClient.CreateFolder(TopFolder.Uri, TempFolderName);
                                                     // Create the FolderName if not exisits
                                                 }
 
                                                 foreach (FolderInfo pstFolder in pstInbox.EnumerateFolders())
                                                 {
-                                                    bool IsSystemFolder = true;
+                                                    bool IsUserFolder = true;
 
                                                     foreach (string systemFolder in lstSystemFolder)
                                                     {
                                                         if (pstFolder.DisplayName.Contains(systemFolder))
                                                         {
-                                                            IsSystemFolder = false;
+                                                            IsUserFolder = false;
                                                             break;
                                                         }
                                                     }
 
-                                                    if (IsSystemFolder)
+                                                    if (IsUserFolder)
                                                     {
                                                         // The target mailbox's MailboxInfo is passed.
                                                         // ConvertAllPSTFolder uses it only for CalendarUri
                                                         // in split-calendar mode.
-                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, Folderprnt);
+                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, ParentFolder);
                                                     }
                                                 }
                                                 
@@ -463,33 +463,33 @@ public sealed class MigrationForm : Form
                                     {
                                         try
                                         {
-                                            ExchangeFolderInfo FolderInfoo = EwsClient.GetFolderInfo(StringDecoder.auj(1391286630));
-                                            ExchangeFolderInfo Folderprnt = new ExchangeFolderInfo();
+                                            ExchangeFolderInfo TopFolder = EwsClient.GetFolderInfo(StringDecoder.auj(1391286630));
+                                            ExchangeFolderInfo ParentFolder = new ExchangeFolderInfo();
 
-                                            if (FolderInfoo != null)
+                                            if (TopFolder != null)
                                             {
-                                                if (!EwsClient.FolderExists(FolderInfoo.Uri, FolderName, out Folderprnt))
+                                                if (!EwsClient.FolderExists(TopFolder.Uri, FolderName, out ParentFolder))
                                                 {
-                                                    Folderprnt = EwsClient.CreateFolder(FolderInfoo.Uri, FolderName);
+                                                    ParentFolder = EwsClient.CreateFolder(TopFolder.Uri, FolderName);
                                                     // Create the FolderName if not exisits
                                                 }
 
                                                 foreach (FolderInfo pstFolder in pstInbox.EnumerateFolders())
                                                 {
-                                                    bool IsSystemFolder = true;
+                                                    bool IsUserFolder = true;
 
                                                     foreach (string systemFolder in lstSystemFolder)
                                                     {
                                                         if (pstFolder.DisplayName.Contains(systemFolder))
                                                         {
-                                                            IsSystemFolder = false;
+                                                            IsUserFolder = false;
                                                             break;
                                                         }
                                                     }
 
-                                                    if (IsSystemFolder)
+                                                    if (IsUserFolder)
                                                     {
-                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, Folderprnt);
+                                                        ConvertAllPSTFolder(MailboxInfo, pstFolder, ParentFolder);
                                                     }
                                                 }
                                             }
@@ -550,7 +550,7 @@ public sealed class MigrationForm : Form
             this.DialogResult = DialogResult.None;
         }
 
-        if (tms)
+        if (LogEnabled)
         {
             using (StreamWriter outfile = new StreamWriter(LogFile, true))
             {
@@ -636,7 +636,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -722,7 +722,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -790,7 +790,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -939,7 +939,7 @@ public sealed class MigrationForm : Form
                             // Bit 0x1 of the MAPI message flags is the read flag. The read state
                             // is carried over by setting it on the appended item through the uid
                             // that AppendMessage returns.
-                            if ((((long)PSTMapiMessage.Flags) & 1) == 1)
+                            if ((PSTMapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                             {
                                 EwsClient.SetReadFlag(uid, true);
                             }
@@ -950,7 +950,7 @@ public sealed class MigrationForm : Form
                     {
                         string uid = EwsClient.AppendMessage(SubFolder.Uri, MailMsg);
 
-                        if ((((long)PSTMapiMessage.Flags) & 1) == 1)
+                        if ((PSTMapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                         {
                             EwsClient.SetReadFlag(uid, true);
                         }
@@ -963,7 +963,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -1126,7 +1126,7 @@ public sealed class MigrationForm : Form
                             {
                                 string uid = EwsClient.AppendMessage(SubFolder.Uri, MailMsg);
 
-                                if ((((long)PSTMapiMessage.Flags) & 1) == 1)
+                                if ((PSTMapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                                 {
                                     EwsClient.SetReadFlag(uid, true);
                                 }
@@ -1135,7 +1135,7 @@ public sealed class MigrationForm : Form
                         else
                         {
                             string uid = EwsClient.AppendMessage(SubFolder.Uri, MailMsg);
-                            if ((((long)PSTMapiMessage.Flags) & 1) == 1)
+                            if ((PSTMapiMessage.Flags & MapiMessageFlags.MSGFLAG_READ) == MapiMessageFlags.MSGFLAG_READ)
                             {
                                 EwsClient.SetReadFlag(uid, true);
                             }
@@ -1149,7 +1149,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -1184,7 +1184,7 @@ public sealed class MigrationForm : Form
     {
         // This converter copies a contacts folder either into the default Contacts folder or into
         // FolderName\Contacts, depending on ConvertFolders.
-        ExchangeFolderInfo FolderInfoo = new ExchangeFolderInfo();
+        ExchangeFolderInfo TopFolder = new ExchangeFolderInfo();
         ExchangeFolderInfo SubFolder = new ExchangeFolderInfo();
         try
         {
@@ -1206,13 +1206,13 @@ public sealed class MigrationForm : Form
                 // calls find the same folder again, so subfolders are merged into it.
                 if (!ConvertFolders)
                 {
-                    if (!EwsClient.FolderExists(MailboxInfo.RootUri, FolderName, out FolderInfoo))
+                    if (!EwsClient.FolderExists(MailboxInfo.RootUri, FolderName, out TopFolder))
                     {
-                        FolderInfoo = EwsClient.CreateFolder(MailboxInfo.RootUri, FolderName);
+                        TopFolder = EwsClient.CreateFolder(MailboxInfo.RootUri, FolderName);
                     }
-                    if (!EwsClient.FolderExists(FolderInfoo.Uri, "Contacts", out SubFolder))
+                    if (!EwsClient.FolderExists(TopFolder.Uri, "Contacts", out SubFolder))
                     {
-                        SubFolder = EwsClient.CreateFolder(FolderInfoo.Uri, "Contacts");
+                        SubFolder = EwsClient.CreateFolder(TopFolder.Uri, "Contacts");
                     }
                 }
             }
@@ -1251,7 +1251,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -1285,7 +1285,7 @@ public sealed class MigrationForm : Form
     {
         // This converter copies a calendar folder either into the default calendar or into
         // FolderName\Calendar, depending on ConvertFolders, with the optional EndDate filter.
-        ExchangeFolderInfo FolderInfoo = new ExchangeFolderInfo();
+        ExchangeFolderInfo TopFolder = new ExchangeFolderInfo();
         ExchangeFolderInfo SubFolder = new ExchangeFolderInfo();
         try
         {
@@ -1306,13 +1306,13 @@ public sealed class MigrationForm : Form
                 // when ConvertFolders is set, otherwise FolderName\Calendar under the root.
                 if (!ConvertFolders)
                 {
-                    if (!EwsClient.FolderExists(MailboxInfo.RootUri, FolderName, out FolderInfoo))
+                    if (!EwsClient.FolderExists(MailboxInfo.RootUri, FolderName, out TopFolder))
                     {
-                        FolderInfoo = EwsClient.CreateFolder(MailboxInfo.RootUri, FolderName);
+                        TopFolder = EwsClient.CreateFolder(MailboxInfo.RootUri, FolderName);
                     }
-                    if (!EwsClient.FolderExists(FolderInfoo.Uri, "Calendar", out SubFolder))
+                    if (!EwsClient.FolderExists(TopFolder.Uri, "Calendar", out SubFolder))
                     {
-                        SubFolder = EwsClient.CreateFolder(FolderInfoo.Uri, "Calendar");
+                        SubFolder = EwsClient.CreateFolder(TopFolder.Uri, "Calendar");
                     }
                 }
             }
@@ -1369,7 +1369,7 @@ public sealed class MigrationForm : Form
                 }
                 catch (Exception ex)
                 {
-                    if (tms)
+                    if (LogEnabled)
                     {
                         using (StreamWriter outfile = new StreamWriter(LogFile, true))
                         {
@@ -1403,7 +1403,7 @@ public sealed class MigrationForm : Form
         // is alive.
         if (btnStart.Text == "Start")
         {
-            if (tms)
+            if (LogEnabled)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
                 {
@@ -1418,7 +1418,7 @@ public sealed class MigrationForm : Form
         }
         else
         {
-            if (tms)
+            if (LogEnabled)
             {
                 using (StreamWriter outfile = new StreamWriter(LogFile, true))
                 {
