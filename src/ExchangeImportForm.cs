@@ -107,8 +107,7 @@ public sealed partial class ExchangeImportForm : Form
         // Losing the network pauses the worker wherever it is, and getting it back resumes the
         // same thread. The caption flips to match, so the Hide/Resume button keeps its meaning
         // after a network-driven pause.
-        bool IsNetworkAvailable = e.IsAvailable;
-        if (IsNetworkAvailable)
+        if (e.IsAvailable)
         {
             this.Invoke(new MethodInvoker(ShowHideCaption));
             if ((workerThread.ThreadState & (System.Threading.ThreadState.Suspended | System.Threading.ThreadState.SuspendRequested)) != 0)
@@ -615,16 +614,16 @@ public sealed partial class ExchangeImportForm : Form
                 try
                 {
                     task = (MapiTask)item.ToMapiMessageItem();
-                    ExchangeTask Tasks = new ExchangeTask();
-                    Tasks.Subject = task.Subject;
-                    Tasks.Status = task.Status;
-                    Tasks.StartDate = task.StartDate;
+                    ExchangeTask exchangeTask = new ExchangeTask();
+                    exchangeTask.Subject = task.Subject;
+                    exchangeTask.Status = task.Status;
+                    exchangeTask.StartDate = task.StartDate;
                     // PercentComplete goes through ToString and float.Parse, which both use the
                     // current culture, so the decimal separator agrees on both sides.
-                    Tasks.PercentComplete = float.Parse(task.PercentComplete.ToString());
-                    Tasks.Body = task.Body;
-                    Tasks.DueDate = task.DueDate;
-                    Tasks.CompletionDate = task.DateCompleted;
+                    exchangeTask.PercentComplete = float.Parse(task.PercentComplete.ToString());
+                    exchangeTask.Body = task.Body;
+                    exchangeTask.DueDate = task.DueDate;
+                    exchangeTask.CompletionDate = task.DateCompleted;
                     foreach (var attachment in task.Attachments)
                     {
                         // Each attachment is written to the temp folder under its own file name,
@@ -632,38 +631,38 @@ public sealed partial class ExchangeImportForm : Form
                         // reuse one temp path in turn.
                         string attachmentPath = Path.GetTempPath() + StringDecoder.auj(1391282151) + Path.GetFileName(attachment.FileName);
                         attachment.Save(attachmentPath);
-                        Tasks.Attachments.Add(new Attachment(attachmentPath));
+                        exchangeTask.Attachments.Add(new Attachment(attachmentPath));
                         File.Delete(attachmentPath);
                     }
-                    Tasks.ActualWork = task.ActualEffort;
-                    foreach (var attende in task.Recipients)
+                    exchangeTask.ActualWork = task.ActualEffort;
+                    foreach (var attendee in task.Recipients)
                     {
-                        Tasks.Attendees.Add(attende.EmailAddress);
+                        exchangeTask.Attendees.Add(attendee.EmailAddress);
                     }
-                    Tasks.BillingInformation = task.Billing;
+                    exchangeTask.BillingInformation = task.Billing;
                     // Companies can be null on a converted task, so it is checked before
                     // enumerating.
                     if (task.Companies != null)
                     {
                         foreach (var company in task.Companies)
                         {
-                            Tasks.Companies.Add(company);
+                            exchangeTask.Companies.Add(company);
                         }
                     }
-                    Tasks.Mileage = task.Mileage;
-                    Tasks.ReminderDate = task.ReminderTime;
+                    exchangeTask.Mileage = task.Mileage;
+                    exchangeTask.ReminderDate = task.ReminderTime;
                     if (dateFilterEnabled)
                     {
                         // Tasks are filtered on DueDate, inclusive by date part, like appointments
                         // are on EndDate.
-                        if ((Tasks.DueDate.Date >= filterFrom.Date) && (Tasks.DueDate.Date <= filterTo.Date))
+                        if ((exchangeTask.DueDate.Date >= filterFrom.Date) && (exchangeTask.DueDate.Date <= filterTo.Date))
                         {
-                            GetExchangeClient().CreateTask(em.TasksUri, Tasks);
+                            GetExchangeClient().CreateTask(em.TasksUri, exchangeTask);
                         }
                     }
                     else
                     {
-                        GetExchangeClient().CreateTask(em.TasksUri, Tasks);
+                        GetExchangeClient().CreateTask(em.TasksUri, exchangeTask);
                     }
                     this.Invoke(new MethodInvoker(() =>
                     {
@@ -707,81 +706,81 @@ public sealed partial class ExchangeImportForm : Form
     /// <summary>
     /// Names are matched exactly. Each well-known name below is mapped onto the mailbox's built-in
     /// folder of the matching URI instead of creating a new folder. Any other name is looked up or
-    /// created under childfolder.
+    /// created under parentFolder.
     /// </summary>
-    private void MigrateFirstTimeFolders(ExchangeMailboxInfo em, FolderInfo folder, ExchangeFolderInfo childfolder)
+    private void MigrateFirstTimeFolders(ExchangeMailboxInfo em, FolderInfo folder, ExchangeFolderInfo parentFolder)
     {
-        ExchangeFolderInfo todofolder = new ExchangeFolderInfo();
-        string folders = folder.DisplayName;
-        if (folders == StringDecoder.auj(1391294533))
+        ExchangeFolderInfo targetFolder = new ExchangeFolderInfo();
+        string folderName = folder.DisplayName;
+        if (folderName == StringDecoder.auj(1391294533))
         {
             MigrateFirstTimeContacts(em, folder);
             return;
         }
-        else if (folders == StringDecoder.auj(1391294659))
+        else if (folderName == StringDecoder.auj(1391294659))
         {
             MigrateFirstTimeCalendar(em, folder);
             return;
         }
-        else if (folders == StringDecoder.auj(1391295320))
+        else if (folderName == StringDecoder.auj(1391295320))
         {
             MigrateFirstTimeTasks(em, folder);
             return;
         }
-        else if (folders == StringDecoder.auj(1391290171))
+        else if (folderName == StringDecoder.auj(1391290171))
         {
             // The inbox-named folder maps to the mailbox Inbox only at top level, where the parent
             // passed in is the mailbox root. A nested folder with the same name is found or
             // created under its parent like any other folder.
-            if (childfolder.Uri == em.RootUri)
+            if (parentFolder.Uri == em.RootUri)
             {
-                todofolder = GetExchangeClient().GetFolderInfo(em.InboxUri);
+                targetFolder = GetExchangeClient().GetFolderInfo(em.InboxUri);
             }
             else
             {
-                if (!GetExchangeClient().FolderExists(childfolder.Uri, folders, out todofolder))
+                if (!GetExchangeClient().FolderExists(parentFolder.Uri, folderName, out targetFolder))
                 {
-                    todofolder = GetExchangeClient().CreateFolder(childfolder.Uri, folders);
+                    targetFolder = GetExchangeClient().CreateFolder(parentFolder.Uri, folderName);
                 }
             }
         }
-        else if (folders == StringDecoder.auj(1391290306))
+        else if (folderName == StringDecoder.auj(1391290306))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.DraftsUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.DraftsUri);
         }
-        else if (folders == StringDecoder.auj(1391290167))
+        else if (folderName == StringDecoder.auj(1391290167))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.OutboxUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.OutboxUri);
         }
-        else if (folders == StringDecoder.auj(1391290333))
+        else if (folderName == StringDecoder.auj(1391290333))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.SentItemsUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.SentItemsUri);
         }
-        else if (folders == StringDecoder.auj(1391273038))
+        else if (folderName == StringDecoder.auj(1391273038))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.JunkeMailsUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.JunkeMailsUri);
         }
-        else if (folders == StringDecoder.auj(1391287049))
+        else if (folderName == StringDecoder.auj(1391287049))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.DeletedItemsUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.DeletedItemsUri);
         }
-        else if (folders == StringDecoder.auj(1391294648))
+        else if (folderName == StringDecoder.auj(1391294648))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.NotesUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.NotesUri);
         }
-        else if (folders == StringDecoder.auj(1391295243))
+        else if (folderName == StringDecoder.auj(1391295243))
         {
-            todofolder = GetExchangeClient().GetFolderInfo(em.JournalUri);
+            targetFolder = GetExchangeClient().GetFolderInfo(em.JournalUri);
         }
         else
         {
-            if (GetExchangeClient().FolderExists(childfolder.Uri, folders))
+            if (GetExchangeClient().FolderExists(parentFolder.Uri, folderName))
             {
-                GetExchangeClient().FolderExists(childfolder.Uri, folders, out todofolder);
+                GetExchangeClient().FolderExists(parentFolder.Uri, folderName, out targetFolder);
             }
             else
             {
-                todofolder = GetExchangeClient().CreateFolder(childfolder.Uri, folders);
+                targetFolder = GetExchangeClient().CreateFolder(parentFolder.Uri, folderName);
             }
         }
 
@@ -797,13 +796,13 @@ public sealed partial class ExchangeImportForm : Form
             try
             {
                 // A folder that a branch above already mapped is kept.
-                if ((todofolder.Uri == null) && GetExchangeClient().FolderExists(childfolder.Uri, folder.DisplayName))
+                if ((targetFolder.Uri == null) && GetExchangeClient().FolderExists(parentFolder.Uri, folder.DisplayName))
                 {
-                    GetExchangeClient().FolderExists(childfolder.Uri, folder.DisplayName, out todofolder);
+                    GetExchangeClient().FolderExists(parentFolder.Uri, folder.DisplayName, out targetFolder);
                 }
-                else if (todofolder.Uri == null)
+                else if (targetFolder.Uri == null)
                 {
-                    todofolder = GetExchangeClient().CreateFolder(childfolder.Uri, folder.DisplayName);
+                    targetFolder = GetExchangeClient().CreateFolder(parentFolder.Uri, folder.DisplayName);
                 }
             }
             catch
@@ -828,7 +827,7 @@ public sealed partial class ExchangeImportForm : Form
 
             }));
 
-            MailMessage PDFMessage = new MailMessage();
+            MailMessage mailMessage = new MailMessage();
             foreach (MapiMessage item in folder.EnumerateMapiMessages())
             {
                 this.Invoke(new MethodInvoker(() =>
@@ -844,18 +843,18 @@ public sealed partial class ExchangeImportForm : Form
                 try
                 {
                     // The message is converted with TNEF enabled before it is appended.
-                    PDFMessage = item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true });
+                    mailMessage = item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true });
                     if (dateFilterEnabled)
                     {
                         // Mail is filtered on the message Date, comparing date parts inclusively.
-                        if ((PDFMessage.Date.Date >= filterFrom.Date) && (PDFMessage.Date.Date <= filterTo.Date))
+                        if ((mailMessage.Date.Date >= filterFrom.Date) && (mailMessage.Date.Date <= filterTo.Date))
                         {
-                            GetExchangeClient().AppendMessage(todofolder.Uri, PDFMessage);
+                            GetExchangeClient().AppendMessage(targetFolder.Uri, mailMessage);
                         }
                     }
                     else
                     {
-                        GetExchangeClient().AppendMessage(todofolder.Uri, PDFMessage);
+                        GetExchangeClient().AppendMessage(targetFolder.Uri, mailMessage);
                     }
                     this.Invoke(new MethodInvoker(() =>
                     {
@@ -870,7 +869,7 @@ public sealed partial class ExchangeImportForm : Form
                     if (loggingEnabled)
                     {
                         StreamWriter store = new StreamWriter(GetOutputPath(), true);
-                        store.WriteLine(DateTime.Now + StringDecoder.auj(1391286334) + folders + StringDecoder.auj(1391286466) + PDFMessage.Subject + StringDecoder.auj(1391286504) + LoopCounter + StringDecoder.auj(1391286519) + ex.Message);
+                        store.WriteLine(DateTime.Now + StringDecoder.auj(1391286334) + folderName + StringDecoder.auj(1391286466) + mailMessage.Subject + StringDecoder.auj(1391286504) + LoopCounter + StringDecoder.auj(1391286519) + ex.Message);
                         store.Dispose();
                     }
                 }
@@ -887,7 +886,7 @@ public sealed partial class ExchangeImportForm : Form
             {
                 foreach (var item in folder.EnumerateFolders())
                 {
-                    MigrateFirstTimeFolders(em, item, todofolder);
+                    MigrateFirstTimeFolders(em, item, targetFolder);
                 }
             }
         }
@@ -897,13 +896,13 @@ public sealed partial class ExchangeImportForm : Form
     }
 
     /// <summary>
-    /// This overload rebuilds the source tree under children and picks the conversion by
+    /// This overload rebuilds the source tree under parentFolder and picks the conversion by
     /// ContainerClass. A calendar-class folder creates no target folder when calendarToDefault is
-    /// set. partialpath then stays the blank instance, and its items go to the calendar instead.
+    /// set. targetFolder then stays the blank instance, and its items go to the calendar instead.
     /// </summary>
-    private void MigrateFolders(ExchangeMailboxInfo em, FolderInfo folder, ExchangeFolderInfo children)
+    private void MigrateFolders(ExchangeMailboxInfo em, FolderInfo folder, ExchangeFolderInfo parentFolder)
     {
-        ExchangeFolderInfo partialpath = new ExchangeFolderInfo();
+        ExchangeFolderInfo targetFolder = new ExchangeFolderInfo();
         try
         {
             int LoopCounter = 0;
@@ -917,13 +916,13 @@ public sealed partial class ExchangeImportForm : Form
             {
 
                 // A folder is created unless it is calendar-class and calendarToDefault is set.
-                // Lookup or creation errors are swallowed. Appends to the blank partialpath then
+                // Lookup or creation errors are swallowed. Appends to the blank targetFolder then
                 // fail per item and land in the log.
                 if ((folder.ContainerClass != StringDecoder.auj(1391286406)) || !calendarToDefault)
                 {
-                    if (!GetExchangeClient().FolderExists(children.Uri, folder.DisplayName, out partialpath))
+                    if (!GetExchangeClient().FolderExists(parentFolder.Uri, folder.DisplayName, out targetFolder))
                     {
-                        partialpath = GetExchangeClient().CreateFolder(children.Uri, folder.DisplayName);
+                        targetFolder = GetExchangeClient().CreateFolder(parentFolder.Uri, folder.DisplayName);
                     }
                 }
 
@@ -946,7 +945,7 @@ public sealed partial class ExchangeImportForm : Form
                 lblcurrent.Text = StringDecoder.auj(1391272629) + folder.DisplayName + StringDecoder.auj(1391282043);
             }));
 
-            MailMessage OtherMessage = new MailMessage();
+            MailMessage mailMessage = new MailMessage();
             MapiCalendar appointment = new MapiCalendar();
             foreach (MapiMessage item in folder.EnumerateMapiMessages())
             {
@@ -971,7 +970,7 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         appointment.Save(memory, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
                         memory.Position = 0;
-                        OtherMessage = MailMessage.Load(memory);
+                        mailMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391286440))
                     {
@@ -979,7 +978,7 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         contact.Save(memory, Aspose.Email.Mapi.ContactSaveFormat.Msg);
                         memory.Position = 0;
-                        OtherMessage = MailMessage.Load(memory);
+                        mailMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391286462))
                     {
@@ -987,7 +986,7 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         journal.Save(memory);
                         memory.Position = 0;
-                        OtherMessage = MailMessage.Load(memory);
+                        mailMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391287116))
                     {
@@ -995,7 +994,7 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         note.Save(memory, NoteSaveFormat.Msg);
                         memory.Position = 0;
-                        OtherMessage = MailMessage.Load(memory);
+                        mailMessage = MailMessage.Load(memory);
                     }
                     else if (folder.ContainerClass == StringDecoder.auj(1391287127))
                     {
@@ -1003,15 +1002,15 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         task.Save(memory, TaskSaveFormat.Msg);
                         memory.Position = 0;
-                        OtherMessage = MailMessage.Load(memory);
+                        mailMessage = MailMessage.Load(memory);
                     }
                     else
                     {
-                        OtherMessage = item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true });
+                        mailMessage = item.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true });
                     }
                     // Calendar-to-default items are filtered on the appointment EndDate and sent to
                     // em's calendar. All other items are filtered on the converted message Date and
-                    // go to partialpath.
+                    // go to targetFolder.
                     if ((folder.ContainerClass == StringDecoder.auj(1391286406)) && calendarToDefault)
                     {
                         if (dateFilterEnabled)
@@ -1030,14 +1029,14 @@ public sealed partial class ExchangeImportForm : Form
                     {
                         if (dateFilterEnabled)
                         {
-                            if ((OtherMessage.Date.Date >= filterFrom.Date) && (OtherMessage.Date.Date <= filterTo.Date))
+                            if ((mailMessage.Date.Date >= filterFrom.Date) && (mailMessage.Date.Date <= filterTo.Date))
                             {
-                                GetExchangeClient().AppendMessage(partialpath.Uri, OtherMessage);
+                                GetExchangeClient().AppendMessage(targetFolder.Uri, mailMessage);
                             }
                         }
                         else
                         {
-                            GetExchangeClient().AppendMessage(partialpath.Uri, OtherMessage);
+                            GetExchangeClient().AppendMessage(targetFolder.Uri, mailMessage);
                         }
                     }
                     this.Invoke(new MethodInvoker(() =>
@@ -1053,7 +1052,7 @@ public sealed partial class ExchangeImportForm : Form
                     if (loggingEnabled)
                     {
                         StreamWriter writer = new StreamWriter(GetOutputPath(), true);
-                        writer.WriteLine(DateTime.Now + StringDecoder.auj(1391286334) + folder.DisplayName + StringDecoder.auj(1391286466) + OtherMessage.Subject + StringDecoder.auj(1391286504) + LoopCounter + StringDecoder.auj(1391286519) + ex.Message);
+                        writer.WriteLine(DateTime.Now + StringDecoder.auj(1391286334) + folder.DisplayName + StringDecoder.auj(1391286466) + mailMessage.Subject + StringDecoder.auj(1391286504) + LoopCounter + StringDecoder.auj(1391286519) + ex.Message);
                         writer.Dispose();
                     }
                 }
@@ -1070,7 +1069,7 @@ public sealed partial class ExchangeImportForm : Form
             {
                 foreach (var item in folder.EnumerateFolders())
                 {
-                    MigrateFolders(em, item, partialpath);
+                    MigrateFolders(em, item, targetFolder);
                 }
             }
         }
@@ -1154,8 +1153,8 @@ public sealed partial class ExchangeImportForm : Form
                         MemoryStream memory = new MemoryStream();
                         contact.Save(memory, Aspose.Email.Mapi.ContactSaveFormat.Msg);
                         memory.Position = 0;
-                        MailMessage PDFMessage = MailMessage.Load(memory);
-                        GetExchangeClient().AppendMessage(contactpath.Uri, PDFMessage);
+                        MailMessage mailMessage = MailMessage.Load(memory);
+                        GetExchangeClient().AppendMessage(contactpath.Uri, mailMessage);
                     }
 
                     this.Invoke(new MethodInvoker(() =>
