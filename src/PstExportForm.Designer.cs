@@ -16,9 +16,9 @@ public sealed class PstExportForm : Form
     private ToolStripMenuItem tcpL_MTAToolStripMenuItem;
     private ToolStripMenuItem newWindowToolStripMenuItem;
     private ToolStripMenuItem propertiesToolStripMenuItem;
-    private ToolStripMenuItem servernameReceivingHoursToolStripMenuItem;
-    private ToolStripMenuItem mSExchangeTransportServiceRemotingToolStripMenuItem;
-    private ToolStripMenuItem parentfolderToolStripMenuItem;
+    private ToolStripMenuItem deleteToolStripMenuItem;
+    private ToolStripMenuItem editToolStripMenuItem;
+    private ToolStripMenuItem newFolderToolStripMenuItem;
     private ContextMenuStrip contextMenuStrip1;
     private FolderBrowserDialog folderBrowserDialog1;
     private ImageList ILsurrogate;
@@ -32,15 +32,15 @@ public sealed class PstExportForm : Form
     private Button btnPublish;
     private GroupBox grpFilterPublish;
     private Label labelToItem;
-    private CheckBox chkFilterMail;
+    private CheckBox chkLog;
     private CheckBox chkFilterDate;
     private GroupBox grpDate;
     private Label lblStart;
     private Label lblEnd;
-    private DateTimePicker dateTimePicker3;
-    private DateTimePicker dateTimePicker2;
-    private PictureBox pcbAttachmentsPath;
-    private TextBox txtAttachmentsPath;
+    private DateTimePicker dtpToDate;
+    private DateTimePicker dtpFromDate;
+    private PictureBox pcbLogPath;
+    private TextBox txtLogPath;
     private GroupBox groupBoxZip;
     private RadioButton radioBtnZipEML;
     private RadioButton radioBtnNewLog;
@@ -60,12 +60,12 @@ public sealed class PstExportForm : Form
     private PictureBox pictureBox1;
     private TextBox txtCreateFolderPath;
     private Label labelFolderPath;
-    private bool flag = false;
+    private bool _folderChecked = false;
     private bool _bCheckHasPST = false;
-    private List<string> lstChk = new List<string>();
-    private List<MessageInfo> _mes = new List<MessageInfo>();
-    private List<MapiMessage> lstmapimsg = new List<MapiMessage>();
-    private char[] _chPerty = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' ' };
+    private List<string> _checkedNodeNames = new List<string>();
+    private List<MessageInfo> _messageInfos = new List<MessageInfo>();
+    private List<MapiMessage> _mapiMessages = new List<MapiMessage>();
+    private char[] _numberChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' ' };
     private TreeksLicensingLibrary2.EasyIntegration.TLLInterface tll = new TreeksLicensingLibrary2.EasyIntegration.TLLInterface(ImageResources.GetBinary(), "YOUR_PRODUCT_ID", false);
     private System.ComponentModel.IContainer components = null;
     protected override void Dispose(bool disposing)
@@ -95,9 +95,9 @@ public sealed class PstExportForm : Form
         this.tcpL_MTAToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.newWindowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.propertiesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.servernameReceivingHoursToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.mSExchangeTransportServiceRemotingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.parentfolderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.newFolderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
         this.imageList1 = new System.Windows.Forms.ImageList(this.components);
         this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
@@ -128,16 +128,16 @@ public sealed class PstExportForm : Form
         this.btnCancel = new System.Windows.Forms.Button();
         this.btnPublish = new System.Windows.Forms.Button();
         this.grpFilterPublish = new System.Windows.Forms.GroupBox();
-        this.pcbAttachmentsPath = new System.Windows.Forms.PictureBox();
-        this.txtAttachmentsPath = new System.Windows.Forms.TextBox();
+        this.pcbLogPath = new System.Windows.Forms.PictureBox();
+        this.txtLogPath = new System.Windows.Forms.TextBox();
         this.labelToItem = new System.Windows.Forms.Label();
-        this.chkFilterMail = new System.Windows.Forms.CheckBox();
+        this.chkLog = new System.Windows.Forms.CheckBox();
         this.chkFilterDate = new System.Windows.Forms.CheckBox();
         this.grpDate = new System.Windows.Forms.GroupBox();
         this.lblStart = new System.Windows.Forms.Label();
         this.lblEnd = new System.Windows.Forms.Label();
-        this.dateTimePicker3 = new System.Windows.Forms.DateTimePicker();
-        this.dateTimePicker2 = new System.Windows.Forms.DateTimePicker();
+        this.dtpToDate = new System.Windows.Forms.DateTimePicker();
+        this.dtpFromDate = new System.Windows.Forms.DateTimePicker();
         this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
         this.contextMenuStrip1.SuspendLayout();
         this.panel1.SuspendLayout();
@@ -152,7 +152,7 @@ public sealed class PstExportForm : Form
         ((System.ComponentModel.ISupportInitialize)(this.nudDay)).BeginInit();
         this.groupBoxZip.SuspendLayout();
         this.grpFilterPublish.SuspendLayout();
-        ((System.ComponentModel.ISupportInitialize)(this.pcbAttachmentsPath)).BeginInit();
+        ((System.ComponentModel.ISupportInitialize)(this.pcbLogPath)).BeginInit();
         this.grpDate.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -189,31 +189,31 @@ public sealed class PstExportForm : Form
         this.propertiesToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
         this.propertiesToolStripMenuItem.Text = "Properties";
         // 
-        // servernameReceivingHoursToolStripMenuItem
+        // deleteToolStripMenuItem
         // 
-        this.servernameReceivingHoursToolStripMenuItem.Name = "servernameReceivingHoursToolStripMenuItem";
-        this.servernameReceivingHoursToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
-        this.servernameReceivingHoursToolStripMenuItem.Text = "Delete";
+        this.deleteToolStripMenuItem.Name = "servernameReceivingHoursToolStripMenuItem";
+        this.deleteToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+        this.deleteToolStripMenuItem.Text = "Delete";
         // 
-        // mSExchangeTransportServiceRemotingToolStripMenuItem
+        // editToolStripMenuItem
         // 
-        this.mSExchangeTransportServiceRemotingToolStripMenuItem.Name = "mSExchangeTransportServiceRemotingToolStripMenuItem";
-        this.mSExchangeTransportServiceRemotingToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
-        this.mSExchangeTransportServiceRemotingToolStripMenuItem.Text = "Edit";
+        this.editToolStripMenuItem.Name = "mSExchangeTransportServiceRemotingToolStripMenuItem";
+        this.editToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+        this.editToolStripMenuItem.Text = "Edit";
         // 
-        // parentfolderToolStripMenuItem
+        // newFolderToolStripMenuItem
         // 
-        this.parentfolderToolStripMenuItem.Name = "parentfolderToolStripMenuItem";
-        this.parentfolderToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
-        this.parentfolderToolStripMenuItem.Text = "New Folder";
+        this.newFolderToolStripMenuItem.Name = "parentfolderToolStripMenuItem";
+        this.newFolderToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+        this.newFolderToolStripMenuItem.Text = "New Folder";
         // 
         // contextMenuStrip1
         // 
         this.contextMenuStrip1.ImageScalingSize = new System.Drawing.Size(20, 20);
         this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-        this.parentfolderToolStripMenuItem,
-        this.mSExchangeTransportServiceRemotingToolStripMenuItem,
-        this.servernameReceivingHoursToolStripMenuItem,
+        this.newFolderToolStripMenuItem,
+        this.editToolStripMenuItem,
+        this.deleteToolStripMenuItem,
         this.propertiesToolStripMenuItem,
         this.newWindowToolStripMenuItem,
         this.tcpL_MTAToolStripMenuItem,
@@ -309,7 +309,7 @@ public sealed class PstExportForm : Form
         this.trPstFolders.ShowNodeToolTips = true;
         this.trPstFolders.Size = new System.Drawing.Size(279, 594);
         this.trPstFolders.TabIndex = 0;
-        this.trPstFolders.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.FolderNode_CheckNodeRecursive);
+        this.trPstFolders.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.trPstFolders_AfterCheck);
         // 
         // groupBoxOutlookVersion
         // 
@@ -569,10 +569,10 @@ public sealed class PstExportForm : Form
         // 
         // grpFilterPublish
         // 
-        this.grpFilterPublish.Controls.Add(this.pcbAttachmentsPath);
-        this.grpFilterPublish.Controls.Add(this.txtAttachmentsPath);
+        this.grpFilterPublish.Controls.Add(this.pcbLogPath);
+        this.grpFilterPublish.Controls.Add(this.txtLogPath);
         this.grpFilterPublish.Controls.Add(this.labelToItem);
-        this.grpFilterPublish.Controls.Add(this.chkFilterMail);
+        this.grpFilterPublish.Controls.Add(this.chkLog);
         this.grpFilterPublish.Location = new System.Drawing.Point(15, 366);
         this.grpFilterPublish.Name = "grpFilterPublish";
         this.grpFilterPublish.Size = new System.Drawing.Size(628, 71);
@@ -580,27 +580,27 @@ public sealed class PstExportForm : Form
         this.grpFilterPublish.TabStop = false;
         this.grpFilterPublish.Text = "Folder Location";
         // 
-        // pcbAttachmentsPath
+        // pcbLogPath
         // 
-        this.pcbAttachmentsPath.Image = ((System.Drawing.Image)(resources.GetObject("pcbAttachmentsPath.Image")));
-        this.pcbAttachmentsPath.Location = new System.Drawing.Point(562, 17);
-        this.pcbAttachmentsPath.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
-        this.pcbAttachmentsPath.Name = "pcbAttachmentsPath";
-        this.pcbAttachmentsPath.Size = new System.Drawing.Size(49, 46);
-        this.pcbAttachmentsPath.TabIndex = 31;
-        this.pcbAttachmentsPath.TabStop = false;
-        this.pcbAttachmentsPath.Click += new System.EventHandler(this.pcbAttachmentsPath_Click);
+        this.pcbLogPath.Image = ((System.Drawing.Image)(resources.GetObject("pcbAttachmentsPath.Image")));
+        this.pcbLogPath.Location = new System.Drawing.Point(562, 17);
+        this.pcbLogPath.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
+        this.pcbLogPath.Name = "pcbAttachmentsPath";
+        this.pcbLogPath.Size = new System.Drawing.Size(49, 46);
+        this.pcbLogPath.TabIndex = 31;
+        this.pcbLogPath.TabStop = false;
+        this.pcbLogPath.Click += new System.EventHandler(this.pcbLogPath_Click);
         // 
-        // txtAttachmentsPath
+        // txtLogPath
         // 
-        this.txtAttachmentsPath.BackColor = System.Drawing.Color.White;
-        this.txtAttachmentsPath.Font = new System.Drawing.Font("Segoe UI", 10F);
-        this.txtAttachmentsPath.Location = new System.Drawing.Point(221, 30);
-        this.txtAttachmentsPath.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
-        this.txtAttachmentsPath.Name = "txtAttachmentsPath";
-        this.txtAttachmentsPath.ReadOnly = true;
-        this.txtAttachmentsPath.Size = new System.Drawing.Size(334, 23);
-        this.txtAttachmentsPath.TabIndex = 30;
+        this.txtLogPath.BackColor = System.Drawing.Color.White;
+        this.txtLogPath.Font = new System.Drawing.Font("Segoe UI", 10F);
+        this.txtLogPath.Location = new System.Drawing.Point(221, 30);
+        this.txtLogPath.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
+        this.txtLogPath.Name = "txtAttachmentsPath";
+        this.txtLogPath.ReadOnly = true;
+        this.txtLogPath.Size = new System.Drawing.Size(334, 23);
+        this.txtLogPath.TabIndex = 30;
         // 
         // labelToItem
         // 
@@ -612,18 +612,18 @@ public sealed class PstExportForm : Form
         this.labelToItem.TabIndex = 29;
         this.labelToItem.Text = "Save As Folder :";
         // 
-        // chkFilterMail
+        // chkLog
         // 
-        this.chkFilterMail.AutoSize = true;
-        this.chkFilterMail.Checked = true;
-        this.chkFilterMail.CheckState = System.Windows.Forms.CheckState.Checked;
-        this.chkFilterMail.Location = new System.Drawing.Point(19, 33);
-        this.chkFilterMail.Name = "chkFilterMail";
-        this.chkFilterMail.Size = new System.Drawing.Size(86, 17);
-        this.chkFilterMail.TabIndex = 5;
-        this.chkFilterMail.Text = "Enter File Path";
-        this.chkFilterMail.UseVisualStyleBackColor = true;
-        this.chkFilterMail.CheckedChanged += new System.EventHandler(this.chkFilter_CheckedChanged);
+        this.chkLog.AutoSize = true;
+        this.chkLog.Checked = true;
+        this.chkLog.CheckState = System.Windows.Forms.CheckState.Checked;
+        this.chkLog.Location = new System.Drawing.Point(19, 33);
+        this.chkLog.Name = "chkFilterMail";
+        this.chkLog.Size = new System.Drawing.Size(86, 17);
+        this.chkLog.TabIndex = 5;
+        this.chkLog.Text = "Enter File Path";
+        this.chkLog.UseVisualStyleBackColor = true;
+        this.chkLog.CheckedChanged += new System.EventHandler(this.chkLog_CheckedChanged);
         // 
         // chkFilterDate
         // 
@@ -639,8 +639,8 @@ public sealed class PstExportForm : Form
         // 
         this.grpDate.Controls.Add(this.lblStart);
         this.grpDate.Controls.Add(this.lblEnd);
-        this.grpDate.Controls.Add(this.dateTimePicker3);
-        this.grpDate.Controls.Add(this.dateTimePicker2);
+        this.grpDate.Controls.Add(this.dtpToDate);
+        this.grpDate.Controls.Add(this.dtpFromDate);
         this.grpDate.Enabled = false;
         this.grpDate.Location = new System.Drawing.Point(15, 266);
         this.grpDate.Name = "grpDate";
@@ -669,19 +669,19 @@ public sealed class PstExportForm : Form
         this.lblEnd.TabIndex = 29;
         this.lblEnd.Text = "End :";
         // 
-        // dateTimePicker3
+        // dtpToDate
         // 
-        this.dateTimePicker3.Location = new System.Drawing.Point(376, 30);
-        this.dateTimePicker3.Name = "dateTimePicker3";
-        this.dateTimePicker3.Size = new System.Drawing.Size(238, 20);
-        this.dateTimePicker3.TabIndex = 2;
+        this.dtpToDate.Location = new System.Drawing.Point(376, 30);
+        this.dtpToDate.Name = "dateTimePicker3";
+        this.dtpToDate.Size = new System.Drawing.Size(238, 20);
+        this.dtpToDate.TabIndex = 2;
         // 
-        // dateTimePicker2
+        // dtpFromDate
         // 
-        this.dateTimePicker2.Location = new System.Drawing.Point(79, 31);
-        this.dateTimePicker2.Name = "dateTimePicker2";
-        this.dateTimePicker2.Size = new System.Drawing.Size(235, 20);
-        this.dateTimePicker2.TabIndex = 1;
+        this.dtpFromDate.Location = new System.Drawing.Point(79, 31);
+        this.dtpFromDate.Name = "dateTimePicker2";
+        this.dtpFromDate.Size = new System.Drawing.Size(235, 20);
+        this.dtpFromDate.TabIndex = 1;
         // 
         // saveFileDialog1
         // 
@@ -725,7 +725,7 @@ public sealed class PstExportForm : Form
         this.groupBoxZip.PerformLayout();
         this.grpFilterPublish.ResumeLayout(false);
         this.grpFilterPublish.PerformLayout();
-        ((System.ComponentModel.ISupportInitialize)(this.pcbAttachmentsPath)).EndInit();
+        ((System.ComponentModel.ISupportInitialize)(this.pcbLogPath)).EndInit();
         this.grpDate.ResumeLayout(false);
         this.grpDate.PerformLayout();
         this.ResumeLayout(false);
@@ -734,18 +734,18 @@ public sealed class PstExportForm : Form
     #endregion
 
     FolderInfo _currentFolder;
-    string _strFolderpath;
+    string _sourcePath;
     PersonalStorage _storage;
 
-    public PstExportForm(TreeView TreeView, FolderInfo CurrentFolder, string strFolderpath, PersonalStorage pstFile)
+    public PstExportForm(TreeView folderTree, FolderInfo currentFolder, string sourcePath, PersonalStorage pstFile)
     {
         InitializeComponent();
-        _currentFolder = CurrentFolder;
-        _strFolderpath = strFolderpath;
+        _currentFolder = currentFolder;
+        _sourcePath = sourcePath;
         _storage = pstFile;
 
         trPstFolders.Nodes.Clear();
-        trPstFolders.Nodes.Add((TreeNode)TreeView.Nodes[0].Clone());
+        trPstFolders.Nodes.Add((TreeNode)folderTree.Nodes[0].Clone());
 
         trPstFolders.Nodes[0].ImageIndex = 0;
         trPstFolders.Nodes[0].SelectedImageIndex = 0;
@@ -767,13 +767,13 @@ public sealed class PstExportForm : Form
 
     private void FolderNode_CheckNodeRecursive(TreeNode node)
     {
-        int chkcount = 0;
+        int checkedCount = 0;
         if (node.Nodes.Count > 0)
         {
-            foreach (TreeNode rnode in node.Nodes)
+            foreach (TreeNode child in node.Nodes)
             {
-                if (rnode.Checked == true)
-                    chkcount++;
+                if (child.Checked == true)
+                    checkedCount++;
             }
         }
 
@@ -785,19 +785,19 @@ public sealed class PstExportForm : Form
             }
         }
 
-        if (chkcount > 0)
+        if (checkedCount > 0)
         {
-            flag = true;
+            _folderChecked = true;
         }
     }
 
-    private void FolderNode_CheckNodeRecursive(object sender, TreeViewEventArgs e)
+    private void trPstFolders_AfterCheck(object sender, TreeViewEventArgs e)
     {
         foreach (TreeNode node in e.Node.Nodes)
         {
             node.Checked = e.Node.Checked;
         }
-        lstChk.Add(e.Node.Name);
+        _checkedNodeNames.Add(e.Node.Name);
     }
 
     private void rbAuto_CheckedChanged(object sender, EventArgs e)
@@ -812,7 +812,7 @@ public sealed class PstExportForm : Form
 
     private void FolderNode_Publish(object sender, EventArgs e)
     {
-        flag = false;
+        _folderChecked = false;
         FolderNode_CheckNodeRecursive(trPstFolders.Nodes[0]);
         if (chkMsg.Checked && rdbMsg.Checked && txtEML.Text == string.Empty)
         {
@@ -828,13 +828,13 @@ public sealed class PstExportForm : Form
             return;
         }
 
-        if (chkFilterMail.Checked && (this.txtAttachmentsPath.Text == string.Empty || this.txtAttachmentsPath.Text == null))
+        if (chkLog.Checked && (this.txtLogPath.Text == string.Empty || this.txtLogPath.Text == null))
         {
             MessageBox.Show("Please select Local Storage to save PST files.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;
         }
 
-        if (!flag)
+        if (!_folderChecked)
         {
             MessageBox.Show("Please select folder to export.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;
@@ -867,20 +867,19 @@ public sealed class PstExportForm : Form
 
     private void FolderNode_Publish()
     {
-        MailboxExportForm logExtra = null;
-        string strAttachmentPath = string.Empty;
+        MailboxExportForm exportForm = null;
+        string destFolder = string.Empty;
         if ((chkMsg.Checked && rdbMsg.Checked) || (chkEML.Checked && rdbEml.Checked))
         {
-            strAttachmentPath = rdbMsg.Checked ? txtEML.Text : txtFilePath.Text;
+            destFolder = rdbMsg.Checked ? txtEML.Text : txtFilePath.Text;
         }
 
-        bool _bgmail = rbAuto.Checked;
-        if (_bgmail)
+        if (rbAuto.Checked)
         {
             if (radioBtnNewLog.Checked)
             {
-                using (logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text))
-                if (logExtra.ShowDialog() == DialogResult.OK)
+                using (exportForm = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _sourcePath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text))
+                if (exportForm.ShowDialog() == DialogResult.OK)
                 {
                     MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
@@ -891,11 +890,11 @@ public sealed class PstExportForm : Form
             }
             else
             {
-                using (ExchangeLoginForm account = new ExchangeLoginForm())
-                if (account.ShowDialog() == DialogResult.OK)
+                using (ExchangeLoginForm loginForm = new ExchangeLoginForm())
+                if (loginForm.ShowDialog() == DialogResult.OK)
                 {
-                    using (logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked))
-                    if (logExtra.ShowDialog() == DialogResult.OK)
+                    using (exportForm = new MailboxExportForm(loginForm.GetEwsClient(), _storage, trPstFolders, _sourcePath, "Unattended", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, destFolder, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text, rdbEml.Checked))
+                    if (exportForm.ShowDialog() == DialogResult.OK)
                     {
                         MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
@@ -908,18 +907,16 @@ public sealed class PstExportForm : Form
         }
         else
         {
-            bool _Auto = rbManual.Checked;
-            if (_Auto)
+            if (rbManual.Checked)
             {
                 FolderNode_CheckNodeRecursive(trPstFolders.Nodes[0]);
 
-                bool _bCheckHasFolder = flag;
-                if (_bCheckHasFolder)
+                if (_folderChecked)
                 {
                     if (radioBtnNewLog.Checked)
                     {
-                        using (logExtra = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _strFolderpath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text))
-                        if (logExtra.ShowDialog() == DialogResult.OK)
+                        using (exportForm = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _sourcePath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text))
+                        if (exportForm.ShowDialog() == DialogResult.OK)
                         {
                             MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
@@ -930,11 +927,11 @@ public sealed class PstExportForm : Form
                     }
                     else
                     {
-                        using (ExchangeLoginForm account = new ExchangeLoginForm())
-                        if (account.ShowDialog() == DialogResult.OK)
+                        using (ExchangeLoginForm loginForm = new ExchangeLoginForm())
+                        if (loginForm.ShowDialog() == DialogResult.OK)
                         {
-                            using (logExtra = new MailboxExportForm(account.GetEwsClient(), _storage, trPstFolders, _strFolderpath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, strAttachmentPath, chkFilterDate.Checked, dateTimePicker2.Value, dateTimePicker3.Value, chkFilterMail.Checked, txtAttachmentsPath.Text, rdbEml.Checked))
-                            if (logExtra.ShowDialog() == DialogResult.OK)
+                            using (exportForm = new MailboxExportForm(loginForm.GetEwsClient(), _storage, trPstFolders, _sourcePath, "Manually", "Migration from OST to Office 365", _bCheckHasPST, rdbMsg.Checked, destFolder, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text, rdbEml.Checked))
+                            if (exportForm.ShowDialog() == DialogResult.OK)
                             {
                                 MessageBox.Show("The process completed successfully.", "User Alert", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }
@@ -998,18 +995,18 @@ public sealed class PstExportForm : Form
         this.txtFilePath.Enabled = this.chkEML.Checked && this.rdbEml.Checked;
     }
 
-    private void pcbAttachmentsPath_Click(object sender, EventArgs e)
+    private void pcbLogPath_Click(object sender, EventArgs e)
     {
         if (this.folderBrowserDialog1.ShowDialog() == DialogResult.OK)
         {
-            this.txtAttachmentsPath.Text = this.folderBrowserDialog1.SelectedPath;
+            this.txtLogPath.Text = this.folderBrowserDialog1.SelectedPath;
         }
     }
 
-    private void chkFilter_CheckedChanged(object sender, EventArgs e)
+    private void chkLog_CheckedChanged(object sender, EventArgs e)
     {
-        this.txtAttachmentsPath.Enabled = this.chkFilterMail.Checked;
-        this.pcbAttachmentsPath.Enabled = this.chkFilterMail.Checked;
+        this.txtLogPath.Enabled = this.chkLog.Checked;
+        this.pcbLogPath.Enabled = this.chkLog.Checked;
     }
 
     private void chkFilterDate_CheckedChanged(object sender, EventArgs e)

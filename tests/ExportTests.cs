@@ -62,7 +62,7 @@ public class ExportTests
         {
             Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
             Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
-            Dialogs.Get<TextBox>(form, "txtAttachmentsPath").Text = data.PathOf("logs");
+            Dialogs.Get<TextBox>(form, "txtLogPath").Text = data.PathOf("logs");
             setUp(form);
         }, "Inbox:25", "Projects:3");
         string written = Directory.GetFiles(output, "*.pst").Single();
@@ -92,8 +92,8 @@ public class ExportTests
             PersonalStorage written = ExportAll(data, form =>
             {
                 Dialogs.Get<CheckBox>(form, "chkFilterDate").Checked = true;
-                Dialogs.Get<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 3, 3);
-                Dialogs.Get<DateTimePicker>(form, "dateTimePicker3").Value = new DateTime(2024, 3, 5);
+                Dialogs.Get<DateTimePicker>(form, "dtpFromDate").Value = new DateTime(2024, 3, 3);
+                Dialogs.Get<DateTimePicker>(form, "dtpToDate").Value = new DateTime(2024, 3, 5);
             }, dialogs);
             Assert.Equal(new[] { "Inbox 3", "Inbox 4", "Inbox 5" }, written.RootFolder.GetSubFolder("Inbox").EnumerateMapiMessages().Select(m => m.Subject));
             Assert.Equal(new[] { "Projects 3" }, written.RootFolder.GetSubFolder("Projects").EnumerateMapiMessages().Select(m => m.Subject));

@@ -33,7 +33,7 @@ public class MailboxExportTests
     {
         return form =>
         {
-            Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = false;
+            Dialogs.Get<CheckBox>(form, "chkLog").Checked = false;
             if (checkedFolders != null)
             {
                 Check(form, checkedFolders);
@@ -109,7 +109,7 @@ public class MailboxExportTests
                 Check(form, "Inbox", "Projects", "Old/Projects");
                 Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
-                Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = false;
+                Dialogs.Get<CheckBox>(form, "chkLog").Checked = false;
             }, "Inbox:25", "Projects:1", "Archive:1", "Old/Projects:2");
             Assert.Equal(new[] { Done }, dialogs.Messages);
             PersonalStorage written = ExportTests.Load(Directory.GetFiles(output, "source_*.pst").Single());
@@ -126,7 +126,7 @@ public class MailboxExportTests
     [Theory]
     [InlineData("chkMsg", "Please select Local Files to Save Attachments.")]
     [InlineData("chkEML", "Please select Local Files to Save Attachments.")]
-    [InlineData("chkFilterMail", "Please select Local Storage to save PST files.")]
+    [InlineData("chkLog", "Please select Local Storage to save PST files.")]
     [InlineData("rbManual", "Please select folder to export.")]
     public void ExportRefusesAnIncompleteForm(string missing, string refusal)
     {
@@ -139,7 +139,7 @@ public class MailboxExportTests
             {
                 Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
-                Dialogs.Get<CheckBox>(form, "chkFilterMail").Checked = missing == "chkFilterMail";
+                Dialogs.Get<CheckBox>(form, "chkLog").Checked = missing == "chkLog";
                 Dialogs.Get<RadioButton>(form, missing == "chkEML" ? "rdbEml" : "rdbMsg").Checked = true;
                 Dialogs.Get<CheckBox>(form, "chkMsg").Checked = missing == "chkMsg";
                 Dialogs.Get<CheckBox>(form, "chkEML").Checked = missing == "chkEML";
@@ -198,8 +198,8 @@ public class MailboxExportTests
             ExportTests.Export(data, dialogs, ToMailbox(manual ? new[] { "Inbox" } : null, inbox, dest, form =>
             {
                 Dialogs.Get<CheckBox>(form, "chkFilterDate").Checked = true;
-                Dialogs.Get<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 3, 2);
-                Dialogs.Get<DateTimePicker>(form, "dateTimePicker3").Value = new DateTime(2024, 3, 3);
+                Dialogs.Get<DateTimePicker>(form, "dtpFromDate").Value = new DateTime(2024, 3, 2);
+                Dialogs.Get<DateTimePicker>(form, "dtpToDate").Value = new DateTime(2024, 3, 3);
             }), "Inbox:5");
             PersonalStorage mailbox = ExportTests.Load(Path.Combine(server, "user@example.com.pst"));
             Assert.Equal(target + "=2", Contents(mailbox));
