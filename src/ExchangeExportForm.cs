@@ -131,8 +131,8 @@ public sealed class ExchangeExportForm : Form
                         {
                             item.Text = fields[0];
                             ImportRecord record = new ImportRecord();
-                            record.Key(fields[0]);
-                            record.Value(fields[1]);
+                            record.SetKey(fields[0]);
+                            record.SetValue(fields[1]);
                             // Records are appended in read order, and the migrate handler looks a
                             // record up by its list item's index.
                             records.Add(record);

@@ -248,13 +248,13 @@ public sealed partial class ExchangeImportForm : Form
         {
             // A record with an empty path or mailbox shows an error and is skipped without
             // touching docounter.
-            if ((record.Key() == null) || (record.Key() == string.Empty))
+            if ((record.GetKey() == null) || (record.GetKey() == string.Empty))
             {
                 MessageBox.Show(StringDecoder.auj(1391287646), StringDecoder.auj(1391292126), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 continue;
             }
 
-            if ((record.Value() == null) || (record.Value() == string.Empty))
+            if ((record.GetValue() == null) || (record.GetValue() == string.Empty))
             {
                 MessageBox.Show(StringDecoder.auj(1391287646), StringDecoder.auj(1391292126), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 continue;
@@ -273,8 +273,8 @@ public sealed partial class ExchangeImportForm : Form
 
                 if (GetExchangeClient() != null)
                 {
-                    ExchangeMailboxInfo em = GetExchangeClient().GetMailboxInfo(record.Value());
-                    FileStream fs = new FileStream(record.Key(), FileMode.Open, FileAccess.Read, FileShare.Read);
+                    ExchangeMailboxInfo em = GetExchangeClient().GetMailboxInfo(record.GetValue());
+                    FileStream fs = new FileStream(record.GetKey(), FileMode.Open, FileAccess.Read, FileShare.Read);
                     using (PersonalStorage pst = PersonalStorage.FromStream(fs))
                     {
                         // Calendar or contacts selections take priority over folder mode. Folder
@@ -303,7 +303,7 @@ public sealed partial class ExchangeImportForm : Form
                             {
                                 // GetMailboxInfo is asked again for every top-level folder, so
                                 // this is one server call per folder.
-                                MigrateFolders(GetExchangeClient().GetMailboxInfo(record.Value()), folder);
+                                MigrateFolders(GetExchangeClient().GetMailboxInfo(record.GetValue()), folder);
                             }
                             docounter++;
                         }
@@ -313,20 +313,20 @@ public sealed partial class ExchangeImportForm : Form
                             // one is fetched through the out overload.
                             ExchangeFolderInfo ExchangeRootFolder = new ExchangeFolderInfo();
                             ExchangeFolderInfo created = new ExchangeFolderInfo();
-                            if (!GetExchangeClient().FolderExists(GetExchangeClient().GetMailboxInfo(record.Value()).RootUri, rootFolderName))
+                            if (!GetExchangeClient().FolderExists(GetExchangeClient().GetMailboxInfo(record.GetValue()).RootUri, rootFolderName))
                             {
-                                ExchangeRootFolder = GetExchangeClient().CreateFolder(GetExchangeClient().GetMailboxInfo(record.Value()).RootUri, rootFolderName);
+                                ExchangeRootFolder = GetExchangeClient().CreateFolder(GetExchangeClient().GetMailboxInfo(record.GetValue()).RootUri, rootFolderName);
                             }
                             else
                             {
-                                GetExchangeClient().FolderExists(GetExchangeClient().GetMailboxInfo(record.Value()).RootUri, rootFolderName, out ExchangeRootFolder);
+                                GetExchangeClient().FolderExists(GetExchangeClient().GetMailboxInfo(record.GetValue()).RootUri, rootFolderName, out ExchangeRootFolder);
                             }
                             // The per-file folder name combines the data file name with today's
                             // UTC long date. Importing the same file twice on one UTC day finds
                             // the existing folder and appends into it again. A later day gets a
                             // new folder. ToLongDateString follows the current culture, so the
                             // name differs between machine locales.
-                            string folderName = Path.GetFileNameWithoutExtension(record.Key()) + StringDecoder.auj(1391294902) + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
+                            string folderName = Path.GetFileNameWithoutExtension(record.GetKey()) + StringDecoder.auj(1391294902) + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
                             {
                                 if (!GetExchangeClient().FolderExists(ExchangeRootFolder.Uri, folderName))
                                 {
@@ -338,7 +338,7 @@ public sealed partial class ExchangeImportForm : Form
                                 }
                                 foreach (var folder in pst.RootFolder.EnumerateFolders())
                                 {
-                                    MigrateFolders(GetExchangeClient().GetMailboxInfo(record.Value()), folder, created);
+                                    MigrateFolders(GetExchangeClient().GetMailboxInfo(record.GetValue()), folder, created);
                                 }
                                 docounter++;
                             }
@@ -351,7 +351,7 @@ public sealed partial class ExchangeImportForm : Form
                 {
                     // Without a client, each record shows this message and resets DialogResult.
                     // The loop still goes on to the next record.
-                    MessageBox.Show(StringDecoder.auj(1391287784), StringDecoder.auj(1391273256) + record.Value(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(StringDecoder.auj(1391287784), StringDecoder.auj(1391273256) + record.GetValue(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     this.DialogResult = DialogResult.None;
                 }
 

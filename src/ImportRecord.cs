@@ -15,22 +15,22 @@ public sealed class ImportRecord
     {
     }
 
-    public string Key()
+    public string GetKey()
     {
         return key;
     }
 
-    public void Key(string text)
+    public void SetKey(string text)
     {
         key = text;
     }
 
-    public string Value()
+    public string GetValue()
     {
         return value;
     }
 
-    public void Value(string text)
+    public void SetValue(string text)
     {
         value = text;
     }

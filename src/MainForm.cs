@@ -129,8 +129,8 @@ public sealed class MainForm : Form
         if (client != null)
         {
             ImportRecord record = new ImportRecord();
-            record.Key(storagePath);
-            record.Value(mailbox);
+            record.SetKey(storagePath);
+            record.SetValue(mailbox);
             List<ImportRecord> records = new List<ImportRecord> { record };
             ExchangeImportForm importForm = new ExchangeImportForm(client, records, IsDemo(), true, string.Empty, false, DateTime.Now, DateTime.Now, false, string.Empty, false, false, false);
             DialogResult result = importForm.ShowDialog(this);

@@ -253,13 +253,13 @@ public sealed class MigrationForm : Form
         {
             // Key is the PST path and Value is the target mailbox address. If either is empty, a
             // message is shown and the record is skipped.
-            if (Batch.Key() == null || Batch.Key() == string.Empty)
+            if (Batch.GetKey() == null || Batch.GetKey() == string.Empty)
             {
                 MessageBox.Show("Kindly Add PST File for Migration.", "DrabeVo PST to Exchange Server Migration", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
             {
-                if (Batch.Value() == null || Batch.Value() == string.Empty)
+                if (Batch.GetValue() == null || Batch.GetValue() == string.Empty)
                 {
                     MessageBox.Show("Kindly Add PST File for Migration.", "DrabeVo PST to Exchange Server Migration", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -272,11 +272,11 @@ public sealed class MigrationForm : Form
                         if (EwsClient != null)
                         {
                             //Get the Mailbox of EWSClient
-                            ExchangeMailboxInfo MailboxInfo = EwsClient.GetMailboxInfo(Batch.Value());
+                            ExchangeMailboxInfo MailboxInfo = EwsClient.GetMailboxInfo(Batch.GetValue());
 
                             // The file is opened read-only, and other readers may keep it open at
                             // the same time.
-                            using (FileStream filestream = new FileStream(Batch.Key(), FileMode.Open, FileAccess.Read, FileShare.Read))// Input PST File Path
+                            using (FileStream filestream = new FileStream(Batch.GetKey(), FileMode.Open, FileAccess.Read, FileShare.Read))// Input PST File Path
                             //Create PersonalStorage object by passing stream as parameter
                             using (PersonalStorage pstStorage = PersonalStorage.FromStream(filestream))
                             {
@@ -332,7 +332,7 @@ public sealed class MigrationForm : Form
 
                                                 if (IsUserFolder)
                                                 {
-                                                    ConvertFolder(EwsClient.GetMailboxInfo(Batch.Value()), pstFolder);
+                                                    ConvertFolder(EwsClient.GetMailboxInfo(Batch.GetValue()), pstFolder);
                                                 }
                                             }
                                         }
@@ -347,9 +347,9 @@ public sealed class MigrationForm : Form
                                             ExchangeFolderInfo ParentFolder = new ExchangeFolderInfo();
                                             //we check the folder already exists or not in exchange server
 
-                                            if (!EwsClient.FolderExists(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName, out TopFolder))
+                                            if (!EwsClient.FolderExists(EwsClient.GetMailboxInfo(Batch.GetValue()).RootUri, FolderName, out TopFolder))
                                             {
-                                                TopFolder = EwsClient.CreateFolder(EwsClient.GetMailboxInfo(Batch.Value()).RootUri, FolderName);
+                                                TopFolder = EwsClient.CreateFolder(EwsClient.GetMailboxInfo(Batch.GetValue()).RootUri, FolderName);
                                                 // Create the FolderName if not exisits
                                             }
 
@@ -357,7 +357,7 @@ public sealed class MigrationForm : Form
                                             // UTC long date and a suffix make up the name. Running
                                             // the same file again on the same UTC day finds the
                                             // existing folder and appends into it.
-                                            string TempFolderName = Path.GetFileNameWithoutExtension(Batch.Key()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
+                                            string TempFolderName = Path.GetFileNameWithoutExtension(Batch.GetKey()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
 
                                             if (!EwsClient.FolderExists(TopFolder.Uri, TempFolderName, out ParentFolder))
                                             {
@@ -380,7 +380,7 @@ public sealed class MigrationForm : Form
 
                                                 if (IsUserFolder)
                                                 {
-                                                    ConvertAllPSTFolder(EwsClient.GetMailboxInfo(Batch.Value()), pstFolder, ParentFolder);
+                                                    ConvertAllPSTFolder(EwsClient.GetMailboxInfo(Batch.GetValue()), pstFolder, ParentFolder);
                                                 }
                                             }
                                         }
@@ -405,7 +405,7 @@ public sealed class MigrationForm : Form
 
                                             if (TopFolder != null)
                                             {
-                                                string TempFolderName = Path.GetFileNameWithoutExtension(Batch.Key()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
+                                                string TempFolderName = Path.GetFileNameWithoutExtension(Batch.GetKey()) + "_" + DateTime.UtcNow.ToLongDateString() + StringDecoder.auj(1391294541);
 
                                                 if (!EwsClient.FolderExists(TopFolder.Uri, TempFolderName, out ParentFolder))
                                                 {
@@ -517,7 +517,7 @@ public sealed class MigrationForm : Form
                         {
                             // Without a client every record shows this message, and no file is
                             // counted.
-                            MessageBox.Show("Kindly Check the Credential Details i.e. Email and Password.", StringDecoder.auj(1391273256) + Batch.Value(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            MessageBox.Show("Kindly Check the Credential Details i.e. Email and Password.", StringDecoder.auj(1391273256) + Batch.GetValue(), MessageBoxButtons.OK, MessageBoxIcon.Information);
                             this.DialogResult = DialogResult.None;
 
                         }

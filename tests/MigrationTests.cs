@@ -296,8 +296,8 @@ public class MigrationTests
             for (int i = 0; i < 10; i++)
             {
                 records.Add(new ImportRecord());
-                records[i].Key(alice);
-                records[i].Value("user" + i + "@example.com");
+                records[i].SetKey(alice);
+                records[i].SetValue("user" + i + "@example.com");
             }
             IEWSClient client = EWSClient.GetEWSClient(MailboxExportTests.Server(data, dialogs), "user@example.com", "secret");
             Thread worker = null;
