@@ -86,8 +86,7 @@ public sealed class ActivationDialog : Form
 
 	protected override void Dispose(bool disposing)
 	{
-		bool disposeComponents = disposing && components != null;
-		if (disposeComponents)
+		if (disposing && components != null)
 		{
 			components.Dispose();
 		}

@@ -108,8 +108,7 @@ public sealed class ExchangeExportForm : Form
     private void BtnBrowse_Click(object sender, EventArgs e)
     {
         // Picking a file replaces the current list and records; cancelling the dialog keeps them.
-        bool fileChosen = openFileDialog.ShowDialog() == DialogResult.OK;
-        if (fileChosen)
+        if (openFileDialog.ShowDialog() == DialogResult.OK)
         {
             txtCsvPath.Text = openFileDialog.FileName;
             try
@@ -126,8 +125,7 @@ public sealed class ExchangeExportForm : Form
                         // the display-name column.
                         string[] fields = line.Split(',');
                         // Rows whose first field has no "@", such as a header row, are skipped.
-                        bool isAddress = fields[0].Contains("@");
-                        if (isAddress)
+                        if (fields[0].Contains("@"))
                         {
                             item.Text = fields[0];
                             ImportRecord record = new ImportRecord();
@@ -137,8 +135,7 @@ public sealed class ExchangeExportForm : Form
                             // record up by its list item's index.
                             records.Add(record);
                             item.SubItems.Add(fields[1]);
-                            bool isNew = !lstUsers.Items.Contains(item);
-                            if (isNew)
+                            if (!lstUsers.Items.Contains(item))
                             {
                                 lstUsers.Items.Add(item);
                             }
@@ -158,24 +155,21 @@ public sealed class ExchangeExportForm : Form
     private void BtnMigrate_Click(object sender, EventArgs e)
     {
         // Only an empty path is rejected here; the file itself is not checked again.
-        bool noFile = txtCsvPath.Text == string.Empty;
-        if (noFile)
+        if (txtCsvPath.Text == string.Empty)
         {
             MessageBox.Show("Please, select CSV file!", "Exception", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         else
         {
             // The nickname text is required only when its checkbox is ticked.
-            bool noNickName = chkNickName.Checked && txtNickName.Text == string.Empty;
-            if (noNickName)
+            if (chkNickName.Checked && txtNickName.Text == string.Empty)
             {
                 MessageBox.Show(@"Enter value of NickName attribute!", @"Migration Criteria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 txtNickName.Focus();
             }
             else
             {
-                bool noEmailAttribute = chkEmailAttribute.Checked && txtEmailAttribute.Text == string.Empty;
-                if (noEmailAttribute)
+                if (chkEmailAttribute.Checked && txtEmailAttribute.Text == string.Empty)
                 {
                     MessageBox.Show(@"Enter Email attribute value", @"Migration Criteria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     txtEmailAttribute.Focus();
@@ -183,15 +177,13 @@ public sealed class ExchangeExportForm : Form
                 else
                 {
                     // A log folder is required only while logging is on.
-                    bool noLogPath = txtLogPath.Text == string.Empty && chkLogFile.Checked;
-                    if (noLogPath)
+                    if (txtLogPath.Text == string.Empty && chkLogFile.Checked)
                     {
                         MessageBox.Show("Please, enter the path to save the log file.", "Exception", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                     else
                     {
-                        bool noneChecked = lstUsers.CheckedItems.Count <= 0;
-                        if (noneChecked)
+                        if (lstUsers.CheckedItems.Count <= 0)
                         {
                             MessageBox.Show("No users selected for migration!", "Exception", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
@@ -205,8 +197,7 @@ public sealed class ExchangeExportForm : Form
                                 selectedRecords.AddRange(records);
                                 foreach (ListViewItem item in lstUsers.Items)
                                 {
-                                    bool @unchecked = !item.Checked;
-                                    if (@unchecked)
+                                    if (!item.Checked)
                                     {
                                         // A failed lookup or removal is ignored so the remaining
                                         // items are still processed.
@@ -304,8 +295,7 @@ public sealed class ExchangeExportForm : Form
 
     private void PicBrowseLog_Click(object sender, EventArgs e)
     {
-        bool folderChosen = folderBrowserDialog.ShowDialog() == DialogResult.OK;
-        if (folderChosen)
+        if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
         {
             txtLogPath.Text = folderBrowserDialog.SelectedPath;
         }
@@ -376,8 +366,7 @@ public sealed class ExchangeExportForm : Form
 
     protected override void Dispose(bool disposing)
     {
-        bool disposeComponents = disposing && components != null;
-        if (disposeComponents)
+        if (disposing && components != null)
         {
             components.Dispose();
         }
