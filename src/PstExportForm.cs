@@ -42,8 +42,8 @@ public sealed class PstExportForm : Form
     private PictureBox pcbLogPath;
     private TextBox txtLogPath;
     private GroupBox groupBoxZip;
-    private RadioButton radioBtnZipEML;
-    private RadioButton radioBtnNewLog;
+    private RadioButton rbMailbox;
+    private RadioButton rbNewPst;
     private GroupBox grpSaveAttachments;
     private CheckBox chkEML;
     private TextBox txtFilePath;
@@ -123,8 +123,8 @@ public sealed class PstExportForm : Form
         this.nudDay = new System.Windows.Forms.NumericUpDown();
         this.lblEveryrun = new System.Windows.Forms.Label();
         this.groupBoxZip = new System.Windows.Forms.GroupBox();
-        this.radioBtnZipEML = new System.Windows.Forms.RadioButton();
-        this.radioBtnNewLog = new System.Windows.Forms.RadioButton();
+        this.rbMailbox = new System.Windows.Forms.RadioButton();
+        this.rbNewPst = new System.Windows.Forms.RadioButton();
         this.btnCancel = new System.Windows.Forms.Button();
         this.btnPublish = new System.Windows.Forms.Button();
         this.grpFilterPublish = new System.Windows.Forms.GroupBox();
@@ -499,8 +499,8 @@ public sealed class PstExportForm : Form
         // 
         // groupBoxZip
         // 
-        this.groupBoxZip.Controls.Add(this.radioBtnZipEML);
-        this.groupBoxZip.Controls.Add(this.radioBtnNewLog);
+        this.groupBoxZip.Controls.Add(this.rbMailbox);
+        this.groupBoxZip.Controls.Add(this.rbNewPst);
         this.groupBoxZip.Location = new System.Drawing.Point(14, 20);
         this.groupBoxZip.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
         this.groupBoxZip.Name = "groupBoxZip";
@@ -510,31 +510,31 @@ public sealed class PstExportForm : Form
         this.groupBoxZip.TabStop = false;
         this.groupBoxZip.Text = "Save as ";
         // 
-        // radioBtnZipEML
+        // rbMailbox
         // 
-        this.radioBtnZipEML.AutoSize = true;
-        this.radioBtnZipEML.Checked = true;
-        this.radioBtnZipEML.Location = new System.Drawing.Point(16, 28);
-        this.radioBtnZipEML.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
-        this.radioBtnZipEML.Name = "radioBtnZipEML";
-        this.radioBtnZipEML.Size = new System.Drawing.Size(74, 17);
-        this.radioBtnZipEML.TabIndex = 0;
-        this.radioBtnZipEML.TabStop = true;
-        this.radioBtnZipEML.Text = "OFT to EML";
-        this.radioBtnZipEML.UseVisualStyleBackColor = true;
-        this.radioBtnZipEML.CheckedChanged += new System.EventHandler(this.radioBtnZipEML_CheckedChanged);
+        this.rbMailbox.AutoSize = true;
+        this.rbMailbox.Checked = true;
+        this.rbMailbox.Location = new System.Drawing.Point(16, 28);
+        this.rbMailbox.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
+        this.rbMailbox.Name = "radioBtnZipEML";
+        this.rbMailbox.Size = new System.Drawing.Size(74, 17);
+        this.rbMailbox.TabIndex = 0;
+        this.rbMailbox.TabStop = true;
+        this.rbMailbox.Text = "OFT to EML";
+        this.rbMailbox.UseVisualStyleBackColor = true;
+        this.rbMailbox.CheckedChanged += new System.EventHandler(this.rbMailbox_CheckedChanged);
         // 
-        // radioBtnNewLog
+        // rbNewPst
         // 
-        this.radioBtnNewLog.AutoSize = true;
-        this.radioBtnNewLog.Location = new System.Drawing.Point(286, 28);
-        this.radioBtnNewLog.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
-        this.radioBtnNewLog.Name = "radioBtnNewLog";
-        this.radioBtnNewLog.Size = new System.Drawing.Size(170, 17);
-        this.radioBtnNewLog.TabIndex = 0;
-        this.radioBtnNewLog.Text = "Log.year.monthenabled Zip files";
-        this.radioBtnNewLog.UseVisualStyleBackColor = true;
-        this.radioBtnNewLog.CheckedChanged += new System.EventHandler(this.radioBtnNewLog_CheckedChanged);
+        this.rbNewPst.AutoSize = true;
+        this.rbNewPst.Location = new System.Drawing.Point(286, 28);
+        this.rbNewPst.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
+        this.rbNewPst.Name = "radioBtnNewLog";
+        this.rbNewPst.Size = new System.Drawing.Size(170, 17);
+        this.rbNewPst.TabIndex = 0;
+        this.rbNewPst.Text = "Log.year.monthenabled Zip files";
+        this.rbNewPst.UseVisualStyleBackColor = true;
+        this.rbNewPst.CheckedChanged += new System.EventHandler(this.rbNewPst_CheckedChanged);
         // 
         // btnCancel
         // 
@@ -876,7 +876,7 @@ public sealed class PstExportForm : Form
 
         if (rbAuto.Checked)
         {
-            if (radioBtnNewLog.Checked)
+            if (rbNewPst.Checked)
             {
                 using (exportForm = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _sourcePath, "Unattended", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text))
                 if (exportForm.ShowDialog() == DialogResult.OK)
@@ -913,7 +913,7 @@ public sealed class PstExportForm : Form
 
                 if (_folderChecked)
                 {
-                    if (radioBtnNewLog.Checked)
+                    if (rbNewPst.Checked)
                     {
                         using (exportForm = new MailboxExportForm(_storage, trPstFolders, txtCreateFolderPath.Text, _sourcePath, "Manually", StringDecoder.Decode(1391280574), _bCheckHasPST, chkSubFolders.Checked, nudDay.Value, cboDayType.Text, chkFilterDate.Checked, dtpFromDate.Value, dtpToDate.Value, chkLog.Checked, txtLogPath.Text))
                         if (exportForm.ShowDialog() == DialogResult.OK)
@@ -971,18 +971,18 @@ public sealed class PstExportForm : Form
         this.txtFilePath.Enabled = this.rdbEml.Checked && this.chkEML.Checked;
     }
 
-    private void radioBtnZipEML_CheckedChanged(object sender, EventArgs e)
+    private void rbMailbox_CheckedChanged(object sender, EventArgs e)
     {
-        this.grpSaveAttachments.Visible = this.radioBtnZipEML.Checked;
-        this.grpSubFolder.Visible = this.radioBtnNewLog.Checked;
-        this.groupBoxOutlookVersion.Enabled = this.radioBtnNewLog.Checked;
+        this.grpSaveAttachments.Visible = this.rbMailbox.Checked;
+        this.grpSubFolder.Visible = this.rbNewPst.Checked;
+        this.groupBoxOutlookVersion.Enabled = this.rbNewPst.Checked;
     }
 
-    private void radioBtnNewLog_CheckedChanged(object sender, EventArgs e)
+    private void rbNewPst_CheckedChanged(object sender, EventArgs e)
     {
-        this.grpSaveAttachments.Visible = this.radioBtnZipEML.Checked;
-        this.grpSubFolder.Visible = this.radioBtnNewLog.Checked;
-        this.groupBoxOutlookVersion.Enabled = this.radioBtnNewLog.Checked;
+        this.grpSaveAttachments.Visible = this.rbMailbox.Checked;
+        this.grpSubFolder.Visible = this.rbNewPst.Checked;
+        this.groupBoxOutlookVersion.Enabled = this.rbNewPst.Checked;
     }
 
     private void chkMsg_CheckedChanged(object sender, EventArgs e)

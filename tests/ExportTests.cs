@@ -60,7 +60,7 @@ public class ExportTests
         Directory.CreateDirectory(output);
         Export(data, dialogs, form =>
         {
-            Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+            Dialogs.Get<RadioButton>(form, "rbNewPst").Checked = true;
             Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
             Dialogs.Get<TextBox>(form, "txtLogPath").Text = data.PathOf("logs");
             setUp(form);

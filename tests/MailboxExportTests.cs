@@ -107,7 +107,7 @@ public class MailboxExportTests
             ExportTests.Export(data, dialogs, form =>
             {
                 Check(form, "Inbox", "Projects", "Old/Projects");
-                Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+                Dialogs.Get<RadioButton>(form, "rbNewPst").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
                 Dialogs.Get<CheckBox>(form, "chkLog").Checked = false;
             }, "Inbox:25", "Projects:1", "Archive:1", "Old/Projects:2");
@@ -137,7 +137,7 @@ public class MailboxExportTests
             Directory.CreateDirectory(output);
             ExportTests.Export(data, dialogs, form =>
             {
-                Dialogs.Get<RadioButton>(form, "radioBtnNewLog").Checked = true;
+                Dialogs.Get<RadioButton>(form, "rbNewPst").Checked = true;
                 Dialogs.Get<TextBox>(form, "txtCreateFolderPath").Text = output;
                 Dialogs.Get<CheckBox>(form, "chkLog").Checked = missing == "chkLog";
                 Dialogs.Get<RadioButton>(form, missing == "chkEML" ? "rdbEml" : "rdbMsg").Checked = true;
